@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BlackholeLauncher : MonoBehaviour {
+
+    public BlackholeWeapon blackholeweapon;
+
+    public void Activate() {
+        blackholeweapon.Activate(transform.position);
+    }
+}

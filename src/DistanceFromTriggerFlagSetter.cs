@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class DistanceFromTriggerFlagSetter : BaseFlagWatcher {
+
+	
+	public float distance;
+	Transform transformCache;
+	
+	
+	public bool setFlagTo;
+	
+	// Use this for initialization
+	void Start () {
+		base.Start();
+		distance = distance * distance;
+		transformCache = transform;
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		if ((transformCache.position - SetStaticShipObject.shipTransformCache.position).sqrMagnitude > distance)
+		{
+			if (otherFlage.set == otherTriggerState)
+			{
+				flagCache.set = setFlagTo;
+				gameObject.SetActive(false);
+			}
+			
+		}
+		
+	}
+}

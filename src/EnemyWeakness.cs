@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EnemyWeakness {
+	public DamageType typeOfDamage;
+	public float damageBonus;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HudController : MonoBehaviour
+{
+    public Slider Fuel;
+    public Slider Health;
+    public Slider Cargo;
+    public Slider Shield;
+}

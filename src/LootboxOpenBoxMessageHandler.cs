@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LootboxOpenBoxMessageHandler : MonoBehaviour
+{
+	public void FinishedAnimation()
+	{
+		FindObjectOfType<LootboxGUIPopupOpenBox>().AnimationFinished();
+	}
+}

@@ -1,0 +1,78 @@
+using System;
+using UnityEngine;
+
+public class PlayerDiedAnimation : MonoBehaviour
+{
+	public MonoBehaviour[] disableScripts;
+	
+	private MovementControl mcontrol;
+	
+	private WeaponControl weaponControl;
+	
+	private PauseMenu pause;
+	
+	public GameObject[] disableGOs;
+	
+	public GameObject explosion;
+	
+	public float slowDownTime;
+	
+	public float timeScale;
+	
+	public float deathPitch;
+	
+	public float showDeathScreen;
+	
+	private AudioSource[] auds;
+	
+	private float[] pitches;
+	
+	private void Start()
+	{
+		this.mcontrol = UnityEngine.Object.FindObjectOfType<MovementControl>();
+		this.weaponControl = UnityEngine.Object.FindObjectOfType<WeaponControl>();
+		this.pause = UnityEngine.Object.FindObjectOfType<PauseMenu>();
+	}
+	
+	public void Run()
+	{
+		MonoBehaviour[] array = this.disableScripts;
+		for (int i = 0; i < array.Length; i++)
+		{
+			MonoBehaviour monoBehaviour = array[i];
+			monoBehaviour.enabled = false;
+		}
+		this.mcontrol.enabled = false;
+		this.weaponControl.enabled = false;
+		this.pause.enabled = false;
+		GameObject[] array2 = this.disableGOs;
+		for (int j = 0; j < array2.Length; j++)
+		{
+			GameObject gameObject = array2[j];
+			gameObject.SetActive(false);
+		}
+		UnityEngine.Object.FindObjectOfType<GuiController>().GUI3GO.SetActive(false);
+		UnityEngine.Object.FindObjectOfType<GuiController>().returnToBaseGO.SetActive(false);
+		this.explosion.SetActive(true);
+		base.Invoke("ShowDeathScreen", this.showDeathScreen);
+		AudioSource[] array3 = UnityEngine.Object.FindObjectsOfType<AudioSource>();
+		float[] array4 = new float[array3.Length];
+		for (int k = 0; k < array3.Length; k++)
+		{
+			array4[k] = array3[k].pitch;
+			array3[k].pitch -= this.deathPitch;
+		}
+		Time.timeScale = this.timeScale;
+		base.Invoke("DeathAnimation", this.slowDownTime);
+	}
+	
+	private void DeathAnimation()
+	{
+		Time.timeScale = 1f;
+	}
+	
+	private void ShowDeathScreen()
+	{
+		UnityEngine.Object.FindObjectOfType<GuiController>().DeathScreenGO.SetActive(true);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerEnableObjectWhenFlagSet : MonoBehaviour {
+
+    public TriggerEnableObjectWhenFlagSet()
+    {
+        
+
+    }
+
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Serializable so WaveLauncher's array can be filled in the Inspector.
+/// </summary>
+[Serializable]
+public class WaveToBeLaunched
+{
+	public int waveIndex;
+
+	public KeyCode keyCodeRef;
+}
