@@ -1,15 +1,5 @@
 using UnityEngine;
 
-public enum BasicWeaponType {
-	MassAcc,
-	PulseLaser,
-	Plasma,
-	Railgun,
-	IonBeam,
-	Missile,
-	DeployablePulseLaser
-};
-
 public abstract class BaseWeapon : MonoBehaviour {
 	public bool isStaticTurret;
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnableShipEditorTrigger : MonoBehaviour {
 
-	public ShipEditor shipEditor;
+	public ShipEdit shipEditor;
 	// Use this for initialization
 	void Start () {
 		

@@ -144,16 +144,16 @@ public class LevelStory {
 	
 	private void FillFrameData(StoryFrameData sf, StoryFrame sfd)
 	{
-		sf.leftEffect = (Renvedex.StoryEffect)sfd.leftEffect;
+		sf.leftEffect = (StoryEffect)sfd.leftEffect;
 		sf.leftFrame = sfd.leftFrame;
 		sf.leftIsSpeaking = sfd.leftIsSpeaking;
-		sf.leftSpeaker = (Renvedex.StorySpeaker)sfd.leftSpeaker;
+		sf.leftSpeaker = (StorySpeaker)sfd.leftSpeaker;
 		sf.lerpCameraReturn = sfd.lerpCameraReturn;
         sf.returnCameraToPlayer = sfd.returnCameraToPlayer;
-        sf.rightEffect = (Renvedex.StoryEffect)sfd.rightEffect;
+        sf.rightEffect = (StoryEffect)sfd.rightEffect;
 		sf.rightFrame = sfd.rightFrame;
 		sf.rightIsSpeaking = sfd.rightIsSpeaking;
-		sf.rightSpeaker = (Renvedex.StorySpeaker)sfd.rightSpeaker;
+		sf.rightSpeaker = (StorySpeaker)sfd.rightSpeaker;
 		sf.textBoxText = sfd.textBoxText;
 		
 		sf.setFlagOnFrame = new Renvedex.StoryFlagSetter[sfd.setFlagOnFrame.Length];

@@ -67,7 +67,7 @@ public class LootboxPickup : Resource
                     disableOnPickup.SetActive(false);
                 }
             }
-            if (collectingAnimation == collectAnimation.ScaleDown)
+            if (collectingAnimation == collectAnimation.Shrink)
             {
                 transform.localScale = Vector3.Slerp(startingScale, animationEndScale, despawnTimer / despawnTime);
             }

@@ -69,7 +69,7 @@ public class MainMenuGui : MonoBehaviour
         }
         else if(ShipController.control.controlscheme == ControlScheme.DpadLowerRight || ShipController.control.controlscheme == ControlScheme.DpadRight)
         {
-            if(ShipController.control.subSystemLayout != SubsystemLayout.Diamond)
+            if(ShipController.control.subSystemLayout != SubsystemLayout.DiamondLeft)
             {
                 ShipController.control.controlscheme = ControlScheme.Fullscreen;
             }

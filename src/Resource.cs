@@ -91,11 +91,11 @@ public class Resource : MonoBehaviour, IApplyExternalForce {
 				gameObject.SetActive (false);
 
 			}
-			if (collectingAnimation == collectAnimation.ScaleDown && !randomizeScale) 
+			if (collectingAnimation == collectAnimation.Shrink && !randomizeScale) 
 			{
 				cacheTransform.localScale = Vector3.Slerp (startingScale, animationEndScale, despawnTimer / despawnTime);
 			} 
-			else if (collectingAnimation == collectAnimation.ScaleDown && randomizeScale) 
+			else if (collectingAnimation == collectAnimation.Shrink && randomizeScale) 
 			{
 				cacheTransform.localScale = Vector3.Slerp (randomScale, animationEndScale, despawnTimer / despawnTime);
 			}
@@ -151,5 +151,12 @@ public class Resource : MonoBehaviour, IApplyExternalForce {
 		Vector3 forceDir = direction - transform.position;
 		forceDir.Normalize ();
 		rb.AddForce (forceDir * force);
+	}
+
+	public void AddImpulseForce(Vector3 direction, float force)
+	{
+		Vector3 forceDir = direction - transform.position;
+		forceDir.Normalize ();
+		rb.AddForce (forceDir * force, ForceMode.Impulse);
 	}
 }

@@ -8,5 +8,6 @@ public class RotationTypes
 		Instant,
 		Slerp,
 		Track,
+		standard,
 	}
 }

@@ -23,7 +23,7 @@ public class SubSystemPlaceHolder : MonoBehaviour {
         }
 
         // SubSNone leaves the slot empty, since any old instance was removed above.
-        if (ToLoad == SubSystemType.SubSNone) {
+        if (ToLoad == SubSystemType.Nothing) {
             // invalid weapon.  Bail
             return;
         }

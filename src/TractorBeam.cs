@@ -37,6 +37,10 @@ public class TractorBeam : BaseWeapon {
         tractorPullSpeed *= LootboxController.instance.GetBonusValue(LootboxBonusType.TractorBeamPower);
     }
 
+    // Tractor beams take resources, not enemies.
+    public override void Target(BaseEnemy enem) {
+    }
+
     // Update is called once per frame
     private void Update() {
 

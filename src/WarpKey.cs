@@ -43,7 +43,7 @@ public class WarpKey : Resource
                 flag.set = setFlagToValue;
                 gameObject.SetActive(false);
             }
-            if (collectingAnimation == collectAnimation.ScaleDown)
+            if (collectingAnimation == collectAnimation.Shrink)
             {
                 transform.localScale = Vector3.Slerp(startingScale, animationEndScale, despawnTimer / despawnTime);
             } 

@@ -72,7 +72,7 @@ public class WeaponControl : MonoBehaviour {
             }
 
             // Prefab the weapon
-            if (hd.currentWeaponType != WeaponType.NoWeapon) {
+            if (hd.currentWeaponType != WeaponType.Nothing) {
 
 
 

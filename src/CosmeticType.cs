@@ -1,0 +1,7 @@
+public partial class CosmeticController
+{
+    // The kinds of cosmetic item; the cosmetics feature names none yet.
+    public enum CosmeticType
+    {
+    }
+}
