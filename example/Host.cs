@@ -133,12 +133,12 @@ public static class Host
 			sb.Append("\n  ").Append(t.Name).Append(c is Behaviour b && !b.enabled ? " (disabled)" : "").Append(':');
 			bool engine = t.Assembly == typeof(MonoBehaviour).Assembly;
 			if (engine)
-				foreach (var p in new[] { "text", "value", "interactable", "isPlaying", "sprite", "color" })
+				foreach (var p in new[] { "text", "value", "interactable", "isPlaying", "sprite" })
 				{
 					var prop = t.GetProperty(p, BindingFlags.Instance | BindingFlags.Public);
 					if (prop != null) sb.Append(' ').Append(p).Append('=').Append(Value(prop.GetValue(c)));
 				}
-			for (var ty = t; ty != null && (engine || ty.Assembly != typeof(MonoBehaviour).Assembly); ty = ty.BaseType)
+			for (var ty = t; ty != null && ty.Assembly != typeof(MonoBehaviour).Assembly || engine && ty == t; ty = ty.BaseType)
 				foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 					sb.Append(' ').Append(f.Name).Append('=').Append(Value(f.GetValue(c)));
 		}

@@ -9,7 +9,7 @@ public class StoryController : MonoBehaviour {
 	public static StoryController controller;
 	public LevelStory[] levelStory;
 
-	public bool hasLoadedData = true;
+	public bool hasLoadedData = false;
 	
 	// Pointer to a book.
 	public StoryChapter currentBook;

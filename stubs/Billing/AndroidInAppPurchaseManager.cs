@@ -26,6 +26,11 @@ public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager
     /// </summary>
     public static Func<string, bool> PurchaseHandler;
 
+    static AndroidInAppPurchaseManager()
+    {
+        Engine.Resetting += () => ActionBillingSetupFinished = ActionRetrieveProducsFinished = ActionProductPurchased = ActionProductConsumed = null;
+    }
+
     private readonly AndroidInventory inventory = new AndroidInventory();
     private bool productDetailsRequested;
 

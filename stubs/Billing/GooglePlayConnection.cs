@@ -7,6 +7,11 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
 {
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 
+    static GooglePlayConnection()
+    {
+        Engine.Resetting += () => ActionConnectionResultReceived = null;
+    }
+
     /// <summary>Google Play services are not here, so the answer is always a failure.</summary>
     public void Connect()
     {

@@ -33,8 +33,13 @@ namespace UnityEngine
 		public static string resourcesFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 		static string pendingScene;
 		static AsyncOperation pendingOp;
+		static int pendingFrame;
+		/// <summary>Frames an asynchronous scene load takes before the new scene replaces the old one.</summary>
+		public static int asyncLoadFrames = 30;
 		public static string activeScene = "";
 		public static event Action<string> SceneLoaded;
+		/// <summary>Raised by Reset, so that stand-ins drop the static handlers of the old game.</summary>
+		public static event Action Resetting;
 
 		// ---- host API ----
 		public static void RegisterScene(string name, Action build) { sceneBuilders[name] = build; if (!sceneNames.Contains(name)) sceneNames.Add(name); }
@@ -64,6 +69,7 @@ namespace UnityEngine
 		/// <summary>Resets the whole engine state (a fresh start of the player).</summary>
 		public static void Reset()
 		{
+			Resetting?.Invoke();
 			foreach (var go in objects.ToArray()) go.destroyed = true;
 			foreach (var c in live) c.destroyed = true;
 			objects.Clear(); live.Clear(); collector.Clear(); building = 0; toDestroy.Clear(); timedDestroy.Clear();
@@ -75,6 +81,7 @@ namespace UnityEngine
 		{
 			if (!sceneBuilders.ContainsKey(name)) { Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			pendingScene = name; pendingOp = op;
+			pendingFrame = frameCount + (op != null ? asyncLoadFrames : 0);
 		}
 		/// <summary>Loads a scene now (the host's first load).</summary>
 		public static void LoadSceneNow(string name) { pendingScene = name; DoSceneLoad(); }
@@ -116,7 +123,7 @@ namespace UnityEngine
 			foreach (var td in timedDestroy.Where(t => t.at <= Time.time).ToList()) { timedDestroy.Remove(td); toDestroy.Add(td.obj); }
 			while (toDestroy.Count > 0) { var list = toDestroy.ToList(); toDestroy.Clear(); foreach (var o in list) DestroyNow(o); }
 			Input.EndFrame();
-			if (pendingScene != null) DoSceneLoad();
+			if (pendingScene != null && frameCount >= pendingFrame) DoSceneLoad();
 		}
 
 		// ---- registry and lifecycle ----

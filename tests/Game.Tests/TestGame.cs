@@ -1,0 +1,23 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does, in a save folder of its own, and runs its commands.</summary>
+public static class TestGame
+{
+	public static string Start(string saveDir = null)
+	{
+		saveDir ??= Directory.CreateTempSubdirectory().FullName;
+		System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveDir);
+		Debug.quiet = true;
+		Scenes.Boot();
+		Host.Run(0.1f);
+		return saveDir;
+	}
+
+	public static string Do(string command) => Host.Command(command);
+
+	public static T Find<T>(string path) where T : Component => Host.Find(path).GetComponent<T>();
+}
