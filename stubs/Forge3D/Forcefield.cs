@@ -17,17 +17,7 @@ namespace Forge3D
         }
     }
 
-    public class Forcefield_Mobile : MonoBehaviour
+    public class Forcefield_Mobile : Forcefield
     {
-        public Vector3 lastHitPosition;
-        public float lastHitStrength;
-        public int hitCount;
-
-        public void OnHit(Vector3 position, float strength)
-        {
-            lastHitPosition = position;
-            lastHitStrength = strength;
-            hitCount++;
-        }
     }
 }
