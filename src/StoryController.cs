@@ -148,6 +148,7 @@ public class StoryController : MonoBehaviour {
 		    (currentLevelString != LevelController.levelcontroller.levelTag))
 		{
 			isActive = false;
+			currentLevelString = LevelController.levelcontroller.levelTag;
 			curLevel = findLevelByTag(LevelController.levelcontroller.levelTag);
 
 			if (newlevel && curLevel != -1)

@@ -12,7 +12,6 @@ public class StoryTriggerCamera : BaseFlagWatcher {
     void Start()
     {
         base.Start();
-        Invoke("FillTrigWatch", .2f);
     }
 
 
