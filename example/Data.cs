@@ -30,7 +30,7 @@ public static class Data
 		s.levelData[1].warningMessage = "Heavy resistance";
 		s.currentLevel = "L1";
 		s.Resources = 2000;
-		s.baseHealth = 1000f; s.baseFuel = 10000f; s.baseCargo = 2000f; s.baseSpeed = 1500f; s.baseTurningSpeed = 5f; s.baseShield = 500f;
+		s.baseHealth = 1000f; s.baseFuel = 10000f; s.baseCargo = 2000f; s.baseSpeed = 1500f; s.baseTurningSpeed = 1000f; s.baseShield = 500f;
 		s.textSpeed = 1;
 		s.hardPoints = new[]
 		{
