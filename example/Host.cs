@@ -138,6 +138,7 @@ public static class Host
 					var prop = t.GetProperty(p, BindingFlags.Instance | BindingFlags.Public);
 					if (prop != null) sb.Append(' ').Append(p).Append('=').Append(Value(prop.GetValue(c)));
 				}
+			if (t.GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) sb.Append(" label=").Append(Value(GUI.lastLabel));
 			for (var ty = t; ty != null && ty.Assembly != typeof(MonoBehaviour).Assembly || engine && ty == t; ty = ty.BaseType)
 				foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 					sb.Append(' ').Append(f.Name).Append('=').Append(Value(f.GetValue(c)));

@@ -114,13 +114,14 @@ public static partial class Scenes
 		B.Add<SphereCollider>(bounds, c => { c.radius = 1f; c.isTrigger = true; });
 		B.Add<Boundary>(bounds, b => { b.levelController = level; b.displayDistance = 20f; });
 
-		mainCamera = B.Obj("Main Camera");
+		mainCamera = B.Obj("MainCamera");
 		mainCamera.tag = "MainCamera";
 		mainCamera.transform.position = ship.transform.position + new Vector3(0f, 40f, 0f);
 		B.Add<Camera>(mainCamera);
 		B.Add<CameraFollow>(mainCamera, f => f.isMainCamera = true);
 		B.Add<EZCameraShake.CameraShaker>(mainCamera);
 		B.Add<FPSCounter>(mainCamera);
+		B.Add<FollowPlayer>(B.Obj("Starfield"), f => f.target = ship.transform);
 
 		canvas = B.Obj("Canvas");
 		var hud = B.Obj("HUD", canvas);
@@ -138,7 +139,8 @@ public static partial class Scenes
 			g.returnToBaseGO = B.Obj("ReturnToBase", hud);
 			g.disableInsideMothership = new[] { hud };
 		});
-		var pause = B.Add<PauseMenu>(canvas, p => p.pauseMenu = Off("PauseMenu", canvas));
+		B.Add<CnControls.SimpleJoystick>(B.Obj("Joystick", canvas));
+		B.Add<PauseMenu>(canvas, p => p.pauseMenu = Off("PauseMenu", canvas));
 		B.Add<RadarController>(B.Obj("Radar"), r => { r.RadarLevel = 1; r.radarDiameter = 15f; r.repeatUpdate = 0.1f; r.closeDistance = 20f; r.farDistance = 100f; r.closeScale = 1f; r.farScale = 0.5f; });
 		B.Add<ArrowController>(arrows, a =>
 		{

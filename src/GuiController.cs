@@ -434,7 +434,7 @@ public class GuiController : MonoBehaviour {
 
     public void RestartLevel ()
     {
-        ShipController.control.NewGame("leveltemplate");
+        StartCoroutine(ShipController.control.NewGame(ShipController.control.currentLevel));
     }
 
     public ObjectiveSlider GetFreeObjectiveSlider()

@@ -16,5 +16,21 @@ namespace CnControls
         {
             return direction;
         }
+
+        /// <summary>The player presses the stick and holds it toward "X Z" (on the XZ plane), as a touch on it would.</summary>
+        public void Hold(string xz)
+        {
+            var p = xz.Split(' ');
+            direction = new Vector3(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), 0f, float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture));
+            isMovingDirection = true;
+            PointerDownThisFrame = true;
+        }
+
+        /// <summary>The player lets the stick go.</summary>
+        public void Release()
+        {
+            direction = Vector3.zero;
+            isMovingDirection = false;
+        }
     }
 }

@@ -12,6 +12,7 @@ public static class TestGame
 		saveDir ??= Directory.CreateTempSubdirectory().FullName;
 		System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveDir);
 		Debug.quiet = true;
+		Host.Command("release");
 		Scenes.Boot();
 		Host.Run(0.1f);
 		return saveDir;
