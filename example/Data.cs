@@ -120,10 +120,16 @@ public static class Data
 
 	public static void Story(StoryController s)
 	{
-		s.levelStory = new[] { "L1", "L2", "L3" }.Select(tag => new LevelStory
+		var flags = new[]
+		{
+			"intro stationCam checkpoint",
+			"intro cargoFull delivered cargoEmptied refueled",
+			"intro bossDead levelEnd",
+		};
+		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory
 		{
 			levelTag = tag, chapters = new StoryChapter[0],
-			flags = new[] { "intro", "introDone", "bossDead", "levelEnd" }.Select(f => new StoryFlag { tag = f }).ToArray(),
+			flags = flags[i].Split(' ').Select(f => new StoryFlag { tag = f }).ToArray(),
 		}).ToArray();
 	}
 }

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
 	public static GameObject ship, canvas, mothership, mainCamera;
+	public static CombatController combat;
 
 	/// <summary>The index of a named layer, naming the next free one (from 8) the first time.</summary>
 	public static int Layer(string name)
@@ -86,7 +87,7 @@ public static partial class Scenes
 			w.hardpointList = hardpoints; w.combinedMask = Mask("Asteroid", "Player"); w.asteroidOnlyMask = Mask("Asteroid");
 			w.asteroidSelectionRing = B.Child<AsteroidSelectionRing>(w.gameObject, "SelectionRing");
 		});
-		var combat = B.Add<CombatController>(B.Obj("CombatController"), c =>
+		combat = B.Add<CombatController>(B.Obj("CombatController"), c =>
 		{
 			c.OutOfBoundsTotalhealthPercentagePerSecond = 0.1f; c.OutOfBoundsDamageTime = 2f;
 			c.resourcePercentagePerSecond = 0.5f; c.fuelPercentPerSecond = 0.25f; c.healthPercentPerSecond = 0.2f;
@@ -148,13 +149,7 @@ public static partial class Scenes
 			a.distance = 100f; a.minimumDistance = 15f; a.arrowDistance = 4f;
 			a.resourceArrow = Off("resourceArrow", arrows); a.fuelArrow = Off("fuelArrow", arrows);
 		});
-		B.Add<StoryGuiController>(B.Obj("StoryGui", canvas), s =>
-		{
-			s.overlay = B.Child<Image>(s.gameObject, "overlay", i => i.enabled = false);
-			s.textString = B.Child<TextMeshProUGUI>(s.gameObject, "textString").gameObject;
-			foreach (var n in new[] { "leftFrame", "rightFrame", "textFrame", "tapToContinue", "leftFrameStatic", "rightFrameStatic" })
-				typeof(StoryGuiController).GetField(n).SetValue(s, Off(n, s.gameObject));
-		});
+
 
 		var dockScreen = Off("DockScreen", canvas);
 		B.Add<PlayerDockShip>(resourceDock, d =>

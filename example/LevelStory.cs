@@ -1,0 +1,101 @@
+// A level's story: the story GUI with its frame widgets, the level's triggers and flag watchers, its story objectives
+// and its end. The chapters come from src/Resources/Story/<levelTag>.xml; the flags from Data.Story.
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+	static GameObject story;
+
+	static T At<T>(string name, float x, float z, Action<T> init = null, GameObject parent = null, bool active = true) where T : Component
+	{
+		var c = B.Child<T>(parent ?? story, name, init, active);
+		c.transform.position = new Vector3(x, 0f, z);
+		return c;
+	}
+	/// <summary>A flag watcher: its flag, the state it waits for, and whether it is off at the start when already there.</summary>
+	static T Watch<T>(string name, string flag, bool state, Action<T> init = null, GameObject parent = null, bool active = true) where T : BaseFlagWatcher
+		=> B.Child<T>(parent ?? story, name, w => { w.flag = flag; w.triggerState = state; w.disableIfStateAtStart = true; init?.Invoke(w); }, active);
+	static TriggerFlagStateStartStory StartStory(string name, string flag, bool state, string chapter, Action<TriggerFlagStateStartStory> init = null)
+		=> Watch<TriggerFlagStateStartStory>(name, flag, state, t => { t.storyTag = chapter; init?.Invoke(t); });
+	static StoryObjectiveData Objective(string text, string flag, string removeFlag)
+		=> new StoryObjectiveData { Text = text, tagToWatch = flag, tagValue = true, removeTagWhen = removeFlag, removeTagValue = true };
+
+	static partial void LevelStory(string scene, GameObject canvas)
+	{
+		var gui = B.Obj("StoryGui", canvas);
+		B.Add<StoryGuiController>(gui, s =>
+		{
+			s.overlay = B.Child<Image>(gui, "overlay", i => i.enabled = false);
+			s.leftFrame = B.Obj("leftFrame", gui, false);
+			s.rightFrame = B.Obj("rightFrame", gui, false);
+			s.textFrame = B.Obj("textFrame", gui, false);
+			s.tapToContinue = B.Obj("tapToContinue", gui, false);
+			s.textString = B.Child<TextMeshProUGUI>(s.textFrame, "StoryText").gameObject;
+			s.leftAvatar = B.Child<Image>(s.leftFrame, "leftAvatar");
+			s.leftFrameSpeaking = B.Child<Image>(s.leftFrame, "leftFrameSpeaking");
+			s.leftFrameStatic = B.Obj("leftFrameStatic", s.leftFrame, false);
+			s.rightAvatar = B.Child<Image>(s.rightFrame, "rightAvatar");
+			s.rightFrameSpeaking = B.Child<Image>(s.rightFrame, "rightFrameSpeaking");
+			s.rightFrameStatic = B.Obj("rightFrameStatic", s.rightFrame, false);
+			s.active = Color.white; s.inactive = Color.gray;
+			s.characterSprites = Enum.GetValues(typeof(StorySpeaker)).Cast<StorySpeaker>()
+				.Select(p => new StoryGuiController.CharacterSprite { speaker = p, sprite = new Sprite { name = p.ToString() } }).ToArray();
+		});
+
+		story = B.Obj("Story");
+		var tag = Data.LevelFor(scene).leveltag;
+		if (tag == "L1") StoryL1();
+		if (tag == "L2") StoryL2(canvas);
+	}
+
+	/// <summary>Ceres Belt: a derelict station east of the mothership tells its chapter when the ship comes near;
+	/// its camera, checkpoint and doors.</summary>
+	static void StoryL1()
+	{
+		var station = B.Obj("Station", story);
+		var doors = new[] { -1f, 1f }.Select(x => At<automaticDoors>(x < 0 ? "DoorNorth" : "DoorSouth", 35f, -2f * x, d => d.openOffset = new Vector3(0f, 0f, -3f * x), station)).ToArray();
+		B.Add<SphereCollider>(At<OpenDoorTrigger>("DoorTrigger", 35f, 0f, t => t.doors = doors, station).gameObject, c => { c.radius = 6f; c.isTrigger = true; });
+		var trigger = At<StoryDistanceTrigger>("StationTrigger", 35f, 0f, t =>
+		{
+			t.triggerDistance = 15f; t.storyTrigger = "station";
+			t.triggersToWatch = new StoryFlagWatcher[0];
+			t.triggersToSet = new[] { new StoryFlagSetter { tag = "intro", setFlagTo = true } };
+		});
+		B.Add<DisableIfFlag>(trigger.gameObject, d => { d.flag = "intro"; d.triggerState = true; });
+		Watch<StoryTriggerCamera>("StationCamera", "stationCam", true, c => { c.disableFollowScript = true; c.lerpCamera = true; c.lerpCameraTime = 1f; })
+			.transform.position = new Vector3(35f, mainCamera.transform.position.y, 0f);
+		Watch<StoryCheckpoint>("Checkpoint", "checkpoint", true);
+	}
+
+	/// <summary>Vesta Reach: the intro gives the mining and delivery orders, with their locks and objectives; the flags
+	/// follow cargo, delivery and fuel; the delivery unlocks Pallas Deep; the mined RU end the mission.</summary>
+	static void StoryL2(GameObject canvas)
+	{
+		var storyObjective = B.Add<StoryObjective>(story, o => o.storydone = true);
+		var mining = (ResourceCollection)combat.objectives[0];
+		mining.resourcesToCollect = 600;
+		combat.objectives = new Objective[] { mining, storyObjective };
+		combat.endingTriggers = new EndTrigger[] { B.Add<EndDemoTrigger>(story) };
+		combat.bossDeathScreen = B.Obj("DemoEnd", canvas, false);
+		B.Add<StoryObjectiveController>(story, c => c.objectiveText = new[]
+		{
+			Objective("Fill a quarter of the hold", "intro", "cargoFull"),
+			Objective("Deliver the ore to the mothership", "cargoFull", "delivered"),
+			Objective("Refuel at the mothership", "cargoFull", "refueled"),
+		});
+		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
+		StartStory("CargoStory", "cargoFull", true, "cargoFull");
+		Watch<DisallowRepairWhileFlagIsSet>("NoRepair", "intro", true);
+		Watch<DisallowCargoDropWhileFlagIsSet>("NoDrop", "cargoFull", true);
+		B.Child<SetFlagWhenCargoLevel>(story, "CargoWatch", w => { w.flag = "cargoFull"; w.setFlagTo = true; w.cargoPercentage = 0.25f; });
+		B.Child<ResourceDeliveredWatcherFlagSetter>(story, "DeliveryWatch", w => { w.flagToSet = "delivered"; w.flagValue = true; w.resourceQuantity = 200; w.disableIfValueSetAtLevelStart = true; });
+		B.Child<CargoEmptyWatcherFlagSetter>(story, "EmptyWatch", w => { w.flagToSet = "cargoEmptied"; w.flagValue = true; w.flagToWatch = "cargoFull"; w.flagToWatchValue = true; w.disableIfValueSetAtLevelStart = true; });
+		var refuel = B.Child<RefueledWatcherFlagSetter>(story, "RefuelWatch", w => { w.flagToSet = "refueled"; w.flagValue = true; w.disableIfValueSetAtLevelStart = true; }, false);
+		Watch<EnableObjectIfFlagSet>("RefuelOrders", "cargoFull", true, w => w.enableObject = refuel.gameObject);
+		Watch<UnlockNextLevel>("Unlock", "delivered", true, u => { u.levelTagToUnlock = "L3"; u.markCurrentLevelComplete = true; });
+	}
+}
