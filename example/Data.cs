@@ -80,8 +80,8 @@ public static class Data
 			})).ToArray();
 		s.lootboxBonusValues = Enum.GetValues(typeof(LootboxBonusType)).Cast<LootboxBonusType>().Select(t => new LootboxBonus
 		{
-			name = t.ToString(), bonusType = t, trashRangeMin = 0.005f, trashRangeMax = 0.01f, eliteRangeMin = 0.02f, eliteRangeMax = 0.05f,
-			description = "+<value>% " + t, maximumValue = 0.5f,
+			name = t.ToString(), bonusType = t, trashRangeMin = 0.5f, trashRangeMax = 1.5f, eliteRangeMin = 2f, eliteRangeMax = 5f,
+			description = "+<value>% " + t, maximumValue = 25f,
 		}).ToArray();
 		s.lootboxObjectiveValues = Enum.GetValues(typeof(LootboxCategory)).Cast<LootboxCategory>().Select(c => new LootboxObjective
 		{
@@ -108,11 +108,12 @@ public static class Data
 
 	public static void Lootbox(LootboxController l)
 	{
-		l.purchaseData = new[]
-		{
-			Product("onelootbox.noads.usa", "One lootbox", 1), Product("fivelootbox.noads.usa", "Five lootboxes", 5),
-		};
+		l.purchaseData = Products();
 	}
+	public static PurchaseData[] Products() => new[]
+	{
+		Product("onelootbox.noads.usa", "One lootbox", 1), Product("fivelootbox.noads.usa", "Five lootboxes", 5),
+	};
 	static PurchaseData Product(string id, string title, int qty, bool consumable = true) => new PurchaseData
 	{
 		ID = id, Title = title, Price = "$0.99", Description = title, Quantity = qty, isConsumable = consumable,

@@ -18,10 +18,12 @@ public static partial class Scenes
 		Engine.RegisterScene("Mothership", Mothership);
 		foreach (var name in LevelScenes) Engine.RegisterScene(name, () => Level(name));
 		RegisterMore();
+		LootboxPrefabs();
 		Engine.LoadSceneNow(Engine.sceneNames[0]);
 	}
 
 	static partial void RegisterMore();
+	static partial void LootboxPrefabs();
 	static partial void MenuExtras(GameObject canvas, MainMenuGui gui);
 	static partial void LevelContents(string scene, LevelController level);
 	static partial void MothershipExtras(GameObject canvas, MainMenu menu);

@@ -262,7 +262,7 @@ public class LootboxGUI : MonoBehaviour
 		
 		this.openBoxPanel.SetActive(true);
 		
-		this.confirmBuyPanel.GetComponent<Animator>().SetTrigger("Entry");
+		this.openBoxPanel.GetComponent<Animator>().SetTrigger("Entry");
 		
 		this.openedPanel = LootboxGUI.LootboxPanel.OpenBox;
 	}
@@ -305,7 +305,7 @@ public class LootboxGUI : MonoBehaviour
 	{
 		this.objectiveStatsPanel.SetActive(true);
 		
-		this.openedBoxPanel.GetComponent<Animator>().SetTrigger("Entry");
+		this.objectiveStatsPanel.GetComponent<Animator>().SetTrigger("Entry");
 		
 		this.openedPanel = LootboxGUI.LootboxPanel.Objectives;
 	}

@@ -10,7 +10,7 @@ public class LootboxGUIPopupOpenedBox : MonoBehaviour, LootboxInterface
 	
 	public void Load()
 	{
-		this.valueBonusText.text = "+ " + ((int)LootboxController.instance.OpenedBonusValue()).ToString("0.0") + "%";
+		this.valueBonusText.text = "+ " + LootboxController.instance.OpenedBonusValue().ToString("0.0") + "%";
 		
 		this.bonusTypeText.text = ShipController.control.LootboxBonusDescriptiveNameByBonusType(LootboxController.instance.OpenedBonusType());
 	}
