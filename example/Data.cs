@@ -112,11 +112,11 @@ public static class Data
 	}
 	public static PurchaseData[] Products() => new[]
 	{
-		Product("onelootbox.noads.usa", "One lootbox", 1), Product("fivelootbox.noads.usa", "Five lootboxes", 5),
+		Product("onelootbox.noads.usa", "One lootbox", 1, "$0.99"), Product("fivelootbox.noads.usa", "Five lootboxes", 5, "$3.99"),
 	};
-	static PurchaseData Product(string id, string title, int qty, bool consumable = true) => new PurchaseData
+	static PurchaseData Product(string id, string title, int qty, string price) => new PurchaseData
 	{
-		ID = id, Title = title, Price = "$0.99", Description = title, Quantity = qty, isConsumable = consumable,
+		ID = id, Title = title, Price = price, Description = title, Quantity = qty, isConsumable = true,
 	};
 
 	public static void Story(StoryController s)

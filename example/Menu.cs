@@ -11,7 +11,7 @@ public static partial class Scenes
 		// PurchaseGUI.disableMe switches off the root it sits under: the store is a canvas of its own.
 		gui.purchaseScreen.transform.SetParent(null, false);
 		var store = PurchaseScreen(gui.purchaseScreen);
-		LootboxScreen(gui.lootboxScreen, store, gui);
+		LootboxScreen(gui.lootboxScreen, store);
 	}
 
 	static Animator Anim(GameObject go, params string[] closeEvents)
@@ -41,12 +41,9 @@ public static partial class Scenes
 	}
 
 	/// <summary>The lootbox screen: LootboxGUI with its open-box, opened-box, confirm-buy and objective-stats panels.</summary>
-	public static LootboxGUI LootboxScreen(GameObject screen, PurchaseGUI store, MainMenuGui texts)
+	public static LootboxGUI LootboxScreen(GameObject screen, PurchaseGUI store)
 	{
 		var popupBG = B.Obj("popupOpenBG", screen, false);
-		Anim(screen, "Exit");
-		B.Add<LootboxGenericClose>(screen, c => c.popupBG = popupBG);
-
 		var openBox = B.Obj("OpenBox", screen, false);
 		Anim(openBox);
 		var box = B.Obj("Box", openBox);
@@ -74,19 +71,15 @@ public static partial class Scenes
 		B.Add<VerticalLayoutGroup>(viewport);
 		var openButton = B.Obj("OpenBoxButton", screen);
 		B.Add<Button>(openButton);
-		return B.Add<LootboxGUI>(screen, g =>
+		var gui = B.Add<LootboxGUI>(screen, g =>
 		{
 			g.bonusContentViewport = viewport;
 			g.bonusObjectPrefab = Engine.Prefab(null, () => B.Add<LootboxActiveBonusPanel>(B.Obj("ActiveBonus")).gameObject);
 			g.bonusTextPrefab = Engine.Prefab(null, () => B.Obj("BonusText"));
 			g.openBoxButton = openButton;
-			g.lootboxVideoAvailable = texts.lootboxVideoAvailable;
-			g.lootboxVideoUnavailable = texts.lootboxVideoUnavailable;
-			g.lootboxrewardPointsText = texts.lootboxrewardPointsText;
-			g.lootboxrewardPointsTextUnavailable = texts.lootboxrewardPointsTextUnavailable;
-			g.loadAdErrorTooManyAds = texts.loadAdErrorTooManyAds;
-			g.loadAdErrorNoNetwork = texts.loadAdErrorNoNetwork;
-			g.loadAdErrorGeneric = texts.loadAdErrorGeneric;
+			g.lootboxVideoAvailable = "Watch a video"; g.lootboxVideoUnavailable = "No video available";
+			g.lootboxrewardPointsText = "+<points> Points"; g.lootboxrewardPointsTextUnavailable = "Video unavailable.";
+			g.loadAdErrorTooManyAds = "Too many videos today"; g.loadAdErrorNoNetwork = "No network"; g.loadAdErrorGeneric = "Video error";
 			g.primaryPanel = screen;
 			g.popupOpenBG = popupBG;
 			g.openBoxPanel = openBox;
@@ -97,6 +90,10 @@ public static partial class Scenes
 			g.purchaseConfirmedPanel = store.purchaseConfirmedPanel;
 			g.purchaseFailedPanel = store.purchaseFailedPanel;
 		});
+		// The screen's exit animation ends by switching it off (after LootboxGUI, so that a click on Close reaches LootboxGUI).
+		Anim(screen, "Exit");
+		B.Add<LootboxGenericClose>(screen, c => c.popupBG = popupBG);
+		return gui;
 	}
 
 	/// <summary>Resource/Lootbox: the pickup an asteroid may drop; the tractor beam claims it and it adds a box.</summary>

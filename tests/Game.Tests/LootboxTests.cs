@@ -170,6 +170,7 @@ public class LootboxTests
 		TestGame.Do("tick");
 		Assert.Equal("Five lootboxes", Text("PurchaseScreen/fivelootbox.noads.usa/title"));
 		Assert.Equal("$0.99", Text("PurchaseScreen/onelootbox.noads.usa/price"));
+		Assert.Equal("$3.99", Text("PurchaseScreen/fivelootbox.noads.usa/price"));
 		foreach (var sku in new[] { "onelootbox.noads.usa", "fivelootbox.noads.usa" })
 		{
 			TestGame.Do("click PurchaseScreen/" + sku + " OnPress");
@@ -240,15 +241,21 @@ public class LootboxTests
 		Scenes.Boot();
 		var products = Lb.purchaseData.ToList();
 		products.Add(new PurchaseData { ID = PurchaseID.License, Title = "No ads" });
+		products.Add(new PurchaseData { ID = PurchaseID.OneMillionRU, Title = "1M RU", isConsumable = true });
 		Lb.purchaseData = products.ToArray();
-		var owned = AndroidInAppPurchaseManager.Client.Inventory.Purchases;
-		owned.Add(new GooglePurchaseTemplate { SKU = PurchaseID.License });
-		owned.Add(new GooglePurchaseTemplate { SKU = "onelootbox.noads.usa" });
+		foreach (var sku in new[] { PurchaseID.License, PurchaseID.OneMillionRU, "onelootbox.noads.usa" })
+			AndroidInAppPurchaseManager.Client.Inventory.Purchases.Add(new GooglePurchaseTemplate { SKU = sku });
 		Host.Run(2.5f);
 		Assert.True(AdHandler.ads.Adfree);
 		Assert.True(Lb.GetPurchaseDataByID(PurchaseID.License).isBought);
 		Assert.Equal(1, Lb.LootboxesAvailable());
-		Assert.Equal(1002000, ShipController.control.Resources);
+		Assert.Equal(2002000, ShipController.control.Resources);
+
+		TestGame.Start(dir);
+		TestGame.Do("wait 2.5");
+		Assert.False(AdHandler.ads.Adfree);
+		Assert.Equal(1, Lb.LootboxesAvailable());
+		Assert.Equal(2002000, ShipController.control.Resources);
 	}
 
 	[Fact]
