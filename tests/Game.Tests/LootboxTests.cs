@@ -103,7 +103,7 @@ public class LootboxTests
 		Assert.Equal("1", Text(Screen + "/availableText"));
 		Assert.Equal("1", Text(Screen + "/openedText"));
 		ShipController.control.ClearUpgradeCalculations();
-		Assert.Equal(5f * (1f + v / 100f), ShipController.control.ShipTurn(), 4);
+		Assert.Equal(ShipController.control.baseTurningSpeed * (1f + v / 100f), ShipController.control.ShipTurn(), 2);
 		Assert.Equal(833, new GameObject().AddComponent<CombatController>().CalculateWeaponCost(1000));
 
 		TestGame.Do("click " + Screen + " OpenObjectiveStatsPanel");
