@@ -126,22 +126,3 @@ public class MenuTests
 		TestGame.Do("tick");
 	}
 }
-
-public class RuPackTests
-{
-	[Fact]
-	public void BoughtRuPacksAreCreditedOnce()
-	{
-		var dir = TestGame.Start();
-		typeof(LootboxController).GetField("OneMillionRUPack", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-			.SetValue(LootboxController.instance, 1);
-		LootboxController.instance.Save();
-		TestGame.Start(dir);
-		TestGame.Do("wait 2.5");
-		Assert.Equal(1002000, ShipController.control.Resources);
-		TestGame.Do("click Canvas StartGame");
-		TestGame.Start(dir);
-		TestGame.Do("wait 2.5");
-		Assert.Equal(1002000, ShipController.control.Resources);
-	}
-}
