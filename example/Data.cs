@@ -123,7 +123,7 @@ public static class Data
 	{
 		var flags = new[]
 		{
-			"intro stationCam checkpoint",
+			"intro stationCam",
 			"intro cargoFull delivered cargoEmptied refueled",
 			"intro bossDead levelEnd",
 		};

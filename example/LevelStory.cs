@@ -52,8 +52,8 @@ public static partial class Scenes
 		if (tag == "L2") StoryL2(canvas);
 	}
 
-	/// <summary>Ceres Belt: a derelict station east of the mothership tells its chapter when the ship comes near;
-	/// its camera, checkpoint and doors.</summary>
+	/// <summary>Ceres Belt: a derelict station east of the mothership tells its chapter when the ship comes near, moving
+	/// the camera there; the told chapter is a checkpoint; the station's doors open for whatever comes close.</summary>
 	static void StoryL1()
 	{
 		var station = B.Obj("Station", story);
@@ -68,7 +68,7 @@ public static partial class Scenes
 		B.Add<DisableIfFlag>(trigger.gameObject, d => { d.flag = "intro"; d.triggerState = true; });
 		Watch<StoryTriggerCamera>("StationCamera", "stationCam", true, c => { c.disableFollowScript = true; c.lerpCamera = true; c.lerpCameraTime = 1f; })
 			.transform.position = new Vector3(35f, mainCamera.transform.position.y, 0f);
-		Watch<StoryCheckpoint>("Checkpoint", "checkpoint", true);
+		Watch<StoryCheckpoint>("Checkpoint", "intro", true);
 	}
 
 	/// <summary>Vesta Reach: the intro gives the mining and delivery orders, with their locks and objectives; the flags

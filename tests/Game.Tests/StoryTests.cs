@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class StoryTests
+{
+	static ShipController Ship => ShipController.control;
+	static Vector3 ShipAt => Host.Find("Ship").transform.position;
+	static string Text(string path) => TestGame.Find<TextMeshProUGUI>(path).text;
+	static bool Active(string path) => Host.Find(path).activeInHierarchy;
+	static bool Flag(string tag) => StoryController.controller.findFlagByTag(tag).set;
+	static bool Telling => StoryGuiController.storyGui != null && StoryGuiController.storyGui.HasActiveStory();
+
+	/// <summary>Starts the game (after the given menu commands) and launches the level of that tag.</summary>
+	static string Fly(string level, string dir = null, string before = null)
+	{
+		dir = TestGame.Start(dir);
+		if (before != null) foreach (var line in before.Split('\n')) TestGame.Do(line);
+		Ship.currentLevel = level;
+		TestGame.Do("click Canvas StartGame");
+		for (int i = 0; i < 300 && Engine.activeScene != "Level" + level.Substring(1); i++) TestGame.Do("tick");
+		return dir;
+	}
+	static void Click(float x = 0f, float z = -30f)
+	{
+		TestGame.Do($"pointer {x} {z}");
+		TestGame.Do("tick");
+		TestGame.Do("release");
+	}
+	static void WaitFor(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60 && !done(); i++) TestGame.Do("tick");
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void AFlagStartsTheIntroWhichTypesAtTheTextSpeedAndClicksThroughWhileTheShipWaits()
+	{
+		Fly("L2", before: "click Canvas openOptionsScreen\nclick Options ChangeTextSpeed\nclick Options ChangeTextSpeed\nclick Options ChangeTextSpeed");
+		Assert.Equal(0, Ship.textSpeed);
+		WaitFor(() => Telling, 1f);
+		TestGame.Do("tick 20");
+		Assert.Equal("Systems on", Text("StoryText"));
+		TestGame.Do("tick 10");
+		Assert.Equal("Systems online.", Text("StoryText"));
+		TestGame.Do("tick 6");
+		Assert.Equal("Systems online.", Text("StoryText"));
+		Assert.Equal("AxelInterested", TestGame.Find<UnityEngine.UI.Image>("leftAvatar").sprite.name);
+		Assert.True(CombatController.combatcontroller.IsPlayerCloaked());
+
+		Click(0f, 20f);
+		Assert.Equal("Systems online. Welcome to the Vesta Reach, pilot.", Text("StoryText"));
+		Click(0f, 20f);
+		Assert.Equal("Systems online. Welcome to the Vesta Reach, pilot.", Text("StoryText"));
+		TestGame.Do("wait 0.5");
+		Click(0f, 20f);
+		TestGame.Do("tick 4");
+		Assert.Equal("Ri", Text("StoryText"));
+		Assert.Equal("AxelSerious", TestGame.Find<UnityEngine.UI.Image>("leftAvatar").sprite.name);
+		Assert.False(Flag("intro"));
+		TestGame.Do("wait 2");
+		Click(0f, 20f);
+		TestGame.Do("wait 0.5");
+		Assert.True(Flag("intro"));
+		Assert.Contains("Fill a quarter of the hold", Text("infoReadOut"));
+		TestGame.Do("pointer 0 20");
+		TestGame.Do("wait 1");
+		Assert.Equal(-30f, ShipAt.z, 1);
+		TestGame.Do("release");
+		TestGame.Do("tick");
+		Click(0f, 20f);
+		Assert.False(Telling);
+		Assert.False(Active("StoryGui/textFrame"));
+		Assert.False(CombatController.combatcontroller.IsPlayerCloaked());
+		TestGame.Do("pointer 0 -10");
+		TestGame.Do("wait 1");
+		Assert.True(ShipAt.z > -29f);
+	}
+
+	[Fact]
+	public void NearingTheStationTellsItsChapterWithTheCameraThereAndTheToldChapterIsACheckpoint()
+	{
+		var dir = Fly("L1");
+		TestGame.Do("pointer 35 -5");
+		WaitFor(() => Telling, 10f);
+		TestGame.Do("release");
+		TestGame.Do("wait 1.5");
+		Assert.Equal(new Vector3(35f, 40f, 0f), Host.Find("MainCamera").transform.position);
+		Assert.Equal("A derelict station. Its doors still answer.", Text("StoryText"));
+		Assert.True(Active("rightFrameStatic"));
+		Assert.False(Active("leftFrame"));
+		Click(35f, -5f);
+		TestGame.Do("wait 1");
+		Assert.False(Flag("intro"));
+		Assert.True(Active("Checkpoint"));
+		Click(35f, -5f);
+		TestGame.Do("wait 1");
+		Assert.False(Telling);
+		Assert.True(Flag("intro"));
+		Assert.False(Active("Checkpoint"));
+		Assert.Equal(ShipAt.x, Host.Find("MainCamera").transform.position.x, 3);
+
+		TestGame.Do("click Canvas RestartLevel");
+		TestGame.Do("wait 1");
+		Assert.False(Active("StationTrigger"));
+		Fly("L1", dir);
+		Assert.True(Flag("intro"));
+		TestGame.Do("pointer 35 -5");
+		TestGame.Do("wait 11");
+		Assert.False(Telling);
+		Assert.True(Host.Find("DoorNorth").GetComponent<automaticDoors>().isOpen);
+	}
+}
