@@ -35,6 +35,16 @@ public class StoryTests
 		Assert.True(done());
 	}
 
+	static void Tell()
+	{
+		for (int i = 0; i < 20 && Telling; i++)
+		{
+			Click(ShipAt.x, ShipAt.z);
+			TestGame.Do("wait 0.5");
+		}
+		Assert.False(Telling);
+	}
+
 	[Fact]
 	public void AFlagStartsTheIntroWhichTypesAtTheTextSpeedAndClicksThroughWhileTheShipWaits()
 	{
@@ -111,5 +121,64 @@ public class StoryTests
 		TestGame.Do("wait 11");
 		Assert.False(Telling);
 		Assert.True(Host.Find("DoorNorth").GetComponent<automaticDoors>().isOpen);
+	}
+
+	[Fact]
+	public void TheOrdersFollowCargoDeliveryAndFuelAndTheDeliveryUnlocksTheNextSector()
+	{
+		var dir = Fly("L2");
+		WaitFor(() => Telling, 1f);
+		var combat = CombatController.combatcontroller;
+		Assert.True(combat.disallowRepair);
+		Assert.True(combat.disallowCargoDrop);
+		Tell();
+		Assert.False(combat.disallowRepair);
+		Assert.Equal("Mine 600RU \r\nFill a quarter of the hold   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
+
+		Ship.gameResources = 100; Ship.gameCargo = 100f;
+		TestGame.Do("pointer -12 0");
+		TestGame.Do("wait 7");
+		TestGame.Do("release");
+		TestGame.Do("wait 2");
+		Assert.True(combat.resourceDocked);
+		Assert.Equal(100, Ship.gameResources);
+
+		Ship.gameResources = 300; Ship.gameCargo = 500f;
+		WaitFor(() => Telling, 1f);
+		Assert.False(combat.IsPlayerCloaked());
+		Tell();
+		Assert.False(combat.disallowCargoDrop);
+		TestGame.Do("wait 2");
+		Assert.Equal(0, Ship.gameResources);
+		Assert.True(Flag("delivered") && Flag("cargoEmptied"));
+		Assert.Equal("Mine 300RU \r\nRefuel at the mothership   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
+		Assert.True(Ship.FindLevelDataByTag("L2").finishedLevel);
+
+		TestGame.Do("click Mothership/ResourceDock UnDockPlayerShip");
+		TestGame.Do("pointer 12 0");
+		TestGame.Do("wait 9");
+		Assert.True(Flag("refueled"));
+		TestGame.Start(dir);
+		Assert.True(Ship.FindLevelDataByTag("L3").unlocked);
+	}
+
+	[Fact]
+	public void MiningTheRUTheObjectiveAsksEndsTheMissionWithTheDemoEndScreen()
+	{
+		Fly("L2");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		Ship.gameResources = 599; Ship.gameCargo = 500f;
+		WaitFor(() => Telling, 1f);
+		Tell();
+		Assert.StartsWith("Mine 1RU \r\nDeliver the ore to the mothership   <size=-5>\uE132</size>\r\nRefuel at the mothership", Text("infoReadOut"));
+		Ship.gameResources = 600;
+		TestGame.Do("wait 2.9");
+		Assert.StartsWith("Mining Complete\r\n", Text("infoReadOut"));
+		Assert.False(Active("Canvas/DemoEnd"));
+		Assert.True(PauseMenu.pause.isEnabled);
+		TestGame.Do("wait 0.2");
+		Assert.True(Active("Canvas/DemoEnd"));
+		Assert.False(PauseMenu.pause.isEnabled);
 	}
 }
