@@ -16,7 +16,14 @@ public static partial class Scenes
 		c.transform.position = new Vector3(x, 0f, z);
 		return c;
 	}
-	/// <summary>A flag watcher: its flag, the state it waits for, and whether it is off at the start when already there.</summary>
+	static GameObject Point(string name, float x, float z, bool active = true)
+	{
+		var go = B.Obj(name, story, active);
+		go.transform.position = new Vector3(x, 0f, z);
+		return go;
+	}
+	/// <summary>A flag watcher: its flag and the state it waits for; off at the start when the flag is already there
+	/// (a watcher whose work a level load undoes says otherwise).</summary>
 	static T Watch<T>(string name, string flag, bool state, Action<T> init = null, GameObject parent = null, bool active = true) where T : BaseFlagWatcher
 		=> B.Child<T>(parent ?? story, name, w => { w.flag = flag; w.triggerState = state; w.disableIfStateAtStart = true; init?.Invoke(w); }, active);
 	static TriggerFlagStateStartStory StartStory(string name, string flag, bool state, string chapter, Action<TriggerFlagStateStartStory> init = null)
@@ -50,13 +57,14 @@ public static partial class Scenes
 		var tag = Data.LevelFor(scene).leveltag;
 		if (tag == "L1") StoryL1();
 		if (tag == "L2") StoryL2(canvas);
+		if (tag == "L3") StoryL3();
 	}
 
 	/// <summary>Ceres Belt: a derelict station east of the mothership tells its chapter when the ship comes near, moving
 	/// the camera there; the told chapter is a checkpoint; the station's doors open for whatever comes close.</summary>
 	static void StoryL1()
 	{
-		var station = B.Obj("Station", story);
+		var station = Point("Station", 35f, 0f);
 		var doors = new[] { -1f, 1f }.Select(x => At<automaticDoors>(x < 0 ? "DoorNorth" : "DoorSouth", 35f, -2f * x, d => d.openOffset = new Vector3(0f, 0f, -3f * x), station)).ToArray();
 		B.Add<SphereCollider>(At<OpenDoorTrigger>("DoorTrigger", 35f, 0f, t => t.doors = doors, station).gameObject, c => { c.radius = 6f; c.isTrigger = true; });
 		var trigger = At<StoryDistanceTrigger>("StationTrigger", 35f, 0f, t =>
@@ -95,7 +103,38 @@ public static partial class Scenes
 		B.Child<ResourceDeliveredWatcherFlagSetter>(story, "DeliveryWatch", w => { w.flagToSet = "delivered"; w.flagValue = true; w.resourceQuantity = 200; w.disableIfValueSetAtLevelStart = true; });
 		B.Child<CargoEmptyWatcherFlagSetter>(story, "EmptyWatch", w => { w.flagToSet = "cargoEmptied"; w.flagValue = true; w.flagToWatch = "cargoFull"; w.flagToWatchValue = true; w.disableIfValueSetAtLevelStart = true; });
 		var refuel = B.Child<RefueledWatcherFlagSetter>(story, "RefuelWatch", w => { w.flagToSet = "refueled"; w.flagValue = true; w.disableIfValueSetAtLevelStart = true; }, false);
-		Watch<EnableObjectIfFlagSet>("RefuelOrders", "cargoFull", true, w => w.enableObject = refuel.gameObject);
+		Watch<EnableObjectIfFlagSet>("RefuelOrders", "cargoFull", true, w => { w.enableObject = refuel.gameObject; w.disableIfStateAtStart = false; });
 		Watch<UnlockNextLevel>("Unlock", "delivered", true, u => { u.levelTagToUnlock = "L3"; u.markCurrentLevelComplete = true; });
+	}
+
+	/// <summary>Pallas Deep: after the intro, a wreck west of the start lights a beacon when the ship comes near; leaving
+	/// it salvages the wreck, moves the beacon and sets the level's resources; a timer widens the range; full health and
+	/// the level's lootboxes set their flags; a level loaded after the intro skips the timer; the story boss's death
+	/// tells the last chapter.</summary>
+	static void StoryL3()
+	{
+		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
+		StartStory("WreckStory", "nearWreck", true, "wreck");
+		StartStory("BossStory", "bossDead", true, "bossDead");
+		var wreck = Point("Wreck", -30f, -20f);
+		var beacon = Point("Beacon", -30f, -20f, false);
+		var point = Point("BeaconPoint", -30f, 20f);
+		At<DistanceTriggerFlagSetter>("WreckNear", -30f, -20f, d => { d.flag = "nearWreck"; d.setFlagTo = true; d.distance = 10f; d.checkOtherFlag = true; d.otherflag = "intro"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
+		At<DistanceFromTriggerFlagSetter>("WreckFar", -30f, -20f, d => { d.flag = "leftWreck"; d.setFlagTo = true; d.distance = 20f; d.checkOtherFlag = true; d.otherflag = "nearWreck"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
+		Watch<EnableObjectsIfFlagSet>("LightBeacon", "beaconLit", true, w => { w.enableObjects = new[] { beacon }; w.disableIfStateAtStart = false; });
+		Watch<SetFlagWhenGOActivated>("BeaconWatch", "beaconOn", true, w => { w.targetGO = beacon; w.setFlagTo = true; });
+		Watch<MoveObjectToPointOnFlagSet>("MoveBeacon", "leftWreck", true, w => { w.moveThis = beacon.transform; w.toThisPoint = point.transform; w.delay = 1f; w.disableIfStateAtStart = false; });
+		Watch<DisableObjectsIfFlagSet>("Salvage", "leftWreck", true, w => { w.disableObjects = new[] { wreck }; w.disableIfStateAtStart = false; });
+		Watch<SetFlagWhenGODeactivated>("WreckWatch", "wreckGone", true, w => { w.targetGO = wreck; w.setFlagTo = true; w.checkOtherFlag = true; w.otherflag = "intro"; w.otherTriggerState = true; });
+		Watch<SetLevelResourcesOnFlagSet>("SalvageValue", "wreckGone", true, w => w.LevelResourceValue = 250);
+		Watch<SetFlagAfterTimeOnFlagSet>("Timer", "intro", true, w => { w.flagToSetAfterTime = "timerDone"; w.setTimerFlagTo = true; w.time = 5f; });
+		Watch<ExtendRangeOnFlagSet>("WiderRange", "timerDone", true, w => { w.range = 200f; w.disableIfStateAtStart = false; });
+		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "leftWreck"; w.otherTriggerState = true; });
+		Watch<SetFlagOnLootboxLevelCollected>("LootboxWatch", "lootboxesFound", true);
+		B.Child<SetFlagOnStartCheck>(story, "StartCheck", c =>
+		{
+			c.flags = new[] { new SetFlagOnStartCheck.FlagSet { flagToCheck = "intro", stateOfFlag = true } };
+			c.FlagToSet = "timerDone"; c.stateToSetFlagTo = true;
+		});
 	}
 }

@@ -181,4 +181,68 @@ public class StoryTests
 		Assert.True(Active("Canvas/DemoEnd"));
 		Assert.False(PauseMenu.pause.isEnabled);
 	}
+
+	[Fact]
+	public void TheWrecksWatchersLightMoveAndSalvageAsTheShipComesAndGoes()
+	{
+		Fly("L3");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		Assert.False(Active("Beacon"));
+		Assert.False(Flag("timerDone"));
+		Assert.Equal(120f, LevelController.levelcontroller.sceneWidth);
+		TestGame.Do("pointer -30 -28");
+		WaitFor(() => Telling, 8f);
+		Assert.True(Flag("nearWreck"));
+		Tell();
+		Assert.True(Active("Beacon"));
+		TestGame.Do("tick");
+		Assert.True(Flag("beaconOn"));
+		Assert.False(Flag("leftWreck"));
+
+		CombatController.combatcontroller.deductHealth(600, ShipAt);
+		TestGame.Do("pointer 12 0");
+		WaitFor(() => Flag("leftWreck"), 8f);
+		TestGame.Do("tick 2");
+		Assert.False(Active("Wreck"));
+		Assert.True(Flag("wreckGone"));
+		Assert.Equal(250, Ship.FindLevelDataByTag("L3").resourcesCollected);
+		Assert.Equal(-20f, Host.Find("Beacon").transform.position.z);
+		TestGame.Do("wait 2.1");
+		Assert.Equal(20f, Host.Find("Beacon").transform.position.z);
+		Assert.False(Flag("healed"));
+		WaitFor(() => Flag("healed"), 15f);
+		Assert.Equal(Ship.ShipHealth(), Ship.gameHealth);
+
+		WaitFor(() => Flag("timerDone"), 15f);
+		TestGame.Do("tick");
+		Assert.Equal(200f, LevelController.levelcontroller.sceneWidth);
+		Assert.Equal(200f, Host.Find("Boundary").transform.localScale.x);
+
+		LootboxController.instance.AddLootbox("L3");
+		TestGame.Do("tick");
+		Assert.False(Flag("lootboxesFound"));
+		LootboxController.instance.AddLootbox("L3");
+		TestGame.Do("tick");
+		Assert.True(Flag("lootboxesFound"));
+	}
+
+	[Fact]
+	public void ARestartAfterTheIntroDoesNotTellItAgainAndRedoesWhatTheLevelLoadUndid()
+	{
+		Fly("L3");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		TestGame.Do("pointer -30 -28");
+		WaitFor(() => Telling, 8f);
+		Tell();
+		TestGame.Do("click Canvas RestartLevel");
+		TestGame.Do("wait 1");
+		Assert.False(Telling);
+		Assert.False(Active("IntroTrigger"));
+		Assert.True(Active("Beacon"));
+		Assert.True(Flag("timerDone"));
+		Assert.Equal(200f, LevelController.levelcontroller.sceneWidth);
+		Assert.False(Active("Timer"));
+	}
 }
