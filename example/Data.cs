@@ -24,7 +24,7 @@ public static class Data
 		s.levelData = new[]
 		{
 			Level("Sector 1", "L1", "Level1", true, true, 0, "Ceres Belt"),
-			Level("Sector 2", "L2", "Level2", true, false, 5000, "Vesta Reach"),
+			Level("Sector 2", "L2", "Level2", true, false, 1500, "Vesta Reach"),
 			Level("Sector 3", "L3", "Level3", false, false, 20000, "Pallas Deep"),
 		};
 		s.levelData[1].warningMessage = "Heavy resistance";
@@ -45,11 +45,11 @@ public static class Data
 		{
 			Weapon(WeaponType.Laser1, WeaponType.Laser2, "Pulse Laser", 1000, 250),
 			Weapon(WeaponType.Laser2, WeaponType.Laser3, "Pulse Laser II", 3000, 750),
-			Weapon(WeaponType.Laser3, WeaponType.Nothing, "Pulse Laser III", 6000, 1500),
+			Weapon(WeaponType.Laser3, WeaponType.Nothing, "Pulse Laser III", 6000, 1500, turretLevel: 2),
 			Weapon(WeaponType.MassAccel1, WeaponType.MassAccel2, "Mass Accelerator", 1500, 400),
 			Weapon(WeaponType.MassAccel2, WeaponType.Nothing, "Mass Accelerator II", 4000, 1000),
 			Weapon(WeaponType.PlasmaPulse1, WeaponType.Nothing, "Plasma Caster", 2500, 600),
-			Weapon(WeaponType.Railgun1, WeaponType.Nothing, "Railgun", 3500, 900),
+			Weapon(WeaponType.Railgun1, WeaponType.Nothing, "Railgun", 3500, 900, turretLevel: 2),
 			Weapon(WeaponType.Missile1, WeaponType.Nothing, "Missile Rack", 3000, 800),
 			Weapon(WeaponType.IonCannon1, WeaponType.Nothing, "Ion Beam", 4000, 1000),
 			Weapon(WeaponType.MiningLaser1, WeaponType.MiningLaser2, "Mining Laser", 1000, 250),
@@ -67,7 +67,7 @@ public static class Data
 			Upgrade("cargo1", SystemUpgradeType.Cargo, 1, 1200),
 			Upgrade("power1", SystemUpgradeType.Power, 1, 1200),
 			Upgrade("boost1", SystemUpgradeType.Boost, 1, 1500),
-			Upgrade("turret1", SystemUpgradeType.Turret, 1, 2000),
+			Upgrade("turret2", SystemUpgradeType.Turret, 2, 2500),
 			Upgrade("pulse1", SystemUpgradeType.DeathPulse, 1, 2000),
 			Upgrade("repair1", SystemUpgradeType.Repair, 1, 2000),
 		};
@@ -77,6 +77,7 @@ public static class Data
 			.SelectMany(t => Enumerable.Range(1, 3).Select(l => new SubSystemUpgradeHolder
 			{
 				subSystem = t, level = l, cost = 2000 * l, friendlyName = t + " " + l, descriptionText = t + " level " + l, upgradeText = "Upgrade to level " + l,
+				sliderOneValid = true, sliderOneText = "Power", sliderOneValue = 0.3f * l,
 			})).ToArray();
 		s.lootboxBonusValues = Enum.GetValues(typeof(LootboxBonusType)).Cast<LootboxBonusType>().Select(t => new LootboxBonus
 		{
@@ -94,15 +95,16 @@ public static class Data
 	{
 		hardpointtag = tag, location = loc, unlocked = unlocked, unlockedprice = price, unlockpricetext = price.ToString("N0"), friendlyName = tag.ToUpper(), currentWeaponType = w, DronePoint = drone,
 	};
-	static WeaponUpgradeHolder Weapon(WeaponType w, WeaponType next, string name, int cost, int sell, bool drone = false) => new WeaponUpgradeHolder
+	static WeaponUpgradeHolder Weapon(WeaponType w, WeaponType next, string name, int cost, int sell, bool drone = false, int turretLevel = 1) => new WeaponUpgradeHolder
 	{
 		upgradeCanBeUnlocked = true, weapType = w, weaponUpgradesTo = next, DroneWeapon = drone, friendlyName = name, descriptionText = name,
-		cost = cost, unlockCost = cost, guiCostString = cost.ToString("N0"), sellCost = sell, sellCostString = sell.ToString("N0"), weaponLevel = 1,
+		cost = cost, unlockCost = cost, guiCostString = cost.ToString("N0"), sellCost = sell, sellCostString = sell.ToString("N0"), weaponLevel = turretLevel,
 	};
 	static UpgradeItem Pre(SystemUpgradeType t, int level) => new UpgradeItem { upgradeItem = t, level = level };
 	static UpgradeHolder Upgrade(string tag, SystemUpgradeType t, int level, int cost, params UpgradeItem[] pre) => new UpgradeHolder
 	{
 		upgradeTag = tag, upgradeType = t, level = level, unlockCost = cost, prerequisites = pre, description = t + " level " + level, unlocks = "",
+		isSubsystemUpgrade = Enum.IsDefined(typeof(SubSystemType), t.ToString()),
 		sliderOneValid = true, sliderOneName = t.ToString(), sliderOneValue = 0.2f * level, sliderOneUpgradeValue = 0.2f * (level + 1),
 	};
 

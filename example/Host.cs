@@ -117,6 +117,7 @@ public static class Host
 	{
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(string)) return s;
+		if (typeof(Component).IsAssignableFrom(t)) return Find(s)?.GetComponent(t);
 		return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 

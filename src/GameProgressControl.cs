@@ -45,6 +45,6 @@ public class GameProgressControl : MonoBehaviour {
 	}
 
 	public void LoadLevel() {
-		ShipController.control.NewGame(ShipController.control.currentLevel);
+		StartCoroutine(ShipController.control.NewGame(ShipController.control.currentLevel));
 	}
 }

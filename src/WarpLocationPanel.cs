@@ -66,6 +66,11 @@ public class WarpLocationPanel : AnimationDisable
         {
             warningIcon.SetActive(false);
         }
+        else
+        {
+            warningIcon.SetActive(true);
+        }
+        warpCost.text = string.Empty;
 
         if(currentLevel== ShipController.control.currentLevel)
         {
@@ -78,6 +83,7 @@ public class WarpLocationPanel : AnimationDisable
             if (level.unlocked == true && level.purchased == false)
             {
                 warpText.text = defaultWarpPurchaseText;
+                warpCost.text = Assets.Scripts.Helper.StarText.RUText(level.unlockCost);
             }
             else if (level.unlocked == true && level.purchased == true)
             {
