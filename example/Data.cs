@@ -126,7 +126,7 @@ public static class Data
 		var flags = new[]
 		{
 			"intro stationCam",
-			"intro cargoFull delivered cargoEmptied refueled",
+			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled",
 			"intro nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound bossDead levelEnd",
 		};
 		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory

@@ -105,6 +105,17 @@ public static partial class Scenes
 		var refuel = B.Child<RefueledWatcherFlagSetter>(story, "RefuelWatch", w => { w.flagToSet = "refueled"; w.flagValue = true; w.disableIfValueSetAtLevelStart = true; }, false);
 		Watch<EnableObjectIfFlagSet>("RefuelOrders", "cargoFull", true, w => { w.enableObject = refuel.gameObject; w.disableIfStateAtStart = false; });
 		Watch<UnlockNextLevel>("Unlock", "delivered", true, u => { u.levelTagToUnlock = "L3"; u.markCurrentLevelComplete = true; });
+
+		// The scouts come once the ship has mined 300 RU; two of them down tell a chapter that calls the hunters.
+		UnityEngine.Object.FindObjectOfType<ThreatSpawn>().blockSpawn = true;
+		B.Child<ResourceWatcherFlagSetter>(story, "OreWatch", w => { w.flagToSet = "oreFound"; w.flagValue = true; w.resourceQuantity = 300; w.disableIfValueSetAtLevelStart = true; });
+		Watch<EnableThreatSpawnOnFlagSet>("ThreatOn", "oreFound", true, w => w.disableIfStateAtStart = false);
+		Watch<SetFlagWhenEnemiesDead>("ScoutWatch", "scoutsDead", true, w =>
+		{
+			w.setFlagTo = true; w.enemyCount = new[] { new SetFlagWhenEnemiesDead.EnemyDeath { type = EnemyTypes.ScoutShip, quantity = 2 } };
+		});
+		StartStory("ScoutStory", "scoutsDead", true, "scoutsDown");
+		Watch<SetThreatBonusOnFlagSet>("HunterThreat", "huntersCalled", true, w => { w.bonusValue = 200; w.disableIfStateAtStart = false; });
 	}
 
 	/// <summary>Pallas Deep: after the intro, a wreck west of the start lights a beacon when the ship comes near; leaving
