@@ -71,7 +71,8 @@ public static class Host
 		}
 		catch (Exception e) when (!(e is OutOfMemoryException))
 		{
-			return "error: " + (e.InnerException ?? e).Message;
+			var inner = e.InnerException ?? e;
+			return "error: " + inner.Message + " " + (inner.StackTrace ?? "").Split('\n')[0].Trim();
 		}
 	}
 

@@ -122,3 +122,11 @@ public static partial class Scenes
 		return b;
 	}
 }
+
+public static partial class Scenes
+{
+	static partial void LevelHub(string scene, GameObject canvas)
+	{
+		BuildHub(canvas);
+	}
+}
