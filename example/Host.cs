@@ -101,6 +101,7 @@ public static class Host
 		var go = Find(path);
 		if (go == null) return "no object " + path;
 		if (!go.activeInHierarchy) return path + " is inactive";
+		if (go.GetComponent<UnityEngine.UI.Button>() is UnityEngine.UI.Button button && !button.IsInteractable()) return path + " is not interactable";
 		foreach (var c in go.GetComponents<MonoBehaviour>())
 		{
 			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

@@ -752,7 +752,7 @@ public class CombatController : MonoBehaviour
             mothershipStrikeWeapon.Fire(SetStaticShipObject.shipTransformCache.position);
             return true;
         }
-        return true;
+        return false;
     }
 
     public bool ActivateDeployableTurret()

@@ -156,12 +156,21 @@ namespace UnityEngine
 		public ContactPoint[] contacts { get; internal set; }
 	}
 
-	public static class Physics
+	public static partial class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public const int AllLayers = -1;
 		public static bool queriesHitTriggers = true;
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static readonly int[] ignoredLayers = new int[32];
+
+		/// <summary>The layer collision matrix (a project setting): pairs of ignored layers get no trigger or collision messages.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { ignoredLayers[layer1] |= 1 << layer2; ignoredLayers[layer2] |= 1 << layer1; }
+			else { ignoredLayers[layer1] &= ~(1 << layer2); ignoredLayers[layer2] &= ~(1 << layer1); }
+		}
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (ignoredLayers[layer1] & (1 << layer2)) != 0;
 
 		static IEnumerable<Collider> Colliders(int mask, QueryTriggerInteraction q) =>
 			Engine.FindObjects(typeof(Collider)).Cast<Collider>().Where(c => c.Live && ((1 << c.gameObject.layer) & mask) != 0
@@ -247,7 +256,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					var ra = rbs[i]; var rb = rbs[j];
-					if (ra == null && rb == null || ra == rb) continue;
+					if (ra == null && rb == null || ra == rb || GetIgnoreLayerCollision(cols[i].gameObject.layer, cols[j].gameObject.layer)) continue;
 					if (!Overlap(cols[i], cols[j])) continue;
 					now.Add((cols[i], cols[j]));
 				}

@@ -282,7 +282,7 @@ namespace UnityEngine
 	/// for startLifetime seconds of game time. Nothing is simulated; the physics part of the stand-in hooks
 	/// <see cref="OnEmit"/> to raise particle collisions.
 	/// </summary>
-	public class ParticleSystem : Component
+	public partial class ParticleSystem : Component
 	{
 		/// <summary>Raised on every Emit(count) and every Play() (with burstCount); set by the physics stand-in.</summary>
 		public static Action<ParticleSystem, int> OnEmit;
