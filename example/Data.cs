@@ -32,7 +32,7 @@ public static class Data
 		s.Resources = 2000;
 		s.baseHealth = 1000f; s.baseFuel = 10000f; s.baseCargo = 2000f; s.baseSpeed = 1500f; s.baseTurningSpeed = 1000f; s.baseShield = 500f;
 		s.textSpeed = 1;
-		s.asteroidMask = 1 << Scenes.AsteroidLayer;
+		s.asteroidMask = Scenes.Mask("Asteroid");
 		s.hardPoints = new[]
 		{
 			Hardpoint("hp1", HardpointLocation.hp1, true, 0, WeaponType.Laser1),

@@ -7,7 +7,6 @@ public static partial class Scenes
 {
 	static readonly string[] EffectTags = { "MissileLaunch", "IonHit", "TurretBirth", "TurretDeath", "MineDrop", "MineExplosion", "RocketTrail", "StrikeExplosion", "PointDefenseDestroy", "PointDefenseKill" };
 
-	static partial void LevelWeapons(string scene, GameObject ship); // TEMP until issue6 merges
 	static partial void LevelWeapons(string scene, GameObject ship)
 	{
 		var clips = new[] { new AudioClip("fx", 0.5f) };
@@ -15,21 +14,25 @@ public static partial class Scenes
 		level.asteroids = new[] { new LevelAsteroid { asteroidPrefab = asteroidAsset }, new LevelAsteroid { asteroidPrefab = scrapAsset, isScrapRoid = true } };
 		level.resources = LevelOre.Select(r => new LevelResource { resourceType = r.type, spawnQuantity = r.pool, resourceValue = r.value, isScrapResource = r.scrap, isGemResource = r.gem }).ToArray();
 		level.maxAsteroids = 16; level.maxScrapCaches = 3; level.minimumSpawnDistance = 6f; level.maximumSpawnDistance = 40f;
-		level.resourcePerAsteroid = 400; level.resourcePerScrapCache = 250; level.minimumDistanceResourceMultiplier = 1f; level.maximumDistanceResourceMultiplier = 2f;
-		level.levelResourceMultiplier = 1f; level.scrapResourceMultiplier = 1f; level.gemDropChance = 0.1f; level.lootboxSpawnChance = 0.02f;
+		level.minimumDistanceResourceMultiplier = 1f; level.maximumDistanceResourceMultiplier = 2f; level.gemDropChance = 0.1f; level.lootboxSpawnChance = 0.02f;
 
 		B.Add<ProjectilePool>(B.Obj("ProjectilePool"));
 		B.Add<ResourcePool>(B.Obj("ResourcePool"));
-		B.Add<ResourceController>(B.Obj("ResourceController"), r => r.asteroidMask = 1 << AsteroidLayer);
 		B.Add<AsteroidSpawner>(B.Obj("AsteroidSpawner"), a => a.minSpawnDistance = 2.5f);
 		var idle = B.Obj("DroneIdlePositions", ship);
 		B.Add<DroneIdlePositions>(idle, d => d.IdlePositions = new[] { -1.5f, 1.5f, -3f, 3f }.Select((x, i) =>
 		{ var t = B.Obj("idle" + i, idle).transform; t.localPosition = new Vector3(x, 0f, -2f); return t; }).ToArray());
-		if (Object.FindObjectOfType<AstarPath>() == null) B.Add<AstarPath>(B.Obj("AstarPath"));
-		if (Object.FindObjectOfType<EZCameraShake.CameraShaker>() == null) B.Add<EZCameraShake.CameraShaker>(B.Obj("CameraShaker"));
+
+		// The mothership's own turrets, one at each corner.
+		foreach (var (x, z) in new[] { (-4f, -4f), (4f, -4f), (-4f, 4f), (4f, 4f) })
+			B.Child<MothershipTurret>(mothership, "MothershipTurret", t =>
+			{
+				t.transform.localPosition = new Vector3(x, 0f, z);
+				t.isStaticTurret = true; t.weaponType = WeaponType.MotherShipLaser; t.range = 15f; t.coolDown = 0.6f; t.projectileCount = 3; t.turretDamage = 20f; t.ignoreShipCollider = true;
+			});
 
 		// The effects the weapons and sub-systems emit by tag.
-		var fx = Object.FindObjectOfType<EffectsController>()?.gameObject ?? B.Add<EffectsController>(B.Obj("EffectsController")).gameObject;
+		var fx = Object.FindObjectOfType<EffectsController>().gameObject;
 		foreach (var tag in EffectTags)
 		{
 			var go = B.Obj(tag, fx);
@@ -39,26 +42,26 @@ public static partial class Scenes
 
 		// The sub-system weapons: on the ship, except the strike launcher, the point defense drone and the black hole.
 		var cc = Object.FindObjectOfType<CombatController>();
-		cc.deathPulseWeapon = B.Child<DeathPulse>(ship, "DeathPulse", d => { d.startSize = 1f; d.endSize = 8f; d.maxTime = 1f; d.enemyLayer = 1 << EnemyLayer; d.particleEmitAmount = 50; });
+		cc.deathPulseWeapon = B.Child<DeathPulse>(ship, "DeathPulse", d => { d.startSize = 1f; d.endSize = 8f; d.maxTime = 1f; d.enemyLayer = Mask("Enemy"); d.particleEmitAmount = 50; });
 		cc.deployableTurretWeapon = B.Child<DeployableTurretWeapon>(ship, "DeployableTurret");
 		var shotgun = B.Obj("Shotgun", ship);
 		ParticleSystem Blast(int l)
 		{
 			var go = B.Obj("level" + l, shotgun);
-			B.Add<ShotgunWeaponCollider>(go, s => { s.Damage = 40f * l; s.forceToApply = 5f; });
+			B.Add<ShotgunWeaponCollider>(go, s => { s.Damage = 80f * l; s.forceToApply = 5f; });
 			return B.Add<ParticleSystem>(go, p =>
 			{
 				p.loop = false; p.duration = 0.3f; p.startSpeed = 12f; p.startLifetime = 0.5f + 0.1f * l; p.burstCount = 20 * l;
-				p.collision.enabled = true; p.collision.collidesWith = 1 << EnemyLayer; p.shape.angle = 30f; p.shape.radius = 0.5f;
+				p.collision.enabled = true; p.collision.collidesWith = Mask("Enemy"); p.shape.angle = 30f; p.shape.radius = 0.5f;
 			});
 		}
 		cc.shotgunWeapon = B.Add<ShotgunWeapon>(shotgun, s => { s.level1 = Blast(1); s.level2 = Blast(2); s.level3 = Blast(3); });
 		cc.cloakWeapon = B.Child<Cloak>(ship, "Cloak", c => { c.enableClips = c.disableClips = clips; });
 		cc.mineWeapon = B.Child<MineWeapon>(ship, "MineLayer", m => { m.mineLevelOne = mineAssets[0]; m.mineLevelTwo = mineAssets[1]; m.mineLevelThree = mineAssets[2]; m.birthEffectString = "MineDrop"; });
-		var strike = B.Obj("MothershipStrike");
+		var strike = B.Obj("MothershipStrike", mothership);
 		cc.mothershipStrikeWeapon = B.Add<MothershipStrikeWeapon>(strike, m => { m.launcher = strikeLauncherAsset; m.launcherLocation = strike.transform; m.radius = 2f; m.fireRadius = 3f; });
 		var defense = B.Obj("PointDefense", null, false);
-		cc.pointDefenseWeapon = B.Add<PointDefenseWeapon>(defense, p => { p.enemyProjectileMask = 1 << EnemyProjectileLayer; p.spherePos = defense.transform; p.destroyEffect = "PointDefenseDestroy"; p.projectileKillEffect = "PointDefenseKill"; });
+		cc.pointDefenseWeapon = B.Add<PointDefenseWeapon>(defense, p => { p.enemyProjectileMask = Mask("EnemyProjectile"); p.spherePos = defense.transform; p.destroyEffect = "PointDefenseDestroy"; p.projectileKillEffect = "PointDefenseKill"; });
 		var hole = B.Obj("BlackHole", null, false);
 		B.Add<SphereCollider>(hole, c => { c.radius = 10f; c.isTrigger = true; });
 		var fall = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.2f));
@@ -66,7 +69,7 @@ public static partial class Scenes
 		cc.blackHoleGeneratorWeapon = B.Child<BlackholeLauncher>(ship, "BlackHoleLauncher", l => l.blackholeweapon = blackhole);
 
 		// The sub-system buttons: one panel of four slots for each layout; the loader shows the chosen one.
-		var panels = B.Obj("Subsystems", Object.FindObjectOfType<GuiController>()?.gameObject);
+		var panels = B.Obj("Subsystems", canvas);
 		B.Add<SubsystemLoader>(panels, s => s.layouts = ((SubsystemLayout[])System.Enum.GetValues(typeof(SubsystemLayout))).Select(layout =>
 		{
 			var panel = B.Obj(layout.ToString(), panels);

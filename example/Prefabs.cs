@@ -7,12 +7,11 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	public const int EnemyLayer = 8, AsteroidLayer = 9, ResourceLayer = 10, EnemyProjectileLayer = 11, MineLayer = 12;
 	/// <summary>The level's resources: type, value, cargo space, pool size, and whether it is scrap or a gem.</summary>
 	public static readonly (ResourceType type, int value, float space, int pool, bool scrap, bool gem)[] LevelOre =
 	{
-		(ResourceType.iron, 40, 4f, 30, false, false), (ResourceType.copper, 100, 8f, 20, false, false),
-		(ResourceType.gold, 250, 15f, 10, false, false), (ResourceType.ruby, 500, 5f, 5, false, true), (ResourceType.scrap, 60, 6f, 20, true, false),
+		(ResourceType.iron, 10, 4f, 30, false, false), (ResourceType.copper, 25, 8f, 20, false, false),
+		(ResourceType.gold, 60, 15f, 10, false, false), (ResourceType.ruby, 150, 5f, 5, false, true), (ResourceType.scrap, 15, 6f, 20, true, false),
 	};
 	static GameObject asteroidAsset, scrapAsset, droneAsset, strikeLauncherAsset;
 	static GameObject[] mineAssets;
@@ -21,9 +20,8 @@ public static partial class Scenes
 
 	static partial void RegisterMore()
 	{
-		LayerMask.names[EnemyLayer] = "Enemy"; LayerMask.names[AsteroidLayer] = "Asteroid"; LayerMask.names[ResourceLayer] = "Resource";
-		LayerMask.names[EnemyProjectileLayer] = "EnemyProjectile"; LayerMask.names[MineLayer] = "Mine";
-		for (int i = 0; i < 32; i++) Physics.IgnoreLayerCollision(MineLayer, i, i != EnemyLayer);
+		// The layer collision matrix: mines go off on enemies alone.
+		for (int i = 0; i < 32; i++) Physics.IgnoreLayerCollision(Layer("Mine"), i, i != Layer("Enemy"));
 
 		var clips = new[] { new AudioClip("shot", 0.3f) };
 		T Turret<T>(string path, WeaponType w, BasicWeaponType b, float range, float cool, float fuel, int count, Action<T, GameObject> init) where T : BaseWeapon =>
@@ -39,21 +37,21 @@ public static partial class Scenes
 			}).GetComponent<T>();
 		Transform Barrel(GameObject go) { var t = B.Obj("barrel", go).transform; t.localPosition = new Vector3(0f, 0f, 0.5f); return t; }
 
-		foreach (var (w, range, cool) in new[] { (WeaponType.Laser1, 8f, 0.8f), (WeaponType.Laser2, 9f, 0.6f), (WeaponType.Laser3, 10f, 0.5f) })
+		foreach (var (w, range, cool) in new[] { (WeaponType.Laser1, 14f, 0.8f), (WeaponType.Laser2, 15f, 0.6f), (WeaponType.Laser3, 16f, 0.5f) })
 			Turret<LaserTurret>("Weapon/" + w, w, BasicWeaponType.PulseLaser, range, cool, 5f, 3, (t, go) =>
 			{ t.projectileToFire = w; t.laserSoundClips = clips; t.firingPositions = t.muzzleEffectPositions = new[] { Barrel(go) }; t.FireAnimationName = "Fire"; });
-		foreach (var (w, b, p, range, cool) in new[] { (WeaponType.MassAccel1, BasicWeaponType.MassAcc, WeaponType.MassAccel1, 9f, 1f),
-			(WeaponType.MassAccel2, BasicWeaponType.MassAcc, WeaponType.MassAccel2, 10f, 0.8f), (WeaponType.Railgun1, BasicWeaponType.Railgun, WeaponType.Railgun1, 12f, 2.5f) })
+		foreach (var (w, b, p, range, cool) in new[] { (WeaponType.MassAccel1, BasicWeaponType.MassAcc, WeaponType.MassAccel1, 15f, 1f),
+			(WeaponType.MassAccel2, BasicWeaponType.MassAcc, WeaponType.MassAccel2, 16f, 0.8f), (WeaponType.Railgun1, BasicWeaponType.Railgun, WeaponType.Railgun1, 18f, 2.5f) })
 			Turret<MassTurret>("Weapon/" + w, w, b, range, cool, 10f, 3, (t, go) =>
 			{ t.projectileToFire = p; t.massFireSoundClips = clips; t.firingPositions = t.muzzleEffectPositions = new[] { Barrel(go) }; t.FireAnimationName = "Fire"; });
-		Turret<PlasmaTurret>("Weapon/PlasmaPulse1", WeaponType.PlasmaPulse1, BasicWeaponType.Plasma, 9f, 1.5f, 15f, 3, (t, go) =>
+		Turret<PlasmaTurret>("Weapon/PlasmaPulse1", WeaponType.PlasmaPulse1, BasicWeaponType.Plasma, 14f, 1.5f, 15f, 3, (t, go) =>
 		{ t.projectileType = WeaponType.PlasmaPulse1; t.laserSoundClips = clips; t.firePosition = Barrel(go); t.fireAnimationString = "Fire"; });
-		Turret<MissileTurret>("Weapon/Missile1", WeaponType.Missile1, BasicWeaponType.Missile, 12f, 2f, 20f, 3, (t, go) =>
+		Turret<MissileTurret>("Weapon/Missile1", WeaponType.Missile1, BasicWeaponType.Missile, 18f, 2f, 20f, 3, (t, go) =>
 		{ t.projectileType = WeaponType.Missile1; t.missileSoundClips = clips; t.fireposition = Barrel(go); t.missileEffectTag = "MissileLaunch"; t.missileEffectEmit = 5; t.fireAnimationString = "Fire"; });
-		Turret<IonTurret>("Weapon/IonCannon1", WeaponType.IonCannon1, BasicWeaponType.IonBeam, 10f, 4f, 30f, 0, (t, go) =>
+		Turret<IonTurret>("Weapon/IonCannon1", WeaponType.IonCannon1, BasicWeaponType.IonBeam, 14f, 4f, 30f, 0, (t, go) =>
 		{
 			t.firePosition = t.ionLine = Barrel(go); t.ionGlowTag = t.ionSparkTag = t.ionDustTag = "IonHit"; t.ionGlowEmit = t.ionSparkEmit = t.ionDustEmit = 1;
-			t.startLength = 0f; t.endLength = 10f; t.fullLengthTime = 0.3f; t.rotationSpeed = 4f; t.maxAnglePerSecond = 90f;
+			t.startLength = 0f; t.endLength = 14f; t.fullLengthTime = 0.3f; t.rotationSpeed = 4f; t.maxAnglePerSecond = 90f;
 			t.FireTime = 1.5f; t.damagePerSecond = 120f; t.hitRadius = 0.5f; t.fireAnimationString = "Fire";
 		});
 		foreach (var (w, dmg) in new[] { (WeaponType.MiningLaser1, 20f), (WeaponType.MiningLaser2, 35f) })
@@ -65,13 +63,13 @@ public static partial class Scenes
 		droneAsset = Engine.Prefab(null, () =>
 		{
 			var root = B.Obj("MiningDrone");
-			B.Add<Rigidbody>(root, r => { r.useGravity = false; r.drag = 4f; });
-			B.Add<DroneMovement>(root, m => { m.speed = 3f; m.turningSpeed = 4f; m.slowdownDistance = 1f; m.endReachedDistance = 1f; });
+			B.Add<Rigidbody>(root, r => { r.useGravity = false; r.drag = 2f; });
+			B.Add<DroneMovement>(root, m => { m.speed = 5f; m.turningSpeed = 4f; m.slowdownDistance = 1f; m.endReachedDistance = 1f; });
 			var body = B.Obj("Drone", root);
 			B.Add<MiningDrone>(body, d =>
 			{
 				d.Energy = 1000f; d.Range = 4f; d.detectionRange = 8f; d.shipMaximumOperationDistance = 12f; d.shipReturnDistanceReactivation = 6f;
-				d.shipMaxSearchRange = 12f; d.activationAngle = 10f; d.roidLayer = 1 << AsteroidLayer; d.fireAnimationString = "Fire"; d.audioTime = 0.5f;
+				d.shipMaxSearchRange = 12f; d.activationAngle = 10f; d.roidLayer = Mask("Asteroid"); d.fireAnimationString = "Fire"; d.audioTime = 0.5f;
 				d.pivotPoint = d.firingPoint = B.Obj("pivot", body).transform;
 			});
 			return root;
@@ -90,14 +88,14 @@ public static partial class Scenes
 				return go;
 			});
 		foreach (var (w, dmg) in new[] { (WeaponType.Laser1, 20f), (WeaponType.Laser2, 30f), (WeaponType.Laser3, 45f), (WeaponType.MotherShipLaser, 60f) })
-			Shot<LaserBolt>(w, dmg, 25f, 0.6f, (p, go) => p.particleHitPoint = go.transform);
+			Shot<LaserBolt>(w, dmg, 25f, 0.8f, (p, go) => p.particleHitPoint = go.transform);
 		foreach (var (w, dmg) in new[] { (WeaponType.MassAccel1, 40f), (WeaponType.MassAccel2, 60f) })
-			Shot<MassBullet>(w, dmg, 20f, 0.7f, (p, go) => p.particleHitPoint = go.transform);
-		Shot<PlasmaBolt>(WeaponType.PlasmaPulse1, 80f, 12f, 1.2f, (p, go) => { p.particleHitPoint = go.transform; p.TurretHoldTime = 0.2f; });
+			Shot<MassBullet>(w, dmg, 20f, 0.9f, (p, go) => p.particleHitPoint = go.transform);
+		Shot<PlasmaBolt>(WeaponType.PlasmaPulse1, 80f, 12f, 1.5f, (p, go) => { p.particleHitPoint = go.transform; p.TurretHoldTime = 0.2f; });
 		Shot<RailSlug>(WeaponType.Railgun1, 120f, 0f, 0.3f, (p, go) =>
 		{
 			p.particleHitPoint = go.transform; p.startingScale = Vector3.one; p.maximumTargets = 3; p.fadeTime = 0.3f;
-			B.Add<BoxCollider>(go, c => { c.isTrigger = true; c.center = new Vector3(0f, 0f, 6f); c.size = new Vector3(0.3f, 0.3f, 12f); });
+			B.Add<BoxCollider>(go, c => { c.isTrigger = true; c.center = new Vector3(0f, 0f, 9f); c.size = new Vector3(0.3f, 0.3f, 18f); });
 		});
 		Shot<RocketProjectile>(WeaponType.Missile1, 60f, 0f, 4f, (p, go) =>
 		{
@@ -109,7 +107,7 @@ public static partial class Scenes
 		GameObject Pickup<T>(string name, ResourceType type, int value, float space, Action<T> init = null) where T : Resource =>
 			Engine.Prefab("Resource/" + name, () =>
 			{
-				var go = B.Obj(name); go.layer = ResourceLayer;
+				var go = B.Obj(name); go.layer = Layer("Resource");
 				B.Add<SphereCollider>(go, c => c.radius = 0.4f);
 				var rb = B.Add<Rigidbody>(go, r => { r.useGravity = false; r.drag = 2f; });
 				B.Add<T>(go, r =>
@@ -125,7 +123,7 @@ public static partial class Scenes
 		// Asteroids and scrap caches that the level's spawner places.
 		GameObject Roid(bool scrap) => Engine.Prefab(null, () =>
 		{
-			var go = B.Obj(scrap ? "ScrapCache" : "Asteroid"); go.layer = AsteroidLayer;
+			var go = B.Obj(scrap ? "ScrapCache" : "Asteroid"); go.layer = Layer("Asteroid");
 			B.Add<SphereCollider>(go, c => c.radius = 1f);
 			B.Add<Rigidbody>(go, r => { r.isKinematic = true; r.useGravity = false; });
 			B.Add<FracturedObject>(go);
@@ -168,7 +166,7 @@ public static partial class Scenes
 				B.Add<LaserTurret>(gun, t =>
 				{
 					t.isStaticTurret = true; t.weaponType = t.projectileToFire = WeaponType.Laser1; t.basicWeaponType = BasicWeaponType.DeployablePulseLaser;
-					t.range = 8f + l; t.coolDown = 0.7f; t.projectileCount = 3; t.turretDamage = 10f; t.laserSoundClips = clips; t.FireAnimationName = "Fire";
+					t.range = 12f + l; t.coolDown = 0.7f; t.projectileCount = 3; t.turretDamage = 10f; t.laserSoundClips = clips; t.FireAnimationName = "Fire";
 					t.firingPositions = t.muzzleEffectPositions = new[] { Barrel(gun) };
 				});
 				B.Add<DeployableTurret>(go, d => { d.deployedWeapon = gun.GetComponent<LaserTurret>(); d.level = l; d.birthEffectString = "TurretBirth"; d.deathEffectString = "TurretDeath"; });
@@ -183,9 +181,9 @@ public static partial class Scenes
 			int l = level;
 			mineAssets[l - 1] = Engine.Prefab(null, () =>
 			{
-				var go = B.Obj("Mine" + l); go.layer = MineLayer;
+				var go = B.Obj("Mine" + l); go.layer = Layer("Mine");
 				B.Add<SphereCollider>(go, c => { c.radius = 0.6f; c.isTrigger = true; });
-				B.Add<DeployableMine>(go, m => { m.damage = 150f * l; m.effectRange = 3f; m.hitEffect = 1 << EnemyLayer; m.soundDelay = 0.1f; m.audioClips = clips; m.deathEffectString = "MineExplosion"; });
+				B.Add<DeployableMine>(go, m => { m.damage = 150f * l; m.effectRange = 3f; m.hitEffect = Mask("Enemy"); m.soundDelay = 0.1f; m.audioClips = clips; m.deathEffectString = "MineExplosion"; });
 				return go;
 			});
 		}
@@ -195,7 +193,7 @@ public static partial class Scenes
 			B.Add<MothershipStrikeLauncherHandler>(go, h =>
 			{
 				h.missileUpTimer = 0.5f; h.missileUpTarget = new Vector3(0f, 20f, 0f); h.dotTimer = 0.5f; h.missileDownStart = new Vector3(0f, 20f, 0f); h.missileDownTimer = 0.3f;
-				h.missileSplashRange = 3f; h.enemyMask = 1 << EnemyLayer; h.rocketTrailEffectString = "RocketTrail"; h.explosionEffectString = "StrikeExplosion";
+				h.missileSplashRange = 3f; h.enemyMask = Mask("Enemy"); h.rocketTrailEffectString = "RocketTrail"; h.explosionEffectString = "StrikeExplosion";
 				h.missileUpEffectPosition = (h.missileUp = B.Obj("missileUp", go, false)).transform;
 				h.missileDownEffectPosition = (h.missileDown = B.Obj("missileDown", go, false)).transform;
 			});
@@ -208,7 +206,7 @@ public static partial class Scenes
 	/// <summary>The fields a mining beam holds: its beam, sound, damage cap and the fuel it burns for its damage.</summary>
 	static void MiningBeam(MiningLaser t, GameObject go, float damage, Transform tip)
 	{
-		t.turretDamage = damage; t.maxDamage = 100f; t.roidLayer = 1 << AsteroidLayer; t.firingPoint = tip; t.fireAnimationString = "Fire"; t.audioTime = 0.5f;
+		t.turretDamage = damage; t.maxDamage = 100f; t.roidLayer = Mask("Asteroid"); t.firingPoint = tip; t.fireAnimationString = "Fire"; t.audioTime = 0.5f;
 		t.fuelCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(100f, 50f));
 		t.startWidth = 0.2f; t.endWidth = 0.05f;
 	}

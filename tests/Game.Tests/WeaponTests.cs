@@ -1,0 +1,214 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WeaponTests
+{
+	static ShipController Ship => ShipController.control;
+	static Vector3 ShipAt => Host.Find("Ship").transform.position;
+	static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
+
+	/// <summary>Enters Level1 fitted as asked, with the waves held back and the asteroid field moved off the ship's side.</summary>
+	static void Fly(System.Action fit = null)
+	{
+		TestGame.Start();
+		Random.InitState(7);
+		Ship.hardPoints[0].currentWeaponType = WeaponType.Nothing;
+		fit?.Invoke();
+		TestGame.Do("click Canvas StartGame");
+		for (int i = 0; i < 200 && All<Asteroid>().Length == 0; i++) TestGame.Do("tick");
+		Assert.Equal("Level1", Engine.activeScene);
+		ThreatSpawn.spawncontrol.blockSpawn = true;
+		foreach (var a in All<Asteroid>()) a.transform.position += new Vector3(300f, 0f, 0f);
+		TestGame.Do("wait 1");
+	}
+
+	/// <summary>Fits a sub-system at each location, at level 1 unless a level is given.</summary>
+	static void Fit(params SubSystemType[] types)
+	{
+		for (int i = 0; i < types.Length; i++) Ship.subSystemData[i].subSystemType = types[i];
+		Ship.deathPulseLevel = Ship.shotGunLevel = Ship.mineLevel = Ship.BlackHoleGeneratorLevel = Ship.deployableTurretLevel = 1;
+		Ship.MothershipStrikeLevel = Ship.PointDefenseLevel = Ship.cloakLevel = Ship.RepairLevel = Ship.BatteryLevel = 1;
+	}
+
+	static Asteroid Roid(float x, float z, float health)
+	{
+		var roid = All<Asteroid>().First(a => !a.isScrapRoid);
+		roid.transform.position = new Vector3(x, 0f, z);
+		roid.health = roid.startHealth = health;
+		return roid;
+	}
+
+	/// <summary>An enemy from the level's pool, spawned as a wave spawns it.</summary>
+	static BaseEnemy Enemy(float x, float z, EnemyTypes type = EnemyTypes.ScoutShip)
+	{
+		var e = EnemyPoolController.poolControl.inactiveEnemy(type);
+		e.Spawn(new Vector3(x, 0f, z));
+		return e;
+	}
+
+	[Theory]
+	[InlineData(WeaponType.Laser1)]
+	[InlineData(WeaponType.MassAccel1)]
+	[InlineData(WeaponType.PlasmaPulse1)]
+	[InlineData(WeaponType.Railgun1)]
+	[InlineData(WeaponType.Missile1)]
+	[InlineData(WeaponType.IonCannon1)]
+	public void EachTurretKindKillsAnEnemyInRangeAndItsShotsGoBackToThePool(WeaponType weapon)
+	{
+		Fly(() => Ship.hardPoints[0].currentWeaponType = weapon);
+		var e = Enemy(0f, -42f);
+		TestGame.Do("wait 6");
+		Assert.True(e.IsDead());
+		Assert.Equal(1, Ship.enemiesKilled);
+		TestGame.Do("wait 2");
+		Assert.Empty(All<BaseProjectile>());
+		if (weapon != WeaponType.IonCannon1) Assert.NotNull(ProjectilePool.pool.GetProjectile(weapon));
+	}
+
+	[Fact]
+	public void TurretsHoldFireBehindAnAsteroidWhileCloakedAndWithoutFuel()
+	{
+		Fly(() => Ship.hardPoints[0].currentWeaponType = WeaponType.Laser1);
+		var roid = Roid(0f, -36f, 1000f);
+		roid.transform.localScale = Vector3.one * 4f;
+		var e = Enemy(0f, -42f);
+		TestGame.Do("wait 3");
+		Assert.Equal(e.startHealth, e.health);
+
+		roid.transform.position += new Vector3(300f, 0f, 0f);
+		CombatController.combatcontroller.SetCloakedStatus(true);
+		TestGame.Do("wait 3");
+		Assert.Equal(e.startHealth, e.health);
+
+		CombatController.combatcontroller.SetCloakedStatus(false);
+		Ship.gameFuel = 1f;
+		TestGame.Do("wait 3");
+		Assert.Equal(e.startHealth, e.health);
+
+		Ship.gameFuel = 5000f;
+		TestGame.Do("wait 3");
+		Assert.True(e.IsDead());
+	}
+
+	[Fact]
+	public void TheMothershipsTurretsDefendIt()
+	{
+		Fly();
+		var e = Enemy(0f, 10f);
+		TestGame.Do("wait 3");
+		Assert.True(e.IsDead());
+		Assert.Equal(1, Ship.enemiesKilled);
+	}
+
+	[Fact]
+	public void HoldingThePointerOnAnAsteroidMinesItAndTheBeamsPullTheOreIntoCargo()
+	{
+		Fly();
+		var roid = Roid(0f, -24f, 40f);
+		var laser = All<MiningLaser>().Single();
+		TestGame.Do("pointer 0 -24");
+		TestGame.Do("wait 0.5");
+		Assert.True(laser.IsActivelyFiring);
+		Assert.InRange(roid.health, 25f, 35f);
+		TestGame.Do("wait 2");
+		Assert.False(roid.GetComponent<Collider>().enabled);
+		var ore = All<Resource>();
+		Assert.NotEmpty(ore);
+		TestGame.Do("release");
+		TestGame.Do("wait 1");
+		Assert.False(laser.IsActivelyFiring);
+		Assert.Equal(0f, Ship.gameCargo);
+		foreach (var r in ore)
+		{
+			TestGame.Do("pointer " + r.transform.position.x + " " + r.transform.position.z);
+			TestGame.Do("tick");
+			TestGame.Do("release");
+		}
+		TestGame.Do("wait 5");
+		Assert.Empty(All<Resource>());
+		Assert.Equal(ore.Sum(r => r.spaceRequired), Ship.gameCargo);
+		Assert.Equal(ore.Sum(r => r.Value), Ship.gameResources);
+	}
+
+	[Fact]
+	public void AFullHoldTakesNoMoreOre()
+	{
+		Fly();
+		Ship.gameCargo = Ship.ShipCargo() - 1f;
+		Roid(0f, -24f, 1f);
+		TestGame.Do("pointer 0 -24");
+		TestGame.Do("wait 1");
+		TestGame.Do("release");
+		var ore = All<Resource>().Length;
+		TestGame.Do("wait 12");
+		Assert.Equal(Ship.ShipCargo(), Ship.gameCargo);
+		Assert.Equal(ore - 1, All<Resource>().Length);
+		Assert.True(Host.Find("Canvas/HUD/cargoFull").activeSelf);
+	}
+
+	[Fact]
+	public void ADroneMinesTheNearestAsteroidAndStaysWithinReachOfTheShip()
+	{
+		Fly(() => Ship.hardPoints[5].currentWeaponType = WeaponType.MiningDrone1);
+		var drone = All<MiningDrone>().Single();
+		var near = Roid(-4f, -25f, 1000f);
+		var far = All<Asteroid>().First(a => a != near && !a.isScrapRoid);
+		far.transform.position = new Vector3(4f, 0f, -19f);
+		TestGame.Do("wait 4");
+		Assert.Same(near, drone.attacking);
+		Assert.True(near.health < 1000f);
+		Assert.Equal(far.startHealth, far.health);
+
+		far.transform.position += new Vector3(300f, 0f, 0f);
+		TestGame.Do("pointer 40 -30");
+		TestGame.Do("wait 6");
+		TestGame.Do("release");
+		TestGame.Do("wait 8");
+		var mined = near.health;
+		TestGame.Do("wait 1");
+		Assert.Equal(mined, near.health);
+		Assert.Null(drone.attacking);
+		Assert.InRange(Vector3.Distance(drone.transform.position, ShipAt), 0f, 4f);
+	}
+
+	static string Press(string button, string method = "Activate") => TestGame.Do("click " + button + "(Clone) " + method);
+
+	[Fact]
+	public void DeathPulseShotgunMineAndBlackHoleEachSpendTheirChargeAndFuelAndHurtEnemies()
+	{
+		Fly(() => Fit(SubSystemType.DeathPulse, SubSystemType.Shotgun, SubSystemType.Mine, SubSystemType.BlackHoleGenerator));
+		var fuel = Ship.gameFuel;
+		var e = Enemy(3f, -27f);
+		TestGame.Do("tick");
+		Assert.StartsWith("clicked", Press("DeathPulse", "ActivateDeathPulse"));
+		Assert.InRange(fuel - Ship.gameFuel, 1000f, 1010f);
+		TestGame.Do("tick");
+		Assert.EndsWith("not interactable", Press("DeathPulse", "ActivateDeathPulse"));
+		TestGame.Do("wait 1");
+		Assert.True(e.IsDead());
+
+		e = Enemy(0f, -25f);
+		TestGame.Do("tick");
+		Press("Shotgun");
+		Assert.True(e.health <= 0f);
+
+		Press("Mine");
+		TestGame.Do("wait 1");
+		var mine = Host.Find("Mine1(Clone)");
+		Assert.NotNull(mine);
+		e = Enemy(ShipAt.x, ShipAt.z);
+		TestGame.Do("wait 1.5");
+		Assert.True(mine == null);
+		Assert.True(e.IsDead());
+
+		Assert.Equal(3, Ship.enemiesKilled);
+		e = Enemy(0f, -23f);
+		Press("BlackHoleGenerator");
+		TestGame.Do("wait 1");
+		Assert.InRange(Vector3.Distance(e.transform.position, ShipAt), 0f, 4f);
+		TestGame.Do("wait 1");
+		Assert.True(e.IsDead());
+		Assert.Equal(4, Ship.enemiesKilled);
+	}
+}
