@@ -211,4 +211,80 @@ public class WeaponTests
 		Assert.True(e.IsDead());
 		Assert.Equal(4, Ship.enemiesKilled);
 	}
+
+	[Fact]
+	public void ADeployedTurretFightsForItsTime()
+	{
+		Fly(() => Fit(SubSystemType.DeployableTurret));
+		Press("DeployableTurret");
+		TestGame.Do("tick");
+		Assert.NotNull(Host.Find("Deployable1(Clone)"));
+		var e = Enemy(0f, -42f);
+		TestGame.Do("wait 4");
+		Assert.True(e.IsDead());
+		TestGame.Do("wait 37");
+		Assert.Null(Host.Find("Deployable1(Clone)"));
+	}
+
+	[Fact]
+	public void CloakAndPointDefenseKeepAnEnemysShotsOffTheShipAndTheStrikeHitsAroundIt()
+	{
+		Fly(() => Fit(SubSystemType.Cloak, SubSystemType.PointDefense, SubSystemType.MothershipStrike));
+		Enemy(0f, -42f);
+		TestGame.Do("wait 5");
+		Assert.True(Ship.gameShield < Ship.ShipShield());
+
+		Press("Cloak");
+		Assert.False(CombatController.combatcontroller.CanEnemyFire());
+		TestGame.Do("wait 1");
+		Ship.gameShield = Ship.ShipShield();
+		TestGame.Do("wait 3.5");
+		Assert.Equal(Ship.ShipShield(), Ship.gameShield);
+		TestGame.Do("wait 1");
+		Assert.True(CombatController.combatcontroller.CanEnemyFire());
+
+		Press("PointDefense");
+		TestGame.Do("wait 1");
+		Ship.gameShield = Ship.ShipShield();
+		TestGame.Do("wait 5");
+		Assert.Equal(Ship.ShipShield(), Ship.gameShield);
+		Assert.True(Host.Find("EffectsController/PointDefenseKill").GetComponent<ParticleSystem>().emittedTotal > 1);
+
+		var fuel = Ship.gameFuel;
+		var near = Enemy(ShipAt.x + 1f, ShipAt.z + 1f);
+		Press("MothershipStrike", "ActivateStrike");
+		Assert.InRange(fuel - Ship.gameFuel, 400f, 401f);
+		TestGame.Do("wait 4");
+		Assert.True(near.IsDead());
+	}
+
+	[Fact]
+	public void RepairAndBatteryRestoreAndAPressWithoutTheSubSystemChargeOrFuelIsRefused()
+	{
+		Fly(() => { Fit(SubSystemType.Repair, SubSystemType.Battery, SubSystemType.MothershipStrike, SubSystemType.Cloak); Ship.cloakLevel = 0; });
+		Assert.Equal("no object Cloak(Clone)", Press("Cloak"));
+
+		Ship.gameFuel = 300f;
+		TestGame.Do("tick");
+		Press("MothershipStrike", "ActivateStrike");
+		TestGame.Do("wait 0.5");
+		Assert.Empty(All<MothershipStrikeLauncherHandler>());
+		Ship.gameFuel = 5000f;
+		Assert.StartsWith("clicked", Press("MothershipStrike", "ActivateStrike"));
+		Assert.InRange(5000f - Ship.gameFuel, 400f, 401f);
+		TestGame.Do("tick");
+		Assert.EndsWith("not interactable", Press("MothershipStrike", "ActivateStrike"));
+
+		Ship.gameFuel = 0f;
+		Ship.gameHealth = 500f;
+		TestGame.Do("tick");
+		Assert.EndsWith("not interactable", Press("Repair"));
+		Ship.gameFuel = 2000f;
+		TestGame.Do("tick");
+		Press("Repair");
+		Assert.InRange(Ship.gameHealth, 650f, 652f);
+		var fuel = Ship.gameFuel;
+		Press("Battery");
+		Assert.Equal(fuel - 1f + 0.2f * Ship.ShipFuel(), Ship.gameFuel, 0.01f);
+	}
 }
