@@ -1,4 +1,4 @@
-// The prefabs the game loads with Resources.Load (Weapon/, Projectile/, Resource/, Subsystem/, Subsystem/DeployableTurret/)
+// The prefabs the game loads with Resources.Load (Weapon/, Projectile/, Resource/<ore>, Subsystem/, Subsystem/DeployableTurret/)
 // and the ones scene objects point at (asteroids, mines, the strike launcher, the mining drone), built with the game's
 // own components and their fields as the prefab assets hold them. Also the project's layers and layer collision matrix.
 using System;
@@ -103,22 +103,20 @@ public static partial class Scenes
 			p.startUpTime = 0.15f; p.engineTime = 0.25f; p.forwardForce = 40f; p.ejectionForce = 4f; p.RotationTorque = 0.5f;
 		});
 
-		// Resources and the lootbox: a pickup with a rigidbody the tractor beam pulls, clickable on the resource layer.
-		GameObject Pickup<T>(string name, ResourceType type, int value, float space, Action<T> init = null) where T : Resource =>
-			Engine.Prefab("Resource/" + name, () =>
+		// Resources: a pickup with a rigidbody the tractor beam pulls, clickable on the resource layer.
+		foreach (var ore in LevelOre)
+			Engine.Prefab("Resource/" + ore.type, () =>
 			{
-				var go = B.Obj(name); go.layer = Layer("Resource");
+				var go = B.Obj(ore.type.ToString()); go.layer = Layer("Resource");
 				B.Add<SphereCollider>(go, c => c.radius = 0.4f);
 				var rb = B.Add<Rigidbody>(go, r => { r.useGravity = false; r.drag = 2f; });
-				B.Add<T>(go, r =>
+				B.Add<Resource>(go, r =>
 				{
-					r.typeOfResource = type; r.Value = value; r.spaceRequired = space; r.rb = rb; r.despawnTime = 0.5f;
-					r.collectingAnimation = collectAnimation.Shrink; r.animationEndScale = Vector3.zero; r.isGemResource = type == ResourceType.ruby; init?.Invoke(r);
+					r.typeOfResource = ore.type; r.Value = ore.value; r.spaceRequired = ore.space; r.rb = rb; r.despawnTime = 0.5f;
+					r.collectingAnimation = collectAnimation.Shrink; r.animationEndScale = Vector3.zero; r.isGemResource = ore.gem;
 				});
 				return go;
 			});
-		foreach (var r in LevelOre) Pickup<Resource>(r.type.ToString(), r.type, r.value, r.space);
-		Pickup<LootboxPickup>("Lootbox", ResourceType.lootbox, 0, 0f, l => l.isLevelLootbox = false);
 
 		// Asteroids and scrap caches that the level's spawner places.
 		GameObject Roid(bool scrap) => Engine.Prefab(null, () =>
