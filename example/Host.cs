@@ -71,7 +71,8 @@ public static class Host
 		}
 		catch (Exception e) when (!(e is OutOfMemoryException))
 		{
-			return "error: " + (e.InnerException ?? e).Message;
+			var inner = e.InnerException ?? e;
+			return "error: " + inner.Message + " " + (inner.StackTrace ?? "").Split('\n')[0].Trim();
 		}
 	}
 
@@ -118,6 +119,7 @@ public static class Host
 	{
 		if (t.IsEnum) return Enum.Parse(t, s, true);
 		if (t == typeof(string)) return s;
+		if (typeof(Component).IsAssignableFrom(t)) return Find(s)?.GetComponent(t);
 		return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}
 
