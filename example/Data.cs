@@ -71,6 +71,10 @@ public static class Data
 			Upgrade("turret2", SystemUpgradeType.Turret, 2, 2500),
 			Upgrade("pulse1", SystemUpgradeType.DeathPulse, 1, 2000),
 			Upgrade("repair1", SystemUpgradeType.Repair, 1, 2000),
+			Upgrade("shotgun1", SystemUpgradeType.Shotgun, 1, 2000), Upgrade("mines1", SystemUpgradeType.Mines, 1, 2000),
+			Upgrade("defense1", SystemUpgradeType.PointDefense, 1, 2000), Upgrade("deployable1", SystemUpgradeType.Deployable, 1, 2000),
+			Upgrade("strike1", SystemUpgradeType.MothershipStrike, 1, 2000), Upgrade("cloak1", SystemUpgradeType.Cloak, 1, 2000),
+			Upgrade("blackhole1", SystemUpgradeType.Blackhole, 1, 2000), Upgrade("battery1", SystemUpgradeType.Battery, 1, 2000),
 		};
 		s.subSystemData = Enum.GetValues(typeof(SubSystemLocation)).Cast<SubSystemLocation>()
 			.Select(l => new SubSystemData { subSystemLocation = l, subSystemType = SubSystemType.Nothing }).ToArray();

@@ -64,7 +64,7 @@ public static partial class Scenes
 		{
 			var root = B.Obj("MiningDrone");
 			B.Add<Rigidbody>(root, r => { r.useGravity = false; r.drag = 2f; });
-			B.Add<DroneMovement>(root, m => { m.speed = 5f; m.turningSpeed = 4f; m.slowdownDistance = 1f; m.endReachedDistance = 1f; });
+			B.Add<DroneMovement>(root, m => { m.speed = 10f; m.turningSpeed = 4f; m.slowdownDistance = 3f; m.endReachedDistance = 1f; });
 			var body = B.Obj("Drone", root);
 			B.Add<MiningDrone>(body, d =>
 			{
