@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: sphere/box/capsule colliders (a mesh collider as its bounds), layers,
-// rigidbodies integrated in the fixed step (no gravity: the game plays on the XZ plane), raycasts, overlaps and
+// rigidbodies integrated in the fixed step (no gravity: the game plays on the XZ plane), raycasts, overlaps, the layer collision matrix and
 // trigger/collision messages. Colliders do not push each other apart.
 using System;
 using System.Collections.Generic;
