@@ -23,7 +23,7 @@ public class WeaponTests
 		TestGame.Do("wait 1");
 	}
 
-	/// <summary>Fits a sub-system at each location, at level 1 unless a level is given.</summary>
+	/// <summary>Fits these sub-systems at the locations in turn, with every sub-system researched to level 1.</summary>
 	static void Fit(params SubSystemType[] types)
 	{
 		for (int i = 0; i < types.Length; i++) Ship.subSystemData[i].subSystemType = types[i];
