@@ -132,7 +132,7 @@ public static class Data
 		{
 			"intro stationCam",
 			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled",
-			"intro nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound bossDead levelEnd",
+			"intro nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound coreCracked bossDead levelEnd",
 		};
 		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory
 		{

@@ -120,8 +120,8 @@ public static partial class Scenes
 
 	/// <summary>Pallas Deep: after the intro, a wreck west of the start lights a beacon when the ship comes near; leaving
 	/// it salvages the wreck, moves the beacon and sets the level's resources; a timer widens the range; full health and
-	/// the level's lootboxes set their flags; a level loaded after the intro skips the timer; the story boss's death
-	/// tells the last chapter.</summary>
+	/// the level's lootboxes set their flags; cracking the core rock north of the start fills a new asteroid field; a
+	/// level loaded after the intro skips the timer; the story boss's death tells the last chapter.</summary>
 	static void StoryL3()
 	{
 		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
@@ -142,6 +142,11 @@ public static partial class Scenes
 		Watch<ExtendRangeOnFlagSet>("WiderRange", "timerDone", true, w => { w.range = 200f; w.disableIfStateAtStart = false; });
 		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "leftWreck"; w.otherTriggerState = true; });
 		Watch<SetFlagOnLootboxLevelCollected>("LootboxWatch", "lootboxesFound", true);
+		var core = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
+		core.name = "CoreRock";
+		core.transform.position = new Vector3(0f, 0f, -22f);
+		B.Add<SetFlagOnAsteroidExplosion>(core, w => { w.flag = "coreCracked"; w.setFlagToOnDeath = true; w.disableIfStateAtStart = true; w.triggerState = true; });
+		Watch<GenerateRandomAsteroidsWhenFlagSet>("NewField", "coreCracked", true, w => w.maximumAsteroids = 24);
 		B.Child<SetFlagOnStartCheck>(story, "StartCheck", c =>
 		{
 			c.flags = new[] { new SetFlagOnStartCheck.FlagSet { flagToCheck = "intro", stateOfFlag = true } };

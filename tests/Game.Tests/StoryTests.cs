@@ -13,14 +13,17 @@ public class StoryTests
 	static bool Flag(string tag) => StoryController.controller.findFlagByTag(tag).set;
 	static bool Telling => StoryGuiController.storyGui != null && StoryGuiController.storyGui.HasActiveStory();
 
-	/// <summary>Starts the game (after the given menu commands) and launches the level of that tag.</summary>
+	/// <summary>Starts the game (after the given menu commands) and launches the level of that tag, with the random
+	/// asteroid field taken off the ship's paths.</summary>
 	static string Fly(string level, string dir = null, string before = null)
 	{
 		dir = TestGame.Start(dir);
 		if (before != null) foreach (var line in before.Split('\n')) TestGame.Do(line);
 		Ship.currentLevel = level;
 		TestGame.Do("click Canvas StartGame");
-		for (int i = 0; i < 300 && Engine.activeScene != "Level" + level.Substring(1); i++) TestGame.Do("tick");
+		for (int i = 0; i < 300 && UnityEngine.Object.FindObjectsOfType<Asteroid>().Length == 0; i++) TestGame.Do("tick");
+		Assert.Equal("Level" + level.Substring(1), Engine.activeScene);
+		foreach (var a in UnityEngine.Object.FindObjectsOfType<Asteroid>().Where(a => a.name != "CoreRock")) a.gameObject.SetActive(false);
 		return dir;
 	}
 	static void Click(float x = 0f, float z = -30f)
@@ -225,6 +228,13 @@ public class StoryTests
 		LootboxController.instance.AddLootbox("L3");
 		TestGame.Do("tick");
 		Assert.True(Flag("lootboxesFound"));
+
+		TestGame.Do("pointer 0 -22");
+		WaitFor(() => Flag("coreCracked"), 5f);
+		TestGame.Do("release");
+		TestGame.Do("tick");
+		Assert.Equal(24, LevelController.levelcontroller.maxAsteroids);
+		Assert.True(UnityEngine.Object.FindObjectsOfType<Asteroid>().Count(a => !a.isScrapRoid) > 24);
 	}
 
 	[Fact]
