@@ -79,27 +79,34 @@ public static partial class Scenes
 		Watch<StoryCheckpoint>("Checkpoint", "intro", true);
 	}
 
-	/// <summary>Vesta Reach: the intro gives the mining and delivery orders, with their locks and objectives; the flags
+	/// <summary>Vesta Reach: the intro gives the mining and delivery orders (four ore rocks lie west of the start), with
+	/// their locks and objectives; the flags
 	/// follow cargo, delivery and fuel; the delivery unlocks Pallas Deep; the mined RU end the mission.</summary>
 	static void StoryL2(GameObject canvas)
 	{
 		var storyObjective = B.Add<StoryObjective>(story, o => o.storydone = true);
 		var mining = (ResourceCollection)combat.objectives[0];
-		mining.resourcesToCollect = 600;
+		mining.resourcesToCollect = 400;
 		combat.objectives = new Objective[] { mining, storyObjective };
 		combat.endingTriggers = new EndTrigger[] { B.Add<EndDemoTrigger>(story) };
 		combat.bossDeathScreen = B.Obj("DemoEnd", canvas, false);
 		B.Add<StoryObjectiveController>(story, c => c.objectiveText = new[]
 		{
-			Objective("Fill a quarter of the hold", "intro", "cargoFull"),
+			Objective("Load 100 t of ore", "intro", "cargoFull"),
 			Objective("Deliver the ore to the mothership", "cargoFull", "delivered"),
 			Objective("Refuel at the mothership", "cargoFull", "refueled"),
 		});
 		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
 		StartStory("CargoStory", "cargoFull", true, "cargoFull");
+		for (int i = 0; i < 4; i++)
+		{
+			var rock = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
+			rock.name = "OreRock" + (i + 1);
+			rock.transform.position = new Vector3(-16f - 6f * i, 0f, -34f + 4f * (i % 2));
+		}
 		Watch<DisallowRepairWhileFlagIsSet>("NoRepair", "intro", true);
 		Watch<DisallowCargoDropWhileFlagIsSet>("NoDrop", "cargoFull", true);
-		B.Child<SetFlagWhenCargoLevel>(story, "CargoWatch", w => { w.flag = "cargoFull"; w.setFlagTo = true; w.cargoPercentage = 0.25f; });
+		B.Child<SetFlagWhenCargoLevel>(story, "CargoWatch", w => { w.flag = "cargoFull"; w.setFlagTo = true; w.cargoPercentage = 0.05f; });
 		B.Child<ResourceDeliveredWatcherFlagSetter>(story, "DeliveryWatch", w => { w.flagToSet = "delivered"; w.flagValue = true; w.resourceQuantity = 200; w.disableIfValueSetAtLevelStart = true; });
 		B.Child<CargoEmptyWatcherFlagSetter>(story, "EmptyWatch", w => { w.flagToSet = "cargoEmptied"; w.flagValue = true; w.flagToWatch = "cargoFull"; w.flagToWatchValue = true; w.disableIfValueSetAtLevelStart = true; });
 		var refuel = B.Child<RefueledWatcherFlagSetter>(story, "RefuelWatch", w => { w.flagToSet = "refueled"; w.flagValue = true; w.disableIfValueSetAtLevelStart = true; }, false);

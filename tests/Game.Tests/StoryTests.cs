@@ -21,9 +21,10 @@ public class StoryTests
 		if (before != null) foreach (var line in before.Split('\n')) TestGame.Do(line);
 		Ship.currentLevel = level;
 		TestGame.Do("click Canvas StartGame");
-		for (int i = 0; i < 300 && UnityEngine.Object.FindObjectsOfType<Asteroid>().Length == 0; i++) TestGame.Do("tick");
+		Asteroid[] field() => UnityEngine.Object.FindObjectsOfType<Asteroid>().Where(a => a.name.EndsWith("(Clone)")).ToArray();
+		for (int i = 0; i < 300 && field().Length == 0; i++) TestGame.Do("tick");
 		Assert.Equal("Level" + level.Substring(1), Engine.activeScene);
-		foreach (var a in UnityEngine.Object.FindObjectsOfType<Asteroid>().Where(a => a.name != "CoreRock")) a.gameObject.SetActive(false);
+		foreach (var a in field()) a.gameObject.SetActive(false);
 		return dir;
 	}
 	static void Click(float x = 0f, float z = -30f)
@@ -77,7 +78,7 @@ public class StoryTests
 		Click(0f, 20f);
 		TestGame.Do("wait 0.5");
 		Assert.True(Flag("intro"));
-		Assert.Contains("Fill a quarter of the hold", Text("infoReadOut"));
+		Assert.Contains("Load 100 t of ore", Text("infoReadOut"));
 		TestGame.Do("pointer 0 20");
 		TestGame.Do("wait 1");
 		Assert.Equal(-30f, ShipAt.z, 1);
@@ -136,9 +137,9 @@ public class StoryTests
 		Assert.True(combat.disallowCargoDrop);
 		Tell();
 		Assert.False(combat.disallowRepair);
-		Assert.Equal("Mine 600RU \r\nFill a quarter of the hold   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
+		Assert.Equal("Mine 400RU \r\nLoad 100 t of ore   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
 
-		Ship.gameResources = 100; Ship.gameCargo = 100f;
+		Ship.gameResources = 100; Ship.gameCargo = 50f;
 		TestGame.Do("pointer -12 0");
 		TestGame.Do("wait 7");
 		TestGame.Do("release");
@@ -154,7 +155,7 @@ public class StoryTests
 		TestGame.Do("wait 2");
 		Assert.Equal(0, Ship.gameResources);
 		Assert.True(Flag("delivered") && Flag("cargoEmptied"));
-		Assert.Equal("Mine 300RU \r\nRefuel at the mothership   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
+		Assert.Equal("Mine 100RU \r\nRefuel at the mothership   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
 		Assert.True(Ship.FindLevelDataByTag("L2").finishedLevel);
 
 		TestGame.Do("click Mothership/ResourceDock UnDockPlayerShip");
@@ -171,11 +172,11 @@ public class StoryTests
 		Fly("L2");
 		WaitFor(() => Telling, 1f);
 		Tell();
-		Ship.gameResources = 599; Ship.gameCargo = 500f;
+		Ship.gameResources = 399; Ship.gameCargo = 100f;
 		WaitFor(() => Telling, 1f);
 		Tell();
 		Assert.StartsWith("Mine 1RU \r\nDeliver the ore to the mothership   <size=-5>\uE132</size>\r\nRefuel at the mothership", Text("infoReadOut"));
-		Ship.gameResources = 600;
+		Ship.gameResources = 400;
 		TestGame.Do("wait 2.9");
 		Assert.StartsWith("Mining Complete\r\n", Text("infoReadOut"));
 		Assert.False(Active("Canvas/DemoEnd"));
