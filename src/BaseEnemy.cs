@@ -408,13 +408,13 @@ public abstract class BaseEnemy : MonoBehaviour
 	{
 		if (resourcesToDrop > 0)
 		{
-			Resource resource = ResourcePool.resourcepool.GetResource(ResourceType.scrap);
 			// One pickup per whole 20000, plus one. 45000 gives 3 pickups worth 15000 each before
 			// the multiplier. The integer division truncates, so 10001 over 2 gives 5000.
 			int numberToSpawn = resourcesToDrop/20000;
 			numberToSpawn++;
 			for (int i = 0; i < numberToSpawn; i++)
 			{
+				Resource resource = ResourcePool.resourcepool.GetResource(ResourceType.scrap);
 				resource.Spawn(new Vector3(transformCache.position.x + UnityEngine.Random.Range(-0.3f, 0.3f), 1f, transformCache.position.z + UnityEngine.Random.Range(-0.3f, 0.3f)));
 				resource.Value = Convert.ToInt32((resourcesToDrop/numberToSpawn) * LevelController.levelcontroller.scrapResourceMultiplier);
 			}

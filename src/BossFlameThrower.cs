@@ -39,7 +39,7 @@ public class BossFlameThrower : BossWeapon
 				}
 			}
 			if (counthit > 0) {
-				damagecache = damagePerSecond * (counthit / damageSpikes) * Time.deltaTime;
+				damagecache = damagePerSecond * ((float)counthit / damageSpikes) * Time.deltaTime;
 				CombatController.combatcontroller.deductHealth ((int)damagecache, SetStaticShipObject.shipTransformCache.position);
 			}
 

@@ -453,7 +453,7 @@ public class GuiController : MonoBehaviour {
 
     public void ReturnObjectiveSlider(ObjectiveSlider returnee)
     {
-        returnee.gameObject.SetActive(true);
+        returnee.gameObject.SetActive(false);
         returnee.isTaken = false;
     }
 
