@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class BasicEnemyBehavior : BaseEnemy
 {
-	AIPath aiscript;
+	SimpleAI aiscript;
 	public GameObject projectile;
 	public List<BaseEnemyProjectile> projectiles = new List<BaseEnemyProjectile>();
 	public ParticleSystem fireParticle;
@@ -41,6 +41,7 @@ public class BasicEnemyBehavior : BaseEnemy
 		}
 
 		rb = gameObject.GetComponent<Rigidbody> ();
+		aiscript = GetComponent<SimpleAI> ();
 
 		if (fireSound != null) {
 			fireSound.Stop ();
@@ -57,6 +58,7 @@ public class BasicEnemyBehavior : BaseEnemy
 		base.Update ();
 
 		if (!isSpawning) { // Do attack opponents if not spawning
+			isInRange = aiscript.isInRange;
 			if (isInRange && !isDead) { // Check fire range
 				if (shotTimer > timeBetweenShots) {
 					FireProjectile ();

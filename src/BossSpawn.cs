@@ -117,7 +117,7 @@ public class BossSpawn : EndEvent {
 					
 					bossSpawned=true;
 					bossTransform.position=SetStaticShipObject.shipTransformCache.position;
-					bossTransform.GetComponentInChildren<BossScript>().reportDeathTo=this;
+					bossTransform.GetComponentInChildren<BossScript>(true).reportDeathTo=this;
 					bossTransform.gameObject.SetActive(true);
 					bossRecharger.SetActive(true);
 					bossRecharger.transform.position=bossTransform.position+StarMaths.randomPointInsideCircleMinDistance(2,bossBoundarySize-10);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class CapitalShip : BaseEnemy {
 	
-	private AIPath aiscript;
+	private SimpleAI aiscript;
 	
 	[Tooltip("The prefab of the projectile to load")]
 	public GameObject projectile;
@@ -94,6 +94,7 @@ public class CapitalShip : BaseEnemy {
 		}
 		
 		rb = gameObject.GetComponent<Rigidbody>();
+		aiscript = GetComponent<SimpleAI>();
 		
 		if (fireSound != null) {
 			fireSound.Stop();
@@ -122,6 +123,7 @@ public class CapitalShip : BaseEnemy {
 		base.Update();
 		
 		if (!isSpawning) {
+			isInRange = aiscript.isInRange;
 			
 			//Weapon 2 Update
 			if (W2ShotTimer < W2TimeBetweenShots) {
