@@ -77,11 +77,11 @@ public static partial class Scenes
 		Turret<MiningDroneTurret>("Weapon/MiningDrone1", WeaponType.MiningDrone1, BasicWeaponType.PulseLaser, 4f, 0f, 0f, 0, (t, go) =>
 		{ MiningBeam(t, go, 15f, Barrel(go)); t.miningdrone = droneAsset; });
 
-		// Projectiles: player projectiles carry the tag enemies test, and a small trigger.
+		// Projectiles: player projectiles carry the tag enemies test, a layer the boss watches for, and a small trigger.
 		GameObject Shot<T>(WeaponType w, float damage, float speed, float life, Action<T, GameObject> init = null) where T : BaseProjectile =>
 			Engine.Prefab("Projectile/" + w, () =>
 			{
-				var go = B.Obj(w.ToString()); go.tag = "PlayerProjectile";
+				var go = B.Obj(w.ToString()); go.tag = "PlayerProjectile"; go.layer = Layer("PlayerProjectile");
 				if (typeof(T) != typeof(RailSlug)) B.Add<SphereCollider>(go, c => { c.radius = 0.25f; c.isTrigger = true; });
 				B.Add<Rigidbody>(go, r => { r.isKinematic = typeof(T) != typeof(RocketProjectile); r.useGravity = false; r.drag = 1f; });
 				B.Add<T>(go, p => { p.damage = damage; p.speed = speed; p.LifeTime = life; p.despawnTimer = 0.2f; init?.Invoke(p, go); });

@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.Linq;
+using Pathfinding;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class EnemyTests
+{
+	static Transform Ship => SetStaticShipObject.shipTransformCache;
+	static List<BaseEnemy> Enemies => EnemyController.control.EnemyRawList();
+	static Resource[] Pickups => Object.FindObjectsOfType<Resource>();
+	static float Health => ShipController.control.gameHealth + ShipController.control.gameShield;
+
+	/// <summary>Starts the sector's level; unarmed, the ship has no turrets and waits out of the mothership's reach.</summary>
+	static void Level(string tag = "L1", bool armed = false)
+	{
+		TestGame.Start();
+		ShipController.control.currentLevel = tag;
+		if (!armed) foreach (var hp in ShipController.control.hardPoints) hp.currentWeaponType = WeaponType.Nothing;
+		TestGame.Do("click Canvas StartGame");
+		TestGame.Do("wait 1.5");
+		if (!armed) Ship.position = new Vector3(0f, 0f, -90f);
+	}
+
+	/// <summary>Runs frames until the condition holds (at most the given seconds); true if it did.</summary>
+	static bool Until(System.Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60f; i++)
+		{
+			if (done()) return true;
+			Host.Frame();
+		}
+		return done();
+	}
+
+	static void Kill(BaseEnemy e) => e.DoDamage(null, 100000f, DamageType.Normal);
+
+	[Fact]
+	public void AWaveSpawnsFromThePoolAndTheTurretsKillItIntoPickups()
+	{
+		Level(armed: true);
+		TestGame.Do("wait 8");
+		Assert.Equal("2 Scouts", Object.FindObjectOfType<GuiController>().waveWarningText.text);
+		var pool = EnemyPoolController.poolControl.scoutShip;
+		var drops = pool.ToDictionary(e => e, e => e.resourcesToDrop);
+		Assert.Equal(2, pool.Count(e => e.isSpawning));
+
+		Assert.True(Until(() => pool.Any(e => e.isDead), 30f));
+		var dead = pool.Single(e => e.isDead);
+		var at = dead.transform.position;
+		Assert.Equal(drops[dead], Pickups.Where(p => new Vector2(p.transform.position.x - at.x, p.transform.position.z - at.z).magnitude < 1f).Sum(p => p.Value));
+		Assert.Equal(1, CombatController.combatcontroller.currentEnemiesKilled[(int)EnemyTypes.ScoutShip]);
+		Assert.Equal(1f, ThreatSpawn.spawncontrol.waves[0].currentEnemies);
+		TestGame.Do("wait 2");
+		Assert.False(dead.gameObject.activeSelf);
+		Assert.DoesNotContain(dead, Enemies);
+	}
+
+	[Fact]
+	public void AnUnarmedShipIsChasedAndShotDownToItsHull()
+	{
+		Level();
+		Assert.True(Until(() => Enemies.Count == 2, 12f));
+		TestGame.Do("wait 30");
+		Assert.All(Enemies, e => Assert.InRange((e.transform.position - Ship.position).magnitude, 0f, 20f));
+		Assert.Equal(0f, ShipController.control.gameShield);
+		Assert.True(ShipController.control.gameHealth < ShipController.control.ShipHealth());
+	}
+
+	[Fact]
+	public void AKilledEnemyDropsOnePickupForEachWhole20000()
+	{
+		Level();
+		Assert.True(Until(() => Enemies.Count > 0, 12f));
+		var scout = Enemies[0];
+		scout.resourcesToDrop = 45000;
+		Kill(scout);
+		TestGame.Do("tick 2");
+		var pickups = Pickups.Where(p => p.typeOfResource == ResourceType.scrap).ToArray();
+		Assert.Equal(3, pickups.Length);
+		Assert.All(pickups, p => Assert.Equal(15000, p.Value));
+	}
+
+	[Fact]
+	public void AnEnemyFleesAtLowHealthAndIsRepositionedWhenTooFar()
+	{
+		Level();
+		Assert.True(Until(() => Enemies.Count > 0, 12f));
+		var scout = Enemies[0];
+		var target = scout.GetComponent<AIPathAgent>().target;
+		Assert.True(Until(() => (scout.transform.position - Ship.position).magnitude < 14f, 20f));
+		scout.health = scout.startHealth * 0.2f;
+		TestGame.Do("tick 2");
+		Assert.True((target.position - Ship.position).magnitude > (scout.transform.position - Ship.position).magnitude + 10f);
+
+		scout.transform.position = Ship.position + new Vector3(100f, 0f, 0f);
+		TestGame.Do("tick 2");
+		Assert.InRange((scout.transform.position - Ship.position).magnitude, 15f, 55f);
+	}
+
+	[Fact]
+	public void RammingDamagesAnEnemyOnlyAboveTheMinimumSpeed()
+	{
+		Level();
+		Assert.True(Until(() => Enemies.Count == 2, 12f));
+		var rb = Ship.GetComponent<Rigidbody>();
+		float Ram(BaseEnemy e, float speed)
+		{
+			float health = e.health;
+			e.transform.position = Ship.position + new Vector3(0f, 0f, 1.9f);
+			rb.velocity = new Vector3(0f, 0f, speed);
+			TestGame.Do("tick 3");
+			return health - e.health;
+		}
+		Assert.Equal(0f, Ram(Enemies[0], 0.5f));
+		Assert.True(Ram(Enemies[1], 5f) > 0f);
+	}
+
+	[Fact]
+	public void TheWaveLauncherKeyForcesAWaveOnceTheThreatPassesItsMinimum()
+	{
+		Level();
+		TestGame.Do("key Alpha3");
+		TestGame.Do("wait 2");
+		Assert.DoesNotContain(Enemies, e => e is IonFrigate);
+
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 2000;
+		TestGame.Do("key Alpha3");
+		TestGame.Do("tick");
+		Assert.Equal(150f, LevelController.levelcontroller.currentThreatLevel);
+		Assert.True(Until(() => Enemies.Any(e => e is IonFrigate), 3f));
+	}
+
+	[Fact]
+	public void SimpleAIShipsFireOnlyWhileTheyHaveAClearLineToTheShip()
+	{
+		Level();
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
+		TestGame.Do("key Alpha4");
+		Assert.True(Until(() => Enemies.Any(e => e is CapitalShip), 5f));
+		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
+		Assert.True(Until(() => capital.isInRange, 20f));
+		Assert.True(Until(() => capital.projectiles.Any(p => p.isActive()), 3f));
+
+		var wall = new GameObject("Rock") { layer = LayerMask.NameToLayer("Asteroid") };
+		wall.transform.position = (capital.transform.position + Ship.position) / 2f;
+		wall.AddComponent<SphereCollider>().radius = 2f;
+		TestGame.Do("tick 2");
+		Assert.False(capital.isInRange);
+	}
+
+	[Fact]
+	public void AnIonFrigateBeamBurnsTheShipItFaces()
+	{
+		Level();
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 2000;
+		TestGame.Do("key Alpha3");
+		Assert.True(Until(() => Enemies.Any(e => e is IonFrigate), 5f));
+		var ion = (IonFrigate)Enemies.First(e => e is IonFrigate);
+		Assert.True(Until(() => ion.firing, 20f));
+		float before = Health;
+		TestGame.Do("wait 2");
+		Assert.True(Health < before - 50f);
+	}
+
+	[Fact]
+	public void TheGeneratorBossArrivesFightsAndItsDeathEndsTheLevel()
+	{
+		Level();
+		Random.InitState(8);
+		TestGame.Do("click Canvas AddFiftyThousandResourcesToLevelController");
+		TestGame.Do("tick 2");
+		Assert.True(CombatController.combatcontroller.bossMode);
+		Assert.True(Host.Find("Canvas/BossWarning").activeSelf);
+		TestGame.Do("wait 3.5");
+		Assert.True(Host.Find("Canvas/BossScreen").activeSelf);
+		Assert.Equal("4", Host.Find("Canvas/BossScreen/bossText").GetComponent<UnityEngine.UI.Text>().text);
+		TestGame.Do("wait 5");
+		var boss = Object.FindObjectOfType<BossScript>();
+		Assert.NotNull(boss);
+
+		var seen = new HashSet<BossScript.BossState>();
+		float hull = Health;
+		Until(() => { seen.Add(boss.curState); return false; }, 90f);
+		Assert.Superset(new HashSet<BossScript.BossState> { BossScript.BossState.AimedAttack, BossScript.BossState.DashAttack, BossScript.BossState.SprayAndPray, BossScript.BossState.Spawn }, seen);
+		Assert.Contains(Enemies, e => e is DummyTarget);
+		Assert.True(Health < hull);
+
+		boss.health = 0f;
+		TestGame.Do("wait 2.5");
+		Assert.False(boss);
+		TestGame.Do("wait 3.5");
+		Assert.True(Host.Find("Canvas/BossDeathScreen").activeSelf);
+	}
+}
