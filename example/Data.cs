@@ -25,7 +25,7 @@ public static class Data
 		{
 			Level("Sector 1", "L1", "Level1", true, true, 0, "Ceres Belt"),
 			Level("Sector 2", "L2", "Level2", true, false, 1500, "Vesta Reach"),
-			Level("Sector 3", "L3", "Level3", false, false, 20000, "Pallas Deep"),
+			Level("Sector 3", "L3", "Level3", false, false, 1000, "Pallas Deep"),
 		};
 		s.levelData[1].warningMessage = "Heavy resistance";
 		s.currentLevel = "L1";
@@ -132,7 +132,7 @@ public static class Data
 		{
 			"intro stationCam",
 			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled",
-			"intro nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound coreCracked bossDead levelEnd",
+			"told nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound coreCracked intro bossDead levelEnd",
 		};
 		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory
 		{

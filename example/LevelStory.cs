@@ -125,29 +125,31 @@ public static partial class Scenes
 		Watch<SetThreatBonusOnFlagSet>("HunterThreat", "huntersCalled", true, w => { w.bonusValue = 200; w.disableIfStateAtStart = false; });
 	}
 
-	/// <summary>Pallas Deep: after the intro, a wreck west of the start lights a beacon when the ship comes near; leaving
-	/// it salvages the wreck, moves the beacon and sets the level's resources; a timer widens the range; full health and
-	/// the level's lootboxes set their flags; cracking the core rock north of the start fills a new asteroid field; a
-	/// level loaded after the intro skips the timer; the story boss's death tells the last chapter.</summary>
+	/// <summary>Pallas Deep: after the intro, a wreck west of the start breaches the hull and lights a beacon when the ship
+	/// comes near; leaving it salvages the wreck, moves the beacon and sets the level's resources; the repaired hull, a
+	/// timer (which widens the range) and the level's lootboxes set their flags; cracking the core rock north of the start
+	/// fills a new asteroid field; a level loaded after the intro skips the timer; the story boss's waking ("intro", near
+	/// its lair) and its death ("bossDead") tell their chapters.</summary>
 	static void StoryL3()
 	{
-		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
-		StartStory("WreckStory", "nearWreck", true, "wreck");
+		StartStory("IntroTrigger", "told", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
+		StartStory("WreckStory", "nearWreck", true, "wreck", t => { t.setHealth = true; t.hullValue = 400f; });
+		StartStory("BossWakes", "intro", true, "bossAwake");
 		StartStory("BossStory", "bossDead", true, "bossDead");
 		var wreck = Point("Wreck", -30f, -20f);
 		var beacon = Point("Beacon", -30f, -20f, false);
 		var point = Point("BeaconPoint", -30f, 20f);
-		At<DistanceTriggerFlagSetter>("WreckNear", -30f, -20f, d => { d.flag = "nearWreck"; d.setFlagTo = true; d.distance = 10f; d.checkOtherFlag = true; d.otherflag = "intro"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
+		At<DistanceTriggerFlagSetter>("WreckNear", -30f, -20f, d => { d.flag = "nearWreck"; d.setFlagTo = true; d.distance = 10f; d.checkOtherFlag = true; d.otherflag = "told"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
 		At<DistanceFromTriggerFlagSetter>("WreckFar", -30f, -20f, d => { d.flag = "leftWreck"; d.setFlagTo = true; d.distance = 20f; d.checkOtherFlag = true; d.otherflag = "nearWreck"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
 		Watch<EnableObjectsIfFlagSet>("LightBeacon", "beaconLit", true, w => { w.enableObjects = new[] { beacon }; w.disableIfStateAtStart = false; });
 		Watch<SetFlagWhenGOActivated>("BeaconWatch", "beaconOn", true, w => { w.targetGO = beacon; w.setFlagTo = true; });
 		Watch<MoveObjectToPointOnFlagSet>("MoveBeacon", "leftWreck", true, w => { w.moveThis = beacon.transform; w.toThisPoint = point.transform; w.delay = 1f; w.disableIfStateAtStart = false; });
 		Watch<DisableObjectsIfFlagSet>("Salvage", "leftWreck", true, w => { w.disableObjects = new[] { wreck }; w.disableIfStateAtStart = false; });
-		Watch<SetFlagWhenGODeactivated>("WreckWatch", "wreckGone", true, w => { w.targetGO = wreck; w.setFlagTo = true; w.checkOtherFlag = true; w.otherflag = "intro"; w.otherTriggerState = true; });
+		Watch<SetFlagWhenGODeactivated>("WreckWatch", "wreckGone", true, w => { w.targetGO = wreck; w.setFlagTo = true; w.checkOtherFlag = true; w.otherflag = "told"; w.otherTriggerState = true; });
 		Watch<SetLevelResourcesOnFlagSet>("SalvageValue", "wreckGone", true, w => w.LevelResourceValue = 250);
-		Watch<SetFlagAfterTimeOnFlagSet>("Timer", "intro", true, w => { w.flagToSetAfterTime = "timerDone"; w.setTimerFlagTo = true; w.time = 5f; });
+		Watch<SetFlagAfterTimeOnFlagSet>("Timer", "told", true, w => { w.flagToSetAfterTime = "timerDone"; w.setTimerFlagTo = true; w.time = 5f; });
 		Watch<ExtendRangeOnFlagSet>("WiderRange", "timerDone", true, w => { w.range = 200f; w.disableIfStateAtStart = false; });
-		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "leftWreck"; w.otherTriggerState = true; });
+		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "beaconLit"; w.otherTriggerState = true; });
 		Watch<SetFlagOnLootboxLevelCollected>("LootboxWatch", "lootboxesFound", true);
 		var core = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
 		core.name = "CoreRock";
@@ -156,7 +158,7 @@ public static partial class Scenes
 		Watch<GenerateRandomAsteroidsWhenFlagSet>("NewField", "coreCracked", true, w => w.maximumAsteroids = 24);
 		B.Child<SetFlagOnStartCheck>(story, "StartCheck", c =>
 		{
-			c.flags = new[] { new SetFlagOnStartCheck.FlagSet { flagToCheck = "intro", stateOfFlag = true } };
+			c.flags = new[] { new SetFlagOnStartCheck.FlagSet { flagToCheck = "told", stateOfFlag = true } };
 			c.FlagToSet = "timerDone"; c.stateToSetFlagTo = true;
 		});
 	}

@@ -187,25 +187,23 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void TheWrecksWatchersLightMoveAndSalvageAsTheShipComesAndGoes()
+	public void TheWrecksWatchersBreachLightMoveAndSalvageAsTheShipComesAndGoes()
 	{
 		Fly("L3");
 		WaitFor(() => Telling, 1f);
 		Tell();
 		Assert.False(Active("Beacon"));
-		Assert.False(Flag("timerDone"));
-		Assert.Equal(120f, LevelController.levelcontroller.sceneWidth);
 		TestGame.Do("pointer -30 -28");
 		WaitFor(() => Telling, 8f);
 		Assert.True(Flag("nearWreck"));
+		Assert.Equal(400f, Ship.gameHealth);
 		Tell();
 		Assert.True(Active("Beacon"));
 		TestGame.Do("tick");
 		Assert.True(Flag("beaconOn"));
 		Assert.False(Flag("leftWreck"));
 
-		CombatController.combatcontroller.deductHealth(600, ShipAt);
-		TestGame.Do("pointer 12 0");
+		TestGame.Do("pointer -30 -46");
 		WaitFor(() => Flag("leftWreck"), 8f);
 		TestGame.Do("tick 2");
 		Assert.False(Active("Wreck"));
@@ -214,10 +212,26 @@ public class StoryTests
 		Assert.Equal(-20f, Host.Find("Beacon").transform.position.z);
 		TestGame.Do("wait 2.1");
 		Assert.Equal(20f, Host.Find("Beacon").transform.position.z);
-		Assert.False(Flag("healed"));
-		WaitFor(() => Flag("healed"), 15f);
-		Assert.Equal(Ship.ShipHealth(), Ship.gameHealth);
 
+		TestGame.Do("pointer -10 -20");
+		WaitFor(() => Telling, 10f);
+		Assert.True(Flag("intro"));
+		Assert.False(CombatController.combatcontroller.IsPlayerCloaked());
+		Tell();
+		Assert.False(Flag("healed"));
+		TestGame.Do("pointer 12 0");
+		WaitFor(() => Flag("healed"), 20f);
+		Assert.Equal(Ship.ShipHealth(), Ship.gameHealth);
+	}
+
+	[Fact]
+	public void ATimerTheLevelsLootboxesAndACrackedRockSetTheirFlags()
+	{
+		Fly("L3");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		Assert.False(Flag("timerDone"));
+		Assert.Equal(120f, LevelController.levelcontroller.sceneWidth);
 		WaitFor(() => Flag("timerDone"), 15f);
 		TestGame.Do("tick");
 		Assert.Equal(200f, LevelController.levelcontroller.sceneWidth);
@@ -255,5 +269,6 @@ public class StoryTests
 		Assert.True(Flag("timerDone"));
 		Assert.Equal(200f, LevelController.levelcontroller.sceneWidth);
 		Assert.False(Active("Timer"));
+		Assert.False(Flag("intro"));
 	}
 }
