@@ -131,7 +131,7 @@ public static class Data
 		var flags = new[]
 		{
 			"intro stationCam",
-			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled",
+			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled spotted guardDead",
 			"told nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound coreCracked intro bossDead levelEnd",
 		};
 		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory

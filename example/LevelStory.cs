@@ -22,6 +22,18 @@ public static partial class Scenes
 		go.transform.position = new Vector3(x, 0f, z);
 		return go;
 	}
+	/// <summary>An enemy placed in the level (a prop: it registers itself and no wave counts it).</summary>
+	static BaseEnemy Placed(EnemyTypes type, string name, float x, float z, GameObject parent = null, bool active = true)
+	{
+		var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Enemy/" + type));
+		go.name = name;
+		go.transform.SetParent((parent ?? story).transform, false);
+		go.transform.position = new Vector3(x, 0f, z);
+		go.SetActive(active);
+		var e = go.GetComponent<BaseEnemy>();
+		e.propItem = true;
+		return e;
+	}
 	/// <summary>A flag watcher: its flag and the state it waits for; off at the start when the flag is already there
 	/// (a watcher whose work a level load undoes says otherwise).</summary>
 	static T Watch<T>(string name, string flag, bool state, Action<T> init = null, GameObject parent = null, bool active = true) where T : BaseFlagWatcher
@@ -51,6 +63,16 @@ public static partial class Scenes
 			s.active = Color.white; s.inactive = Color.gray;
 			s.characterSprites = Enum.GetValues(typeof(StorySpeaker)).Cast<StorySpeaker>()
 				.Select(p => new StoryGuiController.CharacterSprite { speaker = p, sprite = new Sprite { name = p.ToString() } }).ToArray();
+		});
+
+		var award = B.Obj("LootboxAward", canvas);
+		B.Add<LootboxAwardGUIEnabler>(award, a =>
+		{
+			foreach (var n in new[] { "lootboxAwardGUI", "championsGUI", "huntersGUI", "objectiveMet", "boostReady" })
+				typeof(LootboxAwardGUIEnabler).GetField(n).SetValue(a, B.Obj(n, award, false));
+			a.statisticText = B.Child<TextMeshProUGUI>(a.objectiveMet, "statisticText", t => t.text = "<statistic> reached");
+			a.pointsEarnedText = B.Child<TextMeshProUGUI>(a.objectiveMet, "pointsEarnedText", t => t.text = "+<points> points");
+			a.boostPointsText = B.Child<TextMeshProUGUI>(a.boostReady, "boostPointsText", t => t.text = "+<points> points");
 		});
 
 		story = B.Obj("Story");
@@ -95,6 +117,7 @@ public static partial class Scenes
 			Objective("Load 100 t of ore", "intro", "cargoFull"),
 			Objective("Deliver the ore to the mothership", "cargoFull", "delivered"),
 			Objective("Refuel at the mothership", "cargoFull", "refueled"),
+			Objective("Destroy the guard south-east", "spotted", "guardDead"),
 		});
 		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
 		StartStory("CargoStory", "cargoFull", true, "cargoFull");
@@ -123,6 +146,28 @@ public static partial class Scenes
 		});
 		StartStory("ScoutStory", "scoutsDead", true, "scoutsDown");
 		Watch<SetThreatBonusOnFlagSet>("HunterThreat", "huntersCalled", true, w => { w.bonusValue = 200; w.disableIfStateAtStart = false; });
+		var hunters = B.Obj("Hunters", story, false);
+		B.Add<HuntersInboundOnEnable>(hunters, h =>
+		{
+			h.minTimeToEnable = 2f; h.maxTimeToEnable = 3f;
+			h.hunters = new[] { -1f, 1f }.Select(x => Placed(EnemyTypes.ScoutShip, "Hunter", 40f * x, -30f, hunters, false).gameObject).ToArray();
+		});
+		Watch<EnableObjectIfFlagSet>("CallHunters", "huntersCalled", true, w => { w.enableObject = hunters; w.disableIfStateAtStart = false; });
+
+		// East of the start a scout patrols between two points until it sees the ship; then reinforcements head for
+		// the mothership; a guard sits south-east.
+		var patrol = Placed(EnemyTypes.ScoutShip, "Patrol", 30f, -40f);
+		patrol.ignoreMovementAI = true;
+		var points = new[] { Point("PatrolA", 30f, -40f), Point("PatrolB", 30f, -15f) };
+		B.Add<WaypointMovement>(patrol.gameObject, w => { w.wayPointList = points.Select(p => p.transform).ToArray(); w.repeatWaypoints = true; w.enableAtTime = 1f; w.closeEnough = 1.5f; });
+		B.Add<SetFlagOnLineOfSight>(patrol.gameObject, w => { w.flag = "spotted"; w.triggerState = true; w.disableIfStateAtStart = false; w.hitLayer = Mask("Player", "Asteroid"); w.Distance = 15f; });
+		var template = Placed(EnemyTypes.ScoutShip, "Reinforcement", 45f, -30f, null, false);
+		B.Add<EnemyMoveToLocationAfterSpawn>(template.gameObject);
+		var reinforcements = Point("Reinforcements", 45f, -30f, false);
+		B.Add<EnemyInstantiateSpawner>(reinforcements, w => { w.enemy = template.gameObject; w.setAITarget = true; w.locationAimingFor = mothership.transform; w.minDelay = 8f; w.maxDelay = 12f; w.initialDelay = 1f; });
+		Watch<EnableObjectIfFlagSet>("CallReinforcements", "spotted", true, w => { w.enableObject = reinforcements; w.disableIfStateAtStart = false; });
+		var guard = Watch<SetFlagIfEnemiesDead>("Guard", "guardDead", true);
+		Placed(EnemyTypes.ScoutShip, "GuardShip", 25f, -55f, guard.gameObject).ignoreMovementAI = true;
 	}
 
 	/// <summary>Pallas Deep: after the intro, a wreck west of the start breaches the hull and lights a beacon when the ship

@@ -187,6 +187,40 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void APatrolThatSeesTheShipCallsReinforcementsAndTwoScoutsDownCallTheHunters()
+	{
+		Fly("L2");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		var patrol = Host.Find("Patrol").transform;
+		float z = patrol.position.z;
+		TestGame.Do("wait 2");
+		Assert.NotEqual(z, patrol.position.z);
+		Assert.False(Active("Reinforcements"));
+
+		TestGame.Do("pointer 18 -30");
+		WaitFor(() => Flag("spotted"), 8f);
+		TestGame.Do("tick 2");
+		Assert.True(Active("Reinforcements"));
+		Assert.Contains("Destroy the guard south-east", Text("infoReadOut"));
+		WaitFor(() => UnityEngine.Object.FindObjectsOfType<EnemyMoveToLocationAfterSpawn>().Length > 0, 15f);
+		TestGame.Do("pointer 22 -45");
+		WaitFor(() => Telling, 20f);
+		Assert.True(Flag("scoutsDead"));
+		Assert.False(Flag("huntersCalled"));
+		Tell();
+		Assert.True(Flag("huntersCalled"));
+		Assert.Equal(250f, ThreatSpawn.spawncontrol.threatBonus);
+		Assert.False(Active("huntersGUI"));
+		WaitFor(() => Active("huntersGUI"), 4f);
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<BaseEnemy>().Count(e => e.name == "Hunter"));
+		TestGame.Do("pointer 22 -48");
+		WaitFor(() => Flag("guardDead"), 20f);
+		TestGame.Do("tick 2");
+		Assert.DoesNotContain("Destroy the guard", Text("infoReadOut"));
+	}
+
+	[Fact]
 	public void TheWrecksWatchersBreachLightMoveAndSalvageAsTheShipComesAndGoes()
 	{
 		Fly("L3");
