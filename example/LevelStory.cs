@@ -79,7 +79,20 @@ public static partial class Scenes
 		var tag = Data.LevelFor(scene).leveltag;
 		if (tag == "L1") StoryL1();
 		if (tag == "L2") StoryL2(canvas);
-		if (tag == "L3") StoryL3();
+		if (tag == "L3") StoryL3(canvas);
+	}
+
+	/// <summary>The level's objectives (the RU to mine, then the story objectives that the flags switch on, which do not
+	/// hold the end back) and its end: the demo end screen.</summary>
+	static void Ending(GameObject canvas, int ru, params StoryObjectiveData[] objectives)
+	{
+		var storyObjective = B.Add<StoryObjective>(story, o => o.storydone = true);
+		var mining = (ResourceCollection)combat.objectives[0];
+		mining.resourcesToCollect = ru;
+		combat.objectives = new Objective[] { mining, storyObjective };
+		combat.endingTriggers = new EndTrigger[] { B.Add<EndDemoTrigger>(story) };
+		combat.bossDeathScreen = B.Obj("DemoEnd", canvas, false);
+		B.Add<StoryObjectiveController>(story, c => c.objectiveText = objectives);
 	}
 
 	/// <summary>Ceres Belt: a derelict station east of the mothership tells its chapter when the ship comes near, moving
@@ -106,19 +119,11 @@ public static partial class Scenes
 	/// follow cargo, delivery and fuel; the delivery unlocks Pallas Deep; the mined RU end the mission.</summary>
 	static void StoryL2(GameObject canvas)
 	{
-		var storyObjective = B.Add<StoryObjective>(story, o => o.storydone = true);
-		var mining = (ResourceCollection)combat.objectives[0];
-		mining.resourcesToCollect = 400;
-		combat.objectives = new Objective[] { mining, storyObjective };
-		combat.endingTriggers = new EndTrigger[] { B.Add<EndDemoTrigger>(story) };
-		combat.bossDeathScreen = B.Obj("DemoEnd", canvas, false);
-		B.Add<StoryObjectiveController>(story, c => c.objectiveText = new[]
-		{
+		Ending(canvas, 400,
 			Objective("Load 100 t of ore", "intro", "cargoFull"),
 			Objective("Deliver the ore to the mothership", "cargoFull", "delivered"),
 			Objective("Refuel at the mothership", "cargoFull", "refueled"),
-			Objective("Destroy the guard south-east", "spotted", "guardDead"),
-		});
+			Objective("Destroy the guard south-east", "spotted", "guardDead"));
 		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
 		StartStory("CargoStory", "cargoFull", true, "cargoFull");
 		for (int i = 0; i < 4; i++)
@@ -174,9 +179,14 @@ public static partial class Scenes
 	/// comes near; leaving it salvages the wreck, moves the beacon and sets the level's resources; the repaired hull, a
 	/// timer (which widens the range) and the level's lootboxes set their flags; cracking the core rock north of the start
 	/// fills a new asteroid field; a level loaded after the intro skips the timer; the story boss's waking ("intro", near
-	/// its lair) and its death ("bossDead") tell their chapters.</summary>
-	static void StoryL3()
+	/// its lair) and its death ("bossDead") tell their chapters; the last one marks the sector finished. The boss's drops
+	/// cover the 10,000 RU that end the mission.</summary>
+	static void StoryL3(GameObject canvas)
 	{
+		Ending(canvas, 10000,
+			Objective("Search the wreck to the west", "told", "beaconLit"),
+			Objective("Defeat the thing in the deep", "intro", "bossDead"));
+		Watch<UnlockNextLevel>("Done", "levelEnd", true, u => { u.levelTagToUnlock = "L1"; u.markCurrentLevelComplete = true; });
 		StartStory("IntroTrigger", "told", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
 		StartStory("WreckStory", "nearWreck", true, "wreck", t => { t.setHealth = true; t.hullValue = 400f; });
 		StartStory("BossWakes", "intro", true, "bossAwake");

@@ -287,6 +287,30 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void TheBossWakesNearItsLairAndItsDeathTellsTheLastChapterAndFinishesTheSector()
+	{
+		Fly("L3");
+		WaitFor(() => Telling, 1f);
+		Tell();
+		Assert.Contains("Search the wreck to the west", Text("infoReadOut"));
+		Assert.DoesNotContain("Defeat", Text("infoReadOut"));
+		TestGame.Do("pointer 0 -5");
+		WaitFor(() => Telling, 10f);
+		Assert.True(Flag("intro"));
+		Tell();
+		Assert.Contains("Defeat the thing in the deep", Text("infoReadOut"));
+
+		Host.Find("Yama").GetComponent<Yama>().DoDamage(null, 100000f, DamageType.Normal);
+		WaitFor(() => Telling, 5f);
+		Assert.True(Flag("bossDead"));
+		Assert.False(Ship.FindLevelDataByTag("L3").finishedLevel);
+		Tell();
+		Assert.True(Flag("levelEnd"));
+		Assert.True(Ship.FindLevelDataByTag("L3").finishedLevel);
+		Assert.DoesNotContain("Defeat", Text("infoReadOut"));
+	}
+
+	[Fact]
 	public void ARestartAfterTheIntroDoesNotTellItAgainAndRedoesWhatTheLevelLoadUndid()
 	{
 		Fly("L3");
