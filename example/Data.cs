@@ -126,6 +126,8 @@ public static class Data
 		ID = id, Title = title, Price = price, Description = title, Quantity = qty, isConsumable = true,
 	};
 
+	/// <summary>Each level's story flags: the ones its chapters and watchers use (LevelStory.cs); Pallas Deep's "intro" and
+	/// "bossDead" are the story boss's (Enemies.cs).</summary>
 	public static void Story(StoryController s)
 	{
 		var flags = new[]

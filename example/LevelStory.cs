@@ -34,6 +34,14 @@ public static partial class Scenes
 		e.propItem = true;
 		return e;
 	}
+	/// <summary>An asteroid placed in the level.</summary>
+	static GameObject Rock(string name, float x, float z)
+	{
+		var go = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
+		go.name = name;
+		go.transform.position = new Vector3(x, 0f, z);
+		return go;
+	}
 	/// <summary>A flag watcher: its flag and the state it waits for; off at the start when the flag is already there
 	/// (a watcher whose work a level load undoes says otherwise).</summary>
 	static T Watch<T>(string name, string flag, bool state, Action<T> init = null, GameObject parent = null, bool active = true) where T : BaseFlagWatcher
@@ -115,8 +123,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>Vesta Reach: the intro gives the mining and delivery orders (four ore rocks lie west of the start), with
-	/// their locks and objectives; the flags
-	/// follow cargo, delivery and fuel; the delivery unlocks Pallas Deep; the mined RU end the mission.</summary>
+	/// their locks and objectives; the flags follow cargo, delivery and fuel; the delivery unlocks Pallas Deep; mined ore
+	/// lets the waves come; a patrol, reinforcements, a guard and hunters are its set pieces; the mined RU end the mission.</summary>
 	static void StoryL2(GameObject canvas)
 	{
 		Ending(canvas, 400,
@@ -126,12 +134,7 @@ public static partial class Scenes
 			Objective("Destroy the guard south-east", "spotted", "guardDead"));
 		StartStory("IntroTrigger", "intro", false, "intro", t => { t.disableIfStateAtStart = false; t.disableIfOtherStateAtStart = true; });
 		StartStory("CargoStory", "cargoFull", true, "cargoFull");
-		for (int i = 0; i < 4; i++)
-		{
-			var rock = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
-			rock.name = "OreRock" + (i + 1);
-			rock.transform.position = new Vector3(-16f - 6f * i, 0f, -34f + 4f * (i % 2));
-		}
+		for (int i = 0; i < 4; i++) Rock("OreRock" + (i + 1), -16f - 6f * i, -34f + 4f * (i % 2));
 		Watch<DisallowRepairWhileFlagIsSet>("NoRepair", "intro", true);
 		Watch<DisallowCargoDropWhileFlagIsSet>("NoDrop", "cargoFull", true);
 		B.Child<SetFlagWhenCargoLevel>(story, "CargoWatch", w => { w.flag = "cargoFull"; w.setFlagTo = true; w.cargoPercentage = 0.05f; });
@@ -194,8 +197,8 @@ public static partial class Scenes
 		var wreck = Point("Wreck", -30f, -20f);
 		var beacon = Point("Beacon", -30f, -20f, false);
 		var point = Point("BeaconPoint", -30f, 20f);
-		At<DistanceTriggerFlagSetter>("WreckNear", -30f, -20f, d => { d.flag = "nearWreck"; d.setFlagTo = true; d.distance = 10f; d.checkOtherFlag = true; d.otherflag = "told"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
-		At<DistanceFromTriggerFlagSetter>("WreckFar", -30f, -20f, d => { d.flag = "leftWreck"; d.setFlagTo = true; d.distance = 20f; d.checkOtherFlag = true; d.otherflag = "nearWreck"; d.otherTriggerState = true; d.disableIfStateAtStart = true; d.triggerState = true; });
+		Watch<DistanceTriggerFlagSetter>("WreckNear", "nearWreck", true, d => { d.setFlagTo = true; d.distance = 10f; d.checkOtherFlag = true; d.otherflag = "told"; d.otherTriggerState = true; }, wreck);
+		Watch<DistanceFromTriggerFlagSetter>("WreckFar", "leftWreck", true, d => { d.setFlagTo = true; d.distance = 20f; d.checkOtherFlag = true; d.otherflag = "nearWreck"; d.otherTriggerState = true; }, wreck);
 		Watch<EnableObjectsIfFlagSet>("LightBeacon", "beaconLit", true, w => { w.enableObjects = new[] { beacon }; w.disableIfStateAtStart = false; });
 		Watch<SetFlagWhenGOActivated>("BeaconWatch", "beaconOn", true, w => { w.targetGO = beacon; w.setFlagTo = true; });
 		Watch<MoveObjectToPointOnFlagSet>("MoveBeacon", "leftWreck", true, w => { w.moveThis = beacon.transform; w.toThisPoint = point.transform; w.delay = 1f; w.disableIfStateAtStart = false; });
@@ -206,10 +209,7 @@ public static partial class Scenes
 		Watch<ExtendRangeOnFlagSet>("WiderRange", "timerDone", true, w => { w.range = 200f; w.disableIfStateAtStart = false; });
 		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "beaconLit"; w.otherTriggerState = true; });
 		Watch<SetFlagOnLootboxLevelCollected>("LootboxWatch", "lootboxesFound", true);
-		var core = (GameObject)UnityEngine.Object.Instantiate(asteroidAsset);
-		core.name = "CoreRock";
-		core.transform.position = new Vector3(0f, 0f, -22f);
-		B.Add<SetFlagOnAsteroidExplosion>(core, w => { w.flag = "coreCracked"; w.setFlagToOnDeath = true; w.disableIfStateAtStart = true; w.triggerState = true; });
+		B.Add<SetFlagOnAsteroidExplosion>(Rock("CoreRock", 0f, -22f), w => { w.flag = "coreCracked"; w.setFlagToOnDeath = true; w.disableIfStateAtStart = true; w.triggerState = true; });
 		Watch<GenerateRandomAsteroidsWhenFlagSet>("NewField", "coreCracked", true, w => w.maximumAsteroids = 24);
 		B.Child<SetFlagOnStartCheck>(story, "StartCheck", c =>
 		{
