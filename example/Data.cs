@@ -25,7 +25,7 @@ public static class Data
 		{
 			Level("Sector 1", "L1", "Level1", true, true, 0, "Ceres Belt"),
 			Level("Sector 2", "L2", "Level2", true, false, 1500, "Vesta Reach"),
-			Level("Sector 3", "L3", "Level3", false, false, 20000, "Pallas Deep"),
+			Level("Sector 3", "L3", "Level3", false, false, 1000, "Pallas Deep"),
 		};
 		s.levelData[1].warningMessage = "Heavy resistance";
 		s.currentLevel = "L1";
@@ -126,12 +126,20 @@ public static class Data
 		ID = id, Title = title, Price = price, Description = title, Quantity = qty, isConsumable = true,
 	};
 
+	/// <summary>Each level's story flags: the ones its chapters and watchers use (LevelStory.cs); Pallas Deep's "intro" and
+	/// "bossDead" are the story boss's (Enemies.cs).</summary>
 	public static void Story(StoryController s)
 	{
-		s.levelStory = new[] { "L1", "L2", "L3" }.Select(tag => new LevelStory
+		var flags = new[]
+		{
+			"intro stationCam",
+			"intro cargoFull delivered cargoEmptied refueled oreFound scoutsDead huntersCalled spotted guardDead",
+			"told nearWreck leftWreck beaconLit beaconOn wreckGone timerDone healed lootboxesFound coreCracked intro bossDead levelEnd",
+		};
+		s.levelStory = new[] { "L1", "L2", "L3" }.Select((tag, i) => new LevelStory
 		{
 			levelTag = tag, chapters = new StoryChapter[0],
-			flags = new[] { "intro", "introDone", "bossDead", "levelEnd" }.Select(f => new StoryFlag { tag = f }).ToArray(),
+			flags = flags[i].Split(' ').Select(f => new StoryFlag { tag = f }).ToArray(),
 		}).ToArray();
 	}
 }
