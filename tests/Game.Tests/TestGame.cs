@@ -13,6 +13,7 @@ public static class TestGame
 		System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveDir);
 		Debug.quiet = true;
 		Host.Command("release");
+		UnityEngine.Random.InitState(7);
 		Scenes.Boot();
 		Host.Run(0.1f);
 		return saveDir;
