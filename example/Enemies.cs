@@ -164,7 +164,7 @@ public static partial class Scenes
 				w.projectileObject = EnemyShot<StunProjectile>("YamaStun", 4, 16f); w.projectileNeedsInstantiation = true; w.projectilesRequired = 2;
 			}),
 			BossGun<BossStunTeleport>(yama, "StunTeleport", 60f, w => { w.distanceFromPlayer = 6f; w.teleportEffectString = "BossTeleport"; w.teleportEffectEmitQuantity = 5; }),
-			BossGun<BossFlameThrower>(yama, "FlameThrower", 12f, w => { w.damagePerSecond = 300f; w.FlameThrowerAngle = 40f; w.damageSpikes = 5; w.blockedBy = Mask("Player"); w.projectileFireTime = 2f; }),
+			BossGun<BossFlameThrower>(yama, "FlameThrower", 12f, w => { w.damagePerSecond = 400f; w.FlameThrowerAngle = 40f; w.damageSpikes = 5; w.blockedBy = Mask("Player"); w.projectileFireTime = 2f; }),
 			BossGun<BossFlamePulse>(yama, "FlamePulse", 30f, w =>
 			{
 				w.activationChance = 0.05f; w.pushForce = 30f; w.pushDistance = 8f; w.damage = 40f; w.pushForceCurve = AnimationCurve.Constant(0f, 1f, 1f);
@@ -182,7 +182,7 @@ public static partial class Scenes
 		};
 		B.Add<Yama>(yama, y =>
 		{
-			y.startHealth = 4000f; y.collider = col; y.baseTurretTargetting = 5; y.baseturretDamage = 100f; y.resourcesToDrop = 45000; y.deathEffectTag = "EnemyExplosion";
+			y.startHealth = 1200f; y.collider = col; y.baseTurretTargetting = 5; y.baseturretDamage = 100f; y.resourcesToDrop = 45000; y.deathEffectTag = "EnemyExplosion";
 			y.weapons = weapons; y.speed = 3f; y.rotationSpeed = 2f; y.yamaAnimator = anim;
 			y.deathAnimationTrigger = "Death"; y.deathRollForceMin = 5f; y.deathRollForceMax = 10f;
 			y.startFlag = "intro"; y.setFlagOnDeath = "bossDead"; y.dieOnFlagSet = "bossDead";

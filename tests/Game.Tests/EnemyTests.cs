@@ -168,7 +168,6 @@ public class EnemyTests
 	public void TheGeneratorBossArrivesFightsAndItsDeathEndsTheLevel()
 	{
 		Level();
-		Random.InitState(8);
 		TestGame.Do("click Canvas AddFiftyThousandResourcesToLevelController");
 		TestGame.Do("tick 2");
 		Assert.True(CombatController.combatcontroller.bossMode);
@@ -192,5 +191,91 @@ public class EnemyTests
 		Assert.False(boss);
 		TestGame.Do("wait 3.5");
 		Assert.True(Host.Find("Canvas/BossDeathScreen").activeSelf);
+	}
+
+	/// <summary>Clicks through the chapter the story tells, as the story screen's click does.</summary>
+	static void Tell()
+	{
+		for (int i = 0; i < 50 && StoryGuiController.storyGui.HasActiveStory(); i++)
+		{
+			StoryController.controller.ScreenClicked();
+			TestGame.Do("tick");
+		}
+	}
+
+	/// <summary>Sector 3 after its intro: the ship comes within reach of the story boss's lair, which wakes it.</summary>
+	static Yama Wake(Vector3 shipAt)
+	{
+		Level("L3");
+		Tell();
+		var yama = Object.FindObjectOfType<Yama>();
+		Ship.position = shipAt;
+		Assert.True(Until(() => yama.startAttack, 1f));
+		TestGame.Do("tick");
+		Tell();
+		return yama;
+	}
+
+	[Fact]
+	public void TheStoryBossStartsOnItsFlagShowsItsBarAndItsDeathSetsItsFlag()
+	{
+		Level("L3");
+		Tell();
+		var yama = Object.FindObjectOfType<Yama>();
+		var start = yama.transform.position;
+		var bar = Object.FindObjectOfType<GuiController>().objectiveSliders[0];
+		TestGame.Do("wait 1");
+		Assert.False(yama.startAttack);
+		Assert.Equal(start, yama.transform.position);
+		Ship.position = new Vector3(0f, 0f, -15f);
+		TestGame.Do("tick 2");
+		Assert.True(yama.startAttack);
+		Assert.True(bar.gameObject.activeSelf);
+		Assert.Equal("Yama, God of Death", bar.text.text);
+		Tell();
+		TestGame.Do("wait 2");
+		Assert.True((yama.transform.position - Ship.position).magnitude < (start - Ship.position).magnitude);
+
+		yama.DoDamage(null, 300f, DamageType.Normal);
+		TestGame.Do("tick 2");
+		Assert.Equal(0.75f, bar.objectiveSlider.value);
+		yama.DoDamage(null, 3000f, DamageType.Normal);
+		TestGame.Do("tick 2");
+		Assert.True(StoryController.controller.findFlagByTag("bossDead").set);
+		Assert.False(bar.gameObject.activeSelf);
+		TestGame.Do("wait 2.5");
+		Assert.False(yama);
+		Assert.Equal(new[] { 15000, 15000, 15000 }, Pickups.Where(p => p.typeOfResource == ResourceType.scrap).Select(p => p.Value));
+	}
+
+	[Fact]
+	public void TheStoryBossStunsTeleportsBesideTheShipAndBurnsIt()
+	{
+		var yama = Wake(new Vector3(0f, 0f, 20f));
+		yama.GetComponentInChildren<BossStunWeapon>().stunFireChance = 1f;
+		Assert.True(Until(() => ShipController.control.IsStunned(), 30f));
+		Assert.True(Until(() => (yama.transform.position - Ship.position).magnitude < 6.5f, 3f));
+		var flame = yama.GetComponentInChildren<BossFlameThrower>();
+		Assert.True(Until(() => flame.hasStartedFire, 3f));
+		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship.
+		Ship.position = yama.transform.position + yama.transform.forward * 9f;
+		float before = Health;
+		TestGame.Do("wait 0.5");
+		Assert.True(Health < before);
+	}
+
+	[Fact]
+	public void TheStoryBossPushesACloseShipAndRamsItOnTheFuelDock()
+	{
+		var yama = Wake(new Vector3(0f, 0f, 20f));
+		yama.GetComponentInChildren<BossFlamePulse>().activationChance = 1f;
+		yama.transform.position = Ship.position + new Vector3(0f, 0f, 5f);
+		var rb = Ship.GetComponent<Rigidbody>();
+		Assert.True(Until(() => rb.velocity.z < -1f, 5f));
+
+		Ship.position = new Vector3(12f, 0f, 0f);
+		yama.transform.position = new Vector3(12f, 0f, 40f);
+		var yamaBody = yama.GetComponent<Rigidbody>();
+		Assert.True(Until(() => yamaBody.velocity.z < -5f, 6f));
 	}
 }
