@@ -75,10 +75,6 @@ public static partial class Scenes
 
 	static partial void LevelEnemies(string scene, GameObject ship)
 	{
-		var fx = Object.FindObjectOfType<EffectsController>().gameObject;
-		foreach (var tag in new[] { "EnemyExplosion", "EnemyHit", "BossTeleport" })
-			B.Add<EffectsItem>(B.Add<ParticleSystem>(B.Obj(tag, fx)).gameObject, e => { e.particleTag = tag; e.audioClips = enemyClips; e.DeactivateTime = 2f; });
-
 		// Ramming: the ship's hull damages the enemies it hits fast enough.
 		var ram = B.Add<Ramming>(ship, r => { r.damage = 100; r.minimumVelocity = 1f; r.maximumVelocity = 6f; r.damageCurve = AnimationCurve.Linear(0f, 0.2f, 1f, 1f); });
 		B.Add<RammingCollider>(ship, r => r.rammingWeapon = ram);

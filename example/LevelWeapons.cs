@@ -1,11 +1,13 @@
 // A level's weapons, mining and sub-systems: the projectile and resource pools, the asteroid field, the drones' idle
-// positions, the sub-system buttons' layouts, the effects they emit, and the sub-system weapons CombatController fires.
+// positions, the sub-system buttons' layouts, the effects they and the enemies emit, and the sub-system weapons
+// CombatController fires.
 using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	static readonly string[] EffectTags = { "MissileLaunch", "IonHit", "TurretBirth", "TurretDeath", "MineDrop", "MineExplosion", "RocketTrail", "StrikeExplosion", "PointDefenseDestroy", "PointDefenseKill" };
+	static readonly string[] EffectTags = { "MissileLaunch", "IonHit", "TurretBirth", "TurretDeath", "MineDrop", "MineExplosion", "RocketTrail", "StrikeExplosion", "PointDefenseDestroy", "PointDefenseKill",
+		"EnemyExplosion", "EnemyHit", "BossTeleport" };
 
 	static partial void LevelWeapons(string scene, GameObject ship)
 	{
@@ -31,7 +33,7 @@ public static partial class Scenes
 				t.isStaticTurret = true; t.weaponType = WeaponType.MotherShipLaser; t.range = 15f; t.coolDown = 0.6f; t.projectileCount = 3; t.turretDamage = 20f; t.ignoreShipCollider = true;
 			});
 
-		// The effects the weapons and sub-systems emit by tag.
+		// The effects the weapons, sub-systems and enemies emit by tag.
 		var fx = Object.FindObjectOfType<EffectsController>().gameObject;
 		foreach (var tag in EffectTags)
 		{

@@ -23,17 +23,6 @@ public class EnemyTests
 		if (!armed) Ship.position = new Vector3(0f, 0f, -90f);
 	}
 
-	/// <summary>Runs frames until the condition holds (at most the given seconds); true if it did.</summary>
-	static bool Until(System.Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60f; i++)
-		{
-			if (done()) return true;
-			Host.Frame();
-		}
-		return done();
-	}
-
 	static void Kill(BaseEnemy e) => e.DoDamage(null, 100000f, DamageType.Normal);
 
 	[Fact]
@@ -46,7 +35,7 @@ public class EnemyTests
 		var drops = pool.ToDictionary(e => e, e => e.resourcesToDrop);
 		Assert.Equal(2, pool.Count(e => e.isSpawning));
 
-		Assert.True(Until(() => pool.Any(e => e.isDead), 30f));
+		Assert.True(TestGame.Until(() => pool.Any(e => e.isDead), 30f));
 		var dead = pool.Single(e => e.isDead);
 		var at = dead.transform.position;
 		Assert.Equal(drops[dead], Pickups.Where(p => new Vector2(p.transform.position.x - at.x, p.transform.position.z - at.z).magnitude < 1f).Sum(p => p.Value));
@@ -61,7 +50,7 @@ public class EnemyTests
 	public void AnUnarmedShipIsChasedAndShotDownToItsHull()
 	{
 		Level();
-		Assert.True(Until(() => Enemies.Count == 2, 12f));
+		Assert.True(TestGame.Until(() => Enemies.Count == 2, 12f));
 		TestGame.Do("wait 30");
 		Assert.All(Enemies, e => Assert.InRange((e.transform.position - Ship.position).magnitude, 0f, 20f));
 		Assert.Equal(0f, ShipController.control.gameShield);
@@ -72,7 +61,7 @@ public class EnemyTests
 	public void AKilledEnemyDropsOnePickupForEachWhole20000()
 	{
 		Level();
-		Assert.True(Until(() => Enemies.Count > 0, 12f));
+		Assert.True(TestGame.Until(() => Enemies.Count > 0, 12f));
 		var scout = Enemies[0];
 		scout.resourcesToDrop = 45000;
 		Kill(scout);
@@ -86,10 +75,10 @@ public class EnemyTests
 	public void AnEnemyFleesAtLowHealthAndIsRepositionedWhenTooFar()
 	{
 		Level();
-		Assert.True(Until(() => Enemies.Count > 0, 12f));
+		Assert.True(TestGame.Until(() => Enemies.Count > 0, 12f));
 		var scout = Enemies[0];
 		var target = scout.GetComponent<AIPathAgent>().target;
-		Assert.True(Until(() => (scout.transform.position - Ship.position).magnitude < 14f, 20f));
+		Assert.True(TestGame.Until(() => (scout.transform.position - Ship.position).magnitude < 14f, 20f));
 		scout.health = scout.startHealth * 0.2f;
 		TestGame.Do("tick 2");
 		Assert.True((target.position - Ship.position).magnitude > (scout.transform.position - Ship.position).magnitude + 10f);
@@ -103,7 +92,7 @@ public class EnemyTests
 	public void RammingDamagesAnEnemyOnlyAboveTheMinimumSpeed()
 	{
 		Level();
-		Assert.True(Until(() => Enemies.Count == 2, 12f));
+		Assert.True(TestGame.Until(() => Enemies.Count == 2, 12f));
 		var rb = Ship.GetComponent<Rigidbody>();
 		float Ram(BaseEnemy e, float speed)
 		{
@@ -129,7 +118,7 @@ public class EnemyTests
 		TestGame.Do("key Alpha3");
 		TestGame.Do("tick");
 		Assert.Equal(150f, LevelController.levelcontroller.currentThreatLevel);
-		Assert.True(Until(() => Enemies.Any(e => e is IonFrigate), 3f));
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is IonFrigate), 3f));
 	}
 
 	[Fact]
@@ -138,10 +127,10 @@ public class EnemyTests
 		Level();
 		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
 		TestGame.Do("key Alpha4");
-		Assert.True(Until(() => Enemies.Any(e => e is CapitalShip), 5f));
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
 		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
-		Assert.True(Until(() => capital.isInRange, 20f));
-		Assert.True(Until(() => capital.projectiles.Any(p => p.isActive()), 3f));
+		Assert.True(TestGame.Until(() => capital.isInRange, 20f));
+		Assert.True(TestGame.Until(() => capital.projectiles.Any(p => p.isActive()), 3f));
 
 		var wall = new GameObject("Rock") { layer = LayerMask.NameToLayer("Asteroid") };
 		wall.transform.position = (capital.transform.position + Ship.position) / 2f;
@@ -156,9 +145,9 @@ public class EnemyTests
 		Level();
 		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 2000;
 		TestGame.Do("key Alpha3");
-		Assert.True(Until(() => Enemies.Any(e => e is IonFrigate), 5f));
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is IonFrigate), 5f));
 		var ion = (IonFrigate)Enemies.First(e => e is IonFrigate);
-		Assert.True(Until(() => ion.firing, 20f));
+		Assert.True(TestGame.Until(() => ion.firing, 20f));
 		float before = Health;
 		TestGame.Do("wait 2");
 		Assert.True(Health < before - 50f);
@@ -181,7 +170,7 @@ public class EnemyTests
 
 		var seen = new HashSet<BossScript.BossState>();
 		float hull = Health;
-		Until(() => { seen.Add(boss.curState); return false; }, 90f);
+		TestGame.Until(() => { seen.Add(boss.curState); return false; }, 90f);
 		Assert.Superset(new HashSet<BossScript.BossState> { BossScript.BossState.AimedAttack, BossScript.BossState.DashAttack, BossScript.BossState.SprayAndPray, BossScript.BossState.Spawn }, seen);
 		Assert.Contains(Enemies, e => e is DummyTarget);
 		Assert.True(Health < hull);
@@ -210,7 +199,7 @@ public class EnemyTests
 		Tell();
 		var yama = Object.FindObjectOfType<Yama>();
 		Ship.position = shipAt;
-		Assert.True(Until(() => yama.startAttack, 1f));
+		Assert.True(TestGame.Until(() => yama.startAttack, 1f));
 		TestGame.Do("tick");
 		Tell();
 		return yama;
@@ -253,10 +242,10 @@ public class EnemyTests
 	{
 		var yama = Wake(new Vector3(0f, 0f, 20f));
 		yama.GetComponentInChildren<BossStunWeapon>().stunFireChance = 1f;
-		Assert.True(Until(() => ShipController.control.IsStunned(), 30f));
-		Assert.True(Until(() => (yama.transform.position - Ship.position).magnitude < 6.5f, 3f));
+		Assert.True(TestGame.Until(() => ShipController.control.IsStunned(), 30f));
+		Assert.True(TestGame.Until(() => (yama.transform.position - Ship.position).magnitude < 6.5f, 3f));
 		var flame = yama.GetComponentInChildren<BossFlameThrower>();
-		Assert.True(Until(() => flame.hasStartedFire, 3f));
+		Assert.True(TestGame.Until(() => flame.hasStartedFire, 3f));
 		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship.
 		Ship.position = yama.transform.position + yama.transform.forward * 9f;
 		float before = Health;
@@ -271,11 +260,11 @@ public class EnemyTests
 		yama.GetComponentInChildren<BossFlamePulse>().activationChance = 1f;
 		yama.transform.position = Ship.position + new Vector3(0f, 0f, 5f);
 		var rb = Ship.GetComponent<Rigidbody>();
-		Assert.True(Until(() => rb.velocity.z < -1f, 5f));
+		Assert.True(TestGame.Until(() => rb.velocity.z < -1f, 5f));
 
 		Ship.position = new Vector3(12f, 0f, 0f);
 		yama.transform.position = new Vector3(12f, 0f, 40f);
 		var yamaBody = yama.GetComponent<Rigidbody>();
-		Assert.True(Until(() => yamaBody.velocity.z < -5f, 6f));
+		Assert.True(TestGame.Until(() => yamaBody.velocity.z < -5f, 6f));
 	}
 }

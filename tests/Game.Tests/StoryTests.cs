@@ -33,11 +33,7 @@ public class StoryTests
 		TestGame.Do("tick");
 		TestGame.Do("release");
 	}
-	static void WaitFor(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60 && !done(); i++) TestGame.Do("tick");
-		Assert.True(done());
-	}
+	static void WaitFor(Func<bool> done, float seconds) => Assert.True(TestGame.Until(done, seconds));
 
 	static void Tell()
 	{

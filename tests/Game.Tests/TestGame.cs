@@ -22,4 +22,11 @@ public static class TestGame
 	public static string Do(string command) => Host.Command(command);
 
 	public static T Find<T>(string path) where T : Component => Host.Find(path).GetComponent<T>();
+
+	/// <summary>Runs frames until the condition holds, for at most the given seconds; whether it came to hold.</summary>
+	public static bool Until(System.Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60f && !done(); i++) Host.Frame();
+		return done();
+	}
 }
