@@ -75,10 +75,6 @@ public static partial class Scenes
 
 	static partial void LevelEnemies(string scene, GameObject ship)
 	{
-		var fx = Object.FindObjectOfType<EffectsController>().gameObject;
-		foreach (var tag in new[] { "EnemyExplosion", "EnemyHit", "BossTeleport" })
-			B.Add<EffectsItem>(B.Add<ParticleSystem>(B.Obj(tag, fx)).gameObject, e => { e.particleTag = tag; e.audioClips = enemyClips; e.DeactivateTime = 2f; });
-
 		// Ramming: the ship's hull damages the enemies it hits fast enough.
 		var ram = B.Add<Ramming>(ship, r => { r.damage = 100; r.minimumVelocity = 1f; r.maximumVelocity = 6f; r.damageCurve = AnimationCurve.Linear(0f, 0.2f, 1f, 1f); });
 		B.Add<RammingCollider>(ship, r => r.rammingWeapon = ram);
@@ -164,7 +160,7 @@ public static partial class Scenes
 				w.projectileObject = EnemyShot<StunProjectile>("YamaStun", 4, 16f); w.projectileNeedsInstantiation = true; w.projectilesRequired = 2;
 			}),
 			BossGun<BossStunTeleport>(yama, "StunTeleport", 60f, w => { w.distanceFromPlayer = 6f; w.teleportEffectString = "BossTeleport"; w.teleportEffectEmitQuantity = 5; }),
-			BossGun<BossFlameThrower>(yama, "FlameThrower", 12f, w => { w.damagePerSecond = 300f; w.FlameThrowerAngle = 40f; w.damageSpikes = 5; w.blockedBy = Mask("Player"); w.projectileFireTime = 2f; }),
+			BossGun<BossFlameThrower>(yama, "FlameThrower", 12f, w => { w.damagePerSecond = 400f; w.FlameThrowerAngle = 40f; w.damageSpikes = 5; w.blockedBy = Mask("Player"); w.projectileFireTime = 2f; }),
 			BossGun<BossFlamePulse>(yama, "FlamePulse", 30f, w =>
 			{
 				w.activationChance = 0.05f; w.pushForce = 30f; w.pushDistance = 8f; w.damage = 40f; w.pushForceCurve = AnimationCurve.Constant(0f, 1f, 1f);
@@ -182,7 +178,7 @@ public static partial class Scenes
 		};
 		B.Add<Yama>(yama, y =>
 		{
-			y.startHealth = 4000f; y.collider = col; y.baseTurretTargetting = 5; y.baseturretDamage = 100f; y.resourcesToDrop = 45000; y.deathEffectTag = "EnemyExplosion";
+			y.startHealth = 1200f; y.collider = col; y.baseTurretTargetting = 5; y.baseturretDamage = 100f; y.resourcesToDrop = 45000; y.deathEffectTag = "EnemyExplosion";
 			y.weapons = weapons; y.speed = 3f; y.rotationSpeed = 2f; y.yamaAnimator = anim;
 			y.deathAnimationTrigger = "Death"; y.deathRollForceMin = 5f; y.deathRollForceMax = 10f;
 			y.startFlag = "intro"; y.setFlagOnDeath = "bossDead"; y.dieOnFlagSet = "bossDead";
