@@ -81,6 +81,16 @@ public static partial class Scenes
 		foreach (var hp in ShipController.control.hardPoints)
 			B.Child<Hardpoint>(hardpoints, hp.hardpointtag, h => { h.hardpointTag = hp.hardpointtag; h.weapType = hp.currentWeaponType; h.hardpointFriendlyName = hp.friendlyName; });
 		var arrows = B.Obj("DockArrows", ship);
+		B.Add<WeaponSwapInGame>(ship, w =>
+		{
+			w.weaponSwap = KeyCode.L; w.jiggleTrigger = "Jiggle"; w.shipAnimator = ship.GetComponent<Animator>();
+			w.loadoutManager = B.Add<LoadoutManager>(ship, l => l.loadouts = new[]
+			{
+				new Loadout { name = "Lasers", loadoutitems = new[] { WeaponType.Laser1, WeaponType.MiningLaser1, WeaponType.TractorBeam1, WeaponType.Laser1 } },
+				new Loadout { name = "Mass", loadoutitems = new[] { WeaponType.MassAccel1, WeaponType.MiningLaser1, WeaponType.TractorBeam1, WeaponType.MassAccel1 } },
+			});
+			w.loadoutManager.inGameSwitch = true;
+		});
 
 		B.Add<WeaponControl>(B.Obj("WeaponControl"), w =>
 		{

@@ -19,9 +19,6 @@ public class HubTests
 		dir = TestGame.Start(dir);
 		TestGame.Do("click Canvas StartGame");
 		TestGame.Do("wait 1");
-		// Until the level builder holds the hub (the LevelHub hook) and the level's CombatController (the price rules).
-		if (Host.Find("Hub") == null) Scenes.BuildHub(Host.Find("Canvas") ?? B.Obj("Canvas"));
-		if (!CombatController.combatcontroller) B.Add<CombatController>(B.Obj("CombatController"), c => c.isMainMenuController = true);
 		Ship.Resources = bank;
 		TestGame.Do("tick");
 		Assert.False(Active("Hub"));
@@ -41,6 +38,21 @@ public class HubTests
 	{
 		TestGame.Do("click Hub/UpgradeScreen/" + tag + " OpenResearchScreen");
 		TestGame.Do("click " + P + "panelResearchItem PurchaseUpgrade");
+	}
+
+	[Fact]
+	public void TheLoadoutKeySwapsTheFittedWeaponsInPlay()
+	{
+		TestGame.Start();
+		TestGame.Do("click Canvas StartGame");
+		TestGame.Do("wait 2");
+		TestGame.Do("key L");
+		TestGame.Do("tick");
+		Assert.Equal(WeaponType.Laser1, Fitted("hpu4"));
+		TestGame.Do("key L");
+		TestGame.Do("tick");
+		Assert.Equal(WeaponType.MassAccel1, Fitted("hp1"));
+		Assert.Equal(WeaponType.MassAccel1, Host.Find("Ship/Hardpoints/hp1").GetComponentInChildren<BaseWeapon>().weaponType);
 	}
 
 	[Fact]
