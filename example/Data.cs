@@ -13,11 +13,7 @@ public static class Data
 		missionText = "Mine the belt and bank the ore.", levelType = LevelType.Combat, difficulty = 0.3f, resources = 0.6f, warningMessage = "",
 	};
 
-	public static LevelData LevelFor(string scene)
-	{
-		var tags = new[] { "L1", "L2", "L3" };
-		return Level("", tags[Array.IndexOf(Scenes.LevelScenes, scene)], scene, true, true, 0, "");
-	}
+	public static LevelData LevelFor(string scene) => ShipController.control.levelData.First(l => l.levelResource == scene);
 
 	public static void Ship(ShipController s)
 	{

@@ -183,7 +183,6 @@ namespace UnityEngine
 			go.activeSelfValue = value;
 			ActiveChanged(go, was);
 		}
-		internal static void ParentChanged(GameObject go) { }
 		internal static void ActiveChanged(GameObject go, bool was)
 		{
 			if (go.isAsset || go.destroyed) return;

@@ -54,7 +54,6 @@ namespace UnityEngine
 			if (parentRef != null) parentRef.children.Remove(this);
 			parentRef = p;
 			if (p != null) p.children.Add(this);
-			Engine.ParentChanged(gameObjectRef);
 			if (worldPositionStays)
 			{
 				position = pos; rotation = rot;
