@@ -115,11 +115,13 @@ public static class Data
 	}
 	public static PurchaseData[] Products() => new[]
 	{
-		Product("onelootbox.noads.usa", "One lootbox", 1, "$0.99"), Product("fivelootbox.noads.usa", "Five lootboxes", 5, "$3.99"),
+		Product(PurchaseID.OneLootbox, "One lootbox", 1, "$0.99"), Product(PurchaseID.FiveLootbox, "Five lootboxes", 5, "$3.99"),
+		Product(PurchaseID.OneMillionRU, "1,000,000 RU", 0, "$1.99"), Product(PurchaseID.FiveMillionRU, "5,000,000 RU", 0, "$6.99"),
+		Product(PurchaseID.TenMillionRU, "10,000,000 RU", 0, "$11.99"), Product(PurchaseID.License, "No ads", 0, "$2.99", false),
 	};
-	static PurchaseData Product(string id, string title, int qty, string price) => new PurchaseData
+	static PurchaseData Product(string id, string title, int qty, string price, bool consumable = true) => new PurchaseData
 	{
-		ID = id, Title = title, Price = price, Description = title, Quantity = qty, isConsumable = true,
+		ID = id, Title = title, Price = price, Description = title, Quantity = qty, isConsumable = consumable,
 	};
 
 	/// <summary>Each level's story flags: the ones its chapters and watchers use (LevelStory.cs); Pallas Deep's "intro" and

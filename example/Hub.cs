@@ -46,15 +46,9 @@ public static partial class Scenes
 			foreach (SubSystemLocation l in Enum.GetValues(typeof(SubSystemLocation)))
 				B.Child<SubSystemPoint>(g.HardpointScreen, l.ToString(), p => p.location = l);
 			g.LootboxScreen = B.Obj("LootboxScreen", hub, false);
-			B.Add<LootboxGUI>(g.LootboxScreen, l =>
-			{
-				l.bonusContentViewport = B.Child<VerticalLayoutGroup>(g.LootboxScreen, "bonusContentViewport").gameObject;
-				l.openBoxButton = B.Child<Button>(g.LootboxScreen, "openBoxButton").gameObject;
-				l.bonusObjectPrefab = B.Child<LootboxActiveBonusPanel>(g.LootboxScreen, "bonusObjectPrefab", null, false).gameObject;
-				l.primaryPanel = B.Child<Animator>(g.LootboxScreen, "primaryPanel").gameObject;
-			});
-			g.StoreScreen = B.Obj("StoreScreen", hub, false);
-			B.Add<PurchaseGUI>(g.StoreScreen);
+			// PurchaseGUI.disableMe switches off the root it sits under: the store is a root of its own, not under the level's canvas.
+			g.StoreScreen = B.Obj("StoreScreen", null, false);
+			LootboxScreen(g.LootboxScreen, PurchaseScreen(g.StoreScreen));
 
 			var w = g.panelWindow = B.Obj("panelWindow", hub, false);
 			g.panelWarpLocation = Panel<WarpLocationPanel>(w, "panelWarpLocation", p =>

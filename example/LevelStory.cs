@@ -180,10 +180,10 @@ public static partial class Scenes
 
 	/// <summary>Pallas Deep: after the intro, a wreck west of the start breaches the hull and lights a beacon when the ship
 	/// comes near; leaving it salvages the wreck, moves the beacon and sets the level's resources; the repaired hull, a
-	/// timer (which widens the range) and the level's lootboxes set their flags; cracking the core rock north of the start
-	/// fills a new asteroid field; a level loaded after the intro skips the timer; the story boss's waking ("intro", near
-	/// its lair) and its death ("bossDead") tell their chapters; the last one marks the sector finished. The boss's drops
-	/// cover the 10,000 RU that end the mission.</summary>
+	/// timer (which widens the range) and the level's two lootboxes (east of the start, there once the intro is told) set
+	/// their flags; cracking the core rock north of the start fills a new asteroid field; a level loaded after the intro
+	/// skips the timer; the story boss's waking ("intro", near its lair) and its death ("bossDead") tell their chapters;
+	/// the last one marks the sector finished. The boss's drops cover the 10,000 RU that end the mission.</summary>
 	static void StoryL3(GameObject canvas)
 	{
 		Ending(canvas, 10000,
@@ -209,6 +209,12 @@ public static partial class Scenes
 		Watch<ExtendRangeOnFlagSet>("WiderRange", "timerDone", true, w => { w.range = 200f; w.disableIfStateAtStart = false; });
 		Watch<SetFlagOnFullHealth>("HealthWatch", "healed", true, w => { w.healthpercentage = 1f; w.setFlagOnReaching = true; w.checkOtherFlag = true; w.otherflag = "beaconLit"; w.otherTriggerState = true; });
 		Watch<SetFlagOnLootboxLevelCollected>("LootboxWatch", "lootboxesFound", true);
+		// A resource registers as it comes on, so the pickups wait, off, until the level has started; a counted one then stays gone.
+		var lootboxes = B.Obj("Lootboxes", story, false);
+		var places = new[] { new Vector3(30f, 0f, -30f), new Vector3(40f, 0f, -20f) };
+		for (int i = 0; i < places.Length; i++)
+			UnityEngine.Object.Instantiate((GameObject)Resources.Load("Resource/Lootbox"), places[i], Quaternion.identity, lootboxes.transform).name = "Lootbox" + (i + 1);
+		Watch<EnableObjectsIfFlagSet>("LootboxesOn", "told", true, w => { w.enableObjects = new[] { lootboxes }; w.disableIfStateAtStart = false; });
 		B.Add<SetFlagOnAsteroidExplosion>(Rock("CoreRock", 0f, -22f), w => { w.flag = "coreCracked"; w.setFlagToOnDeath = true; w.disableIfStateAtStart = true; w.triggerState = true; });
 		Watch<GenerateRandomAsteroidsWhenFlagSet>("NewField", "coreCracked", true, w => w.maximumAsteroids = 24);
 		B.Child<SetFlagOnStartCheck>(story, "StartCheck", c =>

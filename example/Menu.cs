@@ -101,7 +101,7 @@ public static partial class Scenes
 	{
 		Engine.Prefab("Resource/Lootbox", () =>
 		{
-			var go = B.Obj("Lootbox");
+			var go = B.Obj("Lootbox"); go.layer = Layer("Resource");
 			B.Add<Rigidbody>(go);
 			B.Add<SphereCollider>(go, c => c.isTrigger = true);
 			B.Add<LootboxPickup>(go, p => { p.typeOfResource = ResourceType.lootbox; p.despawnTime = 0.5f; });

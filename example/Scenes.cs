@@ -66,6 +66,8 @@ public static partial class Scenes
 				new GUIOptionsScreen.ControlLayoutData { text = "Fullscreen", scheme = ControlScheme.Fullscreen, validLayouts = all },
 			};
 		});
+		// The quality picker: its panel asks on the first boot and after Options -> Quality.
+		B.Add<GUIQualityScreen>(B.Obj("Quality", canvas), q => q.qualityPanel = B.Obj("QualityPanel", q.gameObject, false));
 		var gui = B.Add<MainMenuGui>(canvas, g =>
 		{
 			g.InstructionsActivateTurnOn = new[] { instructions };

@@ -41,7 +41,7 @@ public class MainMenuGui : MonoBehaviour
     public Slider progressValue;
     public TextMeshProUGUI progressPointText;
 
-    private float previousLootboxPointValue;
+    private float previousLootboxPointValue = -1;
     private int previousLootboxesAvailable;
     public string[] shopStrings;
     private string subject = "Starlost by Northwind Games";

@@ -263,6 +263,7 @@ public class ShipEdit : MonoBehaviour {
             {
                 return;
             }
+            ShipController.control.AddResources(data.sellCost, true);
 
             // The mount goes back to Nothing, so selecting it again opens the weapon list.
             hardpointData.currentWeaponType = WeaponType.Nothing;

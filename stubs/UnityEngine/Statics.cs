@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's static services: Time, Input, Application, PlayerPrefs, Resources, Camera,
+// Stand-in for the Unity engine's static services: Time, Input, Application, QualitySettings, PlayerPrefs, Resources, Camera,
 // the Android bridge (AndroidJavaClass/AndroidJavaObject) and SceneManager.
 using System;
 using System.Collections.Generic;
@@ -99,6 +99,12 @@ namespace UnityEngine
 		public static void OpenURL(string url) { openedUrls.Add(url); Console.WriteLine("OpenURL: " + url); }
 	}
 
+	/// <summary>Quality levels: nothing is drawn, so setting one only prints it.</summary>
+	public static class QualitySettings
+	{
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { Console.WriteLine("QualitySettings.SetQualityLevel(" + index + ")"); }
+	}
+
 	/// <summary>PlayerPrefs kept in a file beside the saves (PlayerPrefs.txt in persistentDataPath).</summary>
 	public static class PlayerPrefs
 	{
@@ -192,7 +198,9 @@ namespace UnityEngine
 			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(what + "." + method);
 			return default(T);
 		}
-		public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T);
+		/// <summary>A static object field is an object of that name; a string constant reads as its own name (ACTION_SEND).</summary>
+		public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName)
+			: typeof(T) == typeof(string) ? (T)(object)fieldName : default(T);
 		public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(className, methodName, args);
 		public void CallStatic(string methodName, params object[] args) => Answer<object>(className, methodName, args);
 		public T Call<T>(string methodName, params object[] args) => Answer<T>(className, methodName, args);

@@ -70,11 +70,25 @@ public class HubTests
 		Assert.False(Active("Hub/UpgradeScreen"));
 		Assert.Equal(Color.gray, TestGame.Find<Image>("Hub/upgradeButton").color);
 		Assert.True(TestGame.Find<HardpointPoint>("Hub/HardpointScreen/hp1").hasWeapon);
+		LootboxController.instance.AddLootbox();
 		Tab("OpenLootboxes");
-		Assert.True(Active("Hub/LootboxScreen/primaryPanel"));
-		Assert.Equal("0", Text("Hub/LootboxScreen/availableText"));
+		Assert.True(Active("Hub/LootboxScreen"));
+		Assert.Equal("1", Text("Hub/LootboxScreen/availableText"));
+		TestGame.Do("click Hub/LootboxScreen OpenLootBoxActivatePanel");
+		TestGame.Do("click Hub/LootboxScreen/OpenBox OpenBox");
+		TestGame.Do("wait 3");
+		Assert.Equal(LootboxController.instance.OpenedBonusType().ToString(), Text("Hub/LootboxScreen/OpenedBox/bonusTypeText"));
+		TestGame.Do("click Hub/LootboxScreen OpenObjectiveStatsPanel");
+		Assert.StartsWith("Current Progress: 0 / 1000\r\nLootboxes opened: 1", Text("Hub/LootboxScreen/ObjectiveStats/progressText"));
 		Tab("OpenStore");
-		Assert.True(Active("Hub/StoreScreen"));
+		Assert.True(Active("StoreScreen"));
+		TestGame.Do("click StoreScreen/" + PurchaseID.FiveLootbox + " OnPress");
+		Assert.True(Active("StoreScreen/PurchaseFailed"));
+		Assert.Equal(0, LootboxController.instance.LootboxesAvailable());
+		TestGame.Do("click StoreScreen Close");
+		TestGame.Do("wait 0.5");
+		Assert.False(Active("StoreScreen"));
+		Assert.True(Active("Hub"));
 		Tab("OpenWayPoints");
 		Assert.True(Active("Hub/MapScreen/L1/activeState"));
 		Assert.False(Active("Hub/HardpointScreen"));
@@ -325,6 +339,7 @@ public class HubTests
 		Assert.True(Active("Canvas/ShipEditor/hardpointHolder/hpu4/LaserWeapon"));
 		TestGame.Do("click Canvas/ShipEditor SellWeapon");
 		Assert.Equal(WeaponType.Nothing, Fitted("hpu4"));
+		Assert.Equal(1250, Ship.Resources);
 		Assert.True(Active("Canvas/ShipEditor/hardpointHolder/hpu4/emptyItem"));
 		Assert.True(Active("Canvas/ShipEditor/noHardPointSelectedScreen"));
 

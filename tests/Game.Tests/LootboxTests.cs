@@ -52,34 +52,40 @@ public class LootboxTests
 	[Fact]
 	public void LevelPickupsAddBoxesUpToTheLevelsShareAndADroppedOneAlwaysAdds()
 	{
-		var dir = TestGame.Start();
-		TestGame.Do("click Canvas StartGame");
-		TestGame.Do("wait 2");
-		Assert.Equal("Level1", Engine.activeScene);
-		new GameObject("ResourceController").AddComponent<ResourceController>();
-		new GameObject("Ship").AddComponent<SetStaticShipObject>();
-		TestGame.Do("tick");
-		var prefab = (GameObject)Resources.Load("Resource/Lootbox", typeof(GameObject));
-		var picked = Enumerable.Range(0, 3).Select(i => Object.Instantiate(prefab).GetComponent<LootboxPickup>()).ToList();
-		TestGame.Do("tick");
-		picked[0].Claim();
-		picked[1].Claim();
+		// Pallas Deep's two lootboxes come on once its intro is told; flying by them pulls them in.
+		var dir = StoryTests.Fly("L3");
+		TestGame.Until(() => StoryTests.Telling, 1f);
+		StoryTests.Tell();
+		Assert.True(Host.Find("Lootbox1").activeInHierarchy);
+		TestGame.Do("pointer 30 -32");
+		Assert.True(TestGame.Until(() => Lb.LootboxesAvailable() == 1, 10f));
+		TestGame.Do("pointer 40 -22");
+		Assert.True(TestGame.Until(() => Lb.LootboxesAvailable() == 2, 10f));
+		TestGame.Do("release");
 		TestGame.Do("wait 1");
-		Assert.Equal(2, Lb.LootboxesAvailable());
-		Assert.False(picked[0].gameObject.activeSelf);
-		Assert.False(picked[2].gameObject.activeSelf);
+		Assert.True(StoryController.controller.findFlagByTag("lootboxesFound").set);
 
-		var dropped = Object.Instantiate(prefab).GetComponent<LootboxPickup>();
+		// A dropped box, out of the ship's auto-pull, is tapped: the tractor beam takes it while the ship stays.
+		var ship = Host.Find("Ship").transform.position;
+		var prefab = (GameObject)Resources.Load("Resource/Lootbox", typeof(GameObject));
+		var dropped = Object.Instantiate(prefab, ship + new Vector3(5f, 0f, 0f), Quaternion.identity).GetComponent<LootboxPickup>();
 		dropped.isLevelLootbox = false;
 		TestGame.Do("tick");
-		dropped.Claim();
-		TestGame.Do("wait 1");
-		Assert.Equal(3, Lb.LootboxesAvailable());
+		TestGame.Do($"pointer {ship.x + 5f} {ship.z}");
+		TestGame.Do("tick");
+		TestGame.Do("release");
+		Assert.True(TestGame.Until(() => Lb.LootboxesAvailable() == 3, 3f));
+		Assert.Equal(ship.x, Host.Find("Ship").transform.position.x, 0);
 
-		TestGame.Start(dir);
+		// A second visit: the counted pickups stay gone.
+		StoryTests.Fly("L3", dir);
 		Assert.Equal(3, Lb.LootboxesAvailable());
-		Assert.False(Lb.CheckLootboxPickupShouldExist("L1"));
-		Assert.True(Lb.CheckLootboxPickupShouldExist("L2"));
+		TestGame.Until(() => StoryTests.Telling, 1f);
+		StoryTests.Tell();
+		TestGame.Do("tick 2");
+		Assert.True(Host.Find("Lootboxes").activeSelf);
+		Assert.False(Host.Find("Lootbox1").activeSelf);
+		Assert.False(Host.Find("Lootbox2").activeSelf);
 	}
 
 	[Fact]
@@ -171,7 +177,7 @@ public class LootboxTests
 		Assert.Equal("Five lootboxes", Text("PurchaseScreen/fivelootbox.noads.usa/title"));
 		Assert.Equal("$0.99", Text("PurchaseScreen/onelootbox.noads.usa/price"));
 		Assert.Equal("$3.99", Text("PurchaseScreen/fivelootbox.noads.usa/price"));
-		foreach (var sku in new[] { "onelootbox.noads.usa", "fivelootbox.noads.usa" })
+		foreach (var sku in new[] { PurchaseID.OneLootbox, PurchaseID.FiveLootbox, PurchaseID.OneMillionRU, PurchaseID.FiveMillionRU, PurchaseID.TenMillionRU, PurchaseID.License })
 		{
 			TestGame.Do("click PurchaseScreen/" + sku + " OnPress");
 			Assert.True(Host.Find("PurchaseScreen/PurchaseFailed").activeSelf);
@@ -181,6 +187,8 @@ public class LootboxTests
 		}
 		Assert.False(Host.Find("PurchaseScreen/PurchaseConfirmed").activeSelf);
 		Assert.Equal(0, Lb.LootboxesAvailable());
+		Assert.Equal(2000, ShipController.control.Resources);
+		Assert.False(AdHandler.ads.Adfree);
 		TestGame.Do("click PurchaseScreen Close");
 		TestGame.Do("wait 0.5");
 		Assert.False(Host.Find("PurchaseScreen").activeSelf);
@@ -239,10 +247,6 @@ public class LootboxTests
 		Assert.Empty(AndroidInAppPurchaseManager.Client.Inventory.Purchases);
 
 		Scenes.Boot();
-		var products = Lb.purchaseData.ToList();
-		products.Add(new PurchaseData { ID = PurchaseID.License, Title = "No ads" });
-		products.Add(new PurchaseData { ID = PurchaseID.OneMillionRU, Title = "1M RU", isConsumable = true });
-		Lb.purchaseData = products.ToArray();
 		foreach (var sku in new[] { PurchaseID.License, PurchaseID.OneMillionRU, "onelootbox.noads.usa" })
 			AndroidInAppPurchaseManager.Client.Inventory.Purchases.Add(new GooglePurchaseTemplate { SKU = sku });
 		Host.Run(2.5f);

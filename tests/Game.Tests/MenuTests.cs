@@ -13,6 +13,8 @@ public class MenuTests
 	{
 		var dir = TestGame.Start();
 		Assert.Equal("2,000 RU", Text("Canvas/resourceText"));
+		Assert.Equal("0 / 1000", Text("Canvas/progressPointText"));
+		Assert.Equal("0", Text("Canvas/availableText"));
 		ShipController.control.Resources = 54321;
 		ShipController.control.FindLevelDataByTag("L3").unlocked = true;
 		ShipController.control.hardPoints[3].currentWeaponType = WeaponType.MassAccel1;
@@ -73,6 +75,9 @@ public class MenuTests
 	public void OptionsAreSavedAndSurviveARestart()
 	{
 		var dir = TestGame.Start();
+		Assert.True(Host.Find("Canvas/Quality/QualityPanel").activeSelf);
+		TestGame.Do("click Canvas/Quality SetQuality 2");
+		Assert.False(Host.Find("Canvas/Quality/QualityPanel").activeSelf);
 		TestGame.Do("click Canvas openOptionsScreen");
 		TestGame.Do("click Options ToggleMusic");
 		TestGame.Do("click Options ChangeTextSpeed");
@@ -89,12 +94,14 @@ public class MenuTests
 		Assert.Equal(ControlScheme.DpadLowerLeft, ShipController.control.controlscheme);
 		Assert.Equal(SubsystemLayout.DiamondRight, ShipController.control.subSystemLayout);
 
-		PlayerPrefs.SetInt("QualitySet", 1);
+		Assert.Equal(2, PlayerPrefs.GetInt("QualitySet"));
+		Assert.False(Host.Find("Canvas/Quality/QualityPanel").activeSelf);
 		TestGame.Do("click Canvas openOptionsScreen");
 		TestGame.Do("click Options ChangeQuality");
-		TestGame.Do("tick");
+		TestGame.Do("tick 2");
 		Assert.False(PlayerPrefs.HasKey("QualitySet"));
 		Assert.Equal("MainMenu3", Engine.activeScene);
+		Assert.True(Host.Find("Canvas/Quality/QualityPanel").activeSelf);
 	}
 
 	[Fact]
@@ -109,6 +116,13 @@ public class MenuTests
 		TestGame.Do("click Canvas OpenMarketPlace");
 		Assert.Equal(2, Application.openedUrls.Count);
 		Assert.StartsWith("market://", Application.openedUrls[1]);
+		var printed = new StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(printed);
+		try { TestGame.Do("click Canvas shareText"); }
+		finally { System.Console.SetOut(console); }
+		Assert.Contains("setAction(ACTION_SEND)", printed.ToString());
+		Assert.Contains("putExtra(EXTRA_TEXT, Check out", printed.ToString());
 
 		ShipController.control.Resources = 4242;
 		SceneManagerLoad("Mothership");

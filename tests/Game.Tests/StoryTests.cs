@@ -11,11 +11,11 @@ public class StoryTests
 	static string Text(string path) => TestGame.Find<TextMeshProUGUI>(path).text;
 	static bool Active(string path) => Host.Find(path).activeInHierarchy;
 	static bool Flag(string tag) => StoryController.controller.findFlagByTag(tag).set;
-	static bool Telling => StoryGuiController.storyGui != null && StoryGuiController.storyGui.HasActiveStory();
+	internal static bool Telling => StoryGuiController.storyGui != null && StoryGuiController.storyGui.HasActiveStory();
 
 	/// <summary>Starts the game (after the given menu commands) and launches the level of that tag, with the random
 	/// asteroid field taken off the ship's paths.</summary>
-	static string Fly(string level, string dir = null, string before = null)
+	internal static string Fly(string level, string dir = null, string before = null)
 	{
 		dir = TestGame.Start(dir);
 		if (before != null) foreach (var line in before.Split('\n')) TestGame.Do(line);
@@ -35,7 +35,7 @@ public class StoryTests
 	}
 	static void WaitFor(Func<bool> done, float seconds) => Assert.True(TestGame.Until(done, seconds));
 
-	static void Tell()
+	internal static void Tell()
 	{
 		for (int i = 0; i < 20 && Telling; i++)
 		{
