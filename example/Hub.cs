@@ -46,8 +46,7 @@ public static partial class Scenes
 			foreach (SubSystemLocation l in Enum.GetValues(typeof(SubSystemLocation)))
 				B.Child<SubSystemPoint>(g.HardpointScreen, l.ToString(), p => p.location = l);
 			g.LootboxScreen = B.Obj("LootboxScreen", hub, false);
-			// PurchaseGUI.disableMe switches off the root it sits under: the store is a root of its own, not under the level's canvas.
-			g.StoreScreen = B.Obj("StoreScreen", null, false);
+			g.StoreScreen = B.Obj("StoreScreen", hub, false);
 			LootboxScreen(g.LootboxScreen, PurchaseScreen(g.StoreScreen));
 
 			var w = g.panelWindow = B.Obj("panelWindow", hub, false);

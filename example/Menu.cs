@@ -8,8 +8,6 @@ public static partial class Scenes
 {
 	static partial void MenuExtras(GameObject canvas, MainMenuGui gui)
 	{
-		// PurchaseGUI.disableMe switches off the root it sits under: the store is a canvas of its own.
-		gui.purchaseScreen.transform.SetParent(null, false);
 		var store = PurchaseScreen(gui.purchaseScreen);
 		LootboxScreen(gui.lootboxScreen, store);
 	}
@@ -24,6 +22,8 @@ public static partial class Scenes
 	/// <summary>The store: PurchaseGUI with its confirmed and failed popups and one LootboxGUIPurchaseButton per product.</summary>
 	public static PurchaseGUI PurchaseScreen(GameObject screen)
 	{
+		// PurchaseGUI.disableMe switches off the root it sits under: the store is a canvas of its own.
+		screen.transform.SetParent(null, false);
 		Anim(screen, "Exit");
 		var popupBG = B.Obj("popupBG", screen, false);
 		var confirmed = B.Obj("PurchaseConfirmed", screen, false);
