@@ -24,8 +24,6 @@ public class DeathPulse : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         transformCache = this.transform;
-        damage = ShipController.control.DeathPulseDamage() * LootboxController.instance.GetBonusValue(LootboxBonusType.EnergyPulseDamage);
-        bonusRange = LootboxController.instance.GetBonusValue(LootboxBonusType.EnergyPulseRange);
 	}
 
     Collider[] colliderCache;
@@ -56,6 +54,8 @@ public class DeathPulse : MonoBehaviour {
 
     public void FireDeathPulse() {
         EZCameraShake.CameraShaker.Instance.Shake(EZCameraShake.CameraShakePresets.Explosion);
+        damage = ShipController.control.DeathPulseDamage() * LootboxController.instance.GetBonusValue(LootboxBonusType.EnergyPulseDamage);
+        bonusRange = LootboxController.instance.GetBonusValue(LootboxBonusType.EnergyPulseRange);
         isFiring = true;
         timer = 0;
         waveEffect.Play();
