@@ -20,8 +20,9 @@ public static partial class Scenes
 
 	static partial void RegisterMore()
 	{
-		// The layer collision matrix: mines go off on enemies alone.
+		// The layer collision matrix: mines go off on enemies alone; the ship flies over the rocks.
 		for (int i = 0; i < 32; i++) Physics.IgnoreLayerCollision(Layer("Mine"), i, i != Layer("Enemy"));
+		Physics.IgnoreLayerCollision(Layer("Player"), Layer("Asteroid"));
 
 		var clips = new[] { new AudioClip("shot", 0.3f) };
 		T Turret<T>(string path, WeaponType w, BasicWeaponType b, float range, float cool, float fuel, int count, Action<T, GameObject> init) where T : BaseWeapon =>
@@ -64,6 +65,7 @@ public static partial class Scenes
 		{
 			var root = B.Obj("MiningDrone");
 			B.Add<Rigidbody>(root, r => { r.useGravity = false; r.drag = 2f; });
+			B.Add<SphereCollider>(root, c => c.radius = 0.3f);
 			B.Add<DroneMovement>(root, m => { m.speed = 10f; m.turningSpeed = 4f; m.slowdownDistance = 3f; m.endReachedDistance = 1f; });
 			var body = B.Obj("Drone", root);
 			B.Add<MiningDrone>(body, d =>

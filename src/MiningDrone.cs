@@ -188,7 +188,7 @@ public class MiningDrone : BaseDrone
 				targetDir = attacking.transformcache.position - transformcache.parent.transform.position;
 				targetDir = targetDir.normalized;
 				float dot = Vector3.Dot(targetDir, transformcache.forward);
-				if (dot == 1f)
+				if (dot >= 1f)
 				{
 					dot = 0.99f;
 				}

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics: sphere/box/capsule colliders (a mesh collider as its bounds), layers,
 // rigidbodies integrated in the fixed step (no gravity: the game plays on the XZ plane), raycasts, overlaps, the layer collision matrix and
-// trigger/collision messages. Colliders do not push each other apart.
+// trigger/collision messages. A moving body's solid sphere is pushed out of a kinematic body's solid sphere; no other
+// colliders push each other apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -259,10 +260,21 @@ namespace UnityEngine
 					if (ra == null && rb == null || ra == rb || GetIgnoreLayerCollision(cols[i].gameObject.layer, cols[j].gameObject.layer)) continue;
 					if (!Overlap(cols[i], cols[j])) continue;
 					now.Add((cols[i], cols[j]));
+					PushOut(cols[i], ra, cols[j], rb);
+					PushOut(cols[j], rb, cols[i], ra);
 				}
 			foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
 			foreach (var p in touching) if (!now.Contains(p) && p.Item1.Live && p.Item2.Live) Notify(p, "Exit");
 			touching = now;
+		}
+		/// <summary>As the engine's solver does, a moving body's solid sphere goes back to the surface of a kinematic body's solid sphere and loses its speed into it.</summary>
+		static void PushOut(Collider c, Rigidbody body, Collider wall, Rigidbody wallBody)
+		{
+			if (body == null || body.isKinematic || wallBody == null || !wallBody.isKinematic || c.isTrigger || wall.isTrigger || !c.IsSphere || !wall.IsSphere) return;
+			var n = (c.WorldCenter - wall.WorldCenter).normalized;
+			body.transform.position += n * (c.WorldRadius + wall.WorldRadius - Vector3.Distance(c.WorldCenter, wall.WorldCenter));
+			var into = Vector3.Dot(body.velocity, n);
+			if (into < 0f) body.velocity -= n * into;
 		}
 		static void Notify((Collider a, Collider b) p, string phase)
 		{

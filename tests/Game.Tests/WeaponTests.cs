@@ -31,9 +31,9 @@ public class WeaponTests
 		Ship.MothershipStrikeLevel = Ship.PointDefenseLevel = Ship.cloakLevel = Ship.RepairLevel = Ship.BatteryLevel = 1;
 	}
 
-	static Asteroid Roid(float x, float z, float health)
+	static Asteroid Roid(float x, float z, float health, int skip = 0)
 	{
-		var roid = All<Asteroid>().First(a => !a.isScrapRoid);
+		var roid = All<Asteroid>().Where(a => !a.isScrapRoid).Skip(skip).First();
 		roid.transform.position = new Vector3(x, 0f, z);
 		roid.health = roid.startHealth = health;
 		return roid;
@@ -152,6 +152,13 @@ public class WeaponTests
 	{
 		Fly(() => Ship.hardPoints[5].currentWeaponType = WeaponType.MiningDrone1);
 		var drone = All<MiningDrone>().Single();
+		// It stops at a rock's surface, where its beam reaches, and keeps firing once it faces the rock dead on,
+		// so it breaks the nearest rock and then the next.
+		var first = Roid(-6f, -29f, 200f, 2);
+		var second = Roid(-9f, -31f, 40f, 4);
+		Assert.True(TestGame.Until(() => second.health <= 0f, 40f));
+		Assert.True(first.health <= 0f);
+
 		var near = Roid(-4f, -25f, 1000f);
 		var far = All<Asteroid>().First(a => a != near && !a.isScrapRoid);
 		far.transform.position = new Vector3(4f, 0f, -19f);
@@ -177,7 +184,20 @@ public class WeaponTests
 	[Fact]
 	public void DeathPulseShotgunMineAndBlackHoleEachSpendTheirChargeAndFuelAndHurtEnemies()
 	{
-		Fly(() => Fit(SubSystemType.DeathPulse, SubSystemType.Shotgun, SubSystemType.Mine, SubSystemType.BlackHoleGenerator));
+		// The pulse is researched and fitted in the level's hub, after the ship's pulse weapon has started.
+		Fly(() => { Fit(SubSystemType.Nothing, SubSystemType.Shotgun, SubSystemType.Mine, SubSystemType.BlackHoleGenerator); Ship.deathPulseLevel = 0; });
+		Ship.Resources = 100000;
+		TestGame.Do("click Canvas/hubButton Click");
+		TestGame.Do("click Hub OpenUpgrades");
+		TestGame.Do("tick");
+		TestGame.Do("click Hub/UpgradeScreen/pulse1 OpenResearchScreen");
+		TestGame.Do("click Hub/panelWindow/panelResearchItem PurchaseUpgrade");
+		TestGame.Do("click Hub OpenHardpoints");
+		TestGame.Do("wait 1");
+		TestGame.Do("click Hub/HardpointScreen/Location1 EditSubSystem");
+		TestGame.Do("click Hub/panelWindow/panelSubsystemSelect/DeathPulse SelectType");
+		TestGame.Do("click Hub/panelWindow/panelSubsystemSelect SelectSubSystem");
+		TestGame.Do("click Hub Launch");
 		var fuel = Ship.gameFuel;
 		var e = Enemy(3f, -27f);
 		TestGame.Do("tick");
