@@ -271,8 +271,8 @@ namespace UnityEngine
 		static void PushOut(Collider c, Rigidbody body, Collider wall, Rigidbody wallBody)
 		{
 			if (body == null || body.isKinematic || wallBody == null || !wallBody.isKinematic || c.isTrigger || wall.isTrigger || !c.IsSphere || !wall.IsSphere) return;
-			var n = (c.WorldCenter - wall.WorldCenter).normalized;
-			body.transform.position += n * (c.WorldRadius + wall.WorldRadius - Vector3.Distance(c.WorldCenter, wall.WorldCenter));
+			var d = c.WorldCenter - wall.WorldCenter; var n = d.normalized;
+			body.transform.position += n * (c.WorldRadius + wall.WorldRadius - d.magnitude);
 			var into = Vector3.Dot(body.velocity, n);
 			if (into < 0f) body.velocity -= n * into;
 		}
