@@ -28,13 +28,13 @@ public class HubTests
 	}
 
 	/// <summary>Switches the hub's tab; its points load on the next frame.</summary>
-	static void Tab(string open)
+	internal static void Tab(string open)
 	{
 		TestGame.Do("click Hub " + open);
 		TestGame.Do("tick");
 	}
 
-	static void Research(string tag)
+	internal static void Research(string tag)
 	{
 		TestGame.Do("click Hub/UpgradeScreen/" + tag + " OpenResearchScreen");
 		TestGame.Do("click " + P + "panelResearchItem PurchaseUpgrade");

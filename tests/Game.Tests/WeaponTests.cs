@@ -188,10 +188,8 @@ public class WeaponTests
 		Fly(() => { Fit(SubSystemType.Nothing, SubSystemType.Shotgun, SubSystemType.Mine, SubSystemType.BlackHoleGenerator); Ship.deathPulseLevel = 0; });
 		Ship.Resources = 100000;
 		TestGame.Do("click Canvas/hubButton Click");
-		TestGame.Do("click Hub OpenUpgrades");
-		TestGame.Do("tick");
-		TestGame.Do("click Hub/UpgradeScreen/pulse1 OpenResearchScreen");
-		TestGame.Do("click Hub/panelWindow/panelResearchItem PurchaseUpgrade");
+		HubTests.Tab("OpenUpgrades");
+		HubTests.Research("pulse1");
 		TestGame.Do("click Hub OpenHardpoints");
 		TestGame.Do("wait 1");
 		TestGame.Do("click Hub/HardpointScreen/Location1 EditSubSystem");
