@@ -39,8 +39,9 @@ public class BossFlameThrower : BossWeapon
 				}
 			}
 			if (counthit > 0) {
-				damagecache = damagePerSecond * ((float)counthit / damageSpikes) * Time.deltaTime;
+				damagecache += damagePerSecond * ((float)counthit / damageSpikes) * Time.deltaTime;
 				CombatController.combatcontroller.deductHealth ((int)damagecache, SetStaticShipObject.shipTransformCache.position);
+				damagecache -= (int)damagecache;
 			}
 
 			if (!flameThrower.isPlaying) {

@@ -20,7 +20,7 @@ public class BossStunWeapon :  BossWeapon
 				shotsThisTimeFired = 0;
 				fireTimer = 0;
 			}
-			if ((projectileFireTime / shotsToFirePerActivation) * shotsThisTimeFired < projectileFireTimer + projectileFireTime && shotsFired < shotsToFirePerActivation) {
+			if ((projectileFireTime / shotsToFirePerActivation) * shotsThisTimeFired < projectileFireTimer + projectileFireTime && shotsThisTimeFired < shotsToFirePerActivation) {
 
 				FireProjectile ();
 				shotsThisTimeFired++;

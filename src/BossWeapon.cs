@@ -183,7 +183,7 @@ public abstract class BossWeapon : MonoBehaviour
 
 			if (theta <= firingArc) {
 				uRay = new Ray (transformCache.position, rangeCalcCache);
-				if (!Physics.Raycast (uRay, rangeCalcCache.magnitude, blockedBy)) {
+				if (!Physics.Raycast (uRay, targetDistance, blockedBy)) {
 					return true;
 				}
 			}
@@ -211,8 +211,8 @@ public abstract class BossWeapon : MonoBehaviour
 		} else {
 			if (!(bool)firethis) {
 				firethis = projectileObject.GetComponent<BaseEnemyProjectile> ();
-				canfire = true;
 			}
+			canfire = !firethis.isActive ();
 		}
 		if (canfire) {
 

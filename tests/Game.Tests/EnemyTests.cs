@@ -246,7 +246,8 @@ public class EnemyTests
 		Assert.True(TestGame.Until(() => (yama.transform.position - Ship.position).magnitude < 6.5f, 3f));
 		var flame = yama.GetComponentInChildren<BossFlameThrower>();
 		Assert.True(TestGame.Until(() => flame.hasStartedFire, 3f));
-		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship.
+		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship: at 200 a second, 2/3 a frame.
+		flame.damagePerSecond = 200f;
 		Ship.position = yama.transform.position + yama.transform.forward * 9f;
 		float before = Health;
 		TestGame.Do("wait 0.5");
@@ -266,5 +267,31 @@ public class EnemyTests
 		yama.transform.position = new Vector3(12f, 0f, 40f);
 		var yamaBody = yama.GetComponent<Rigidbody>();
 		Assert.True(TestGame.Until(() => yamaBody.velocity.z < -5f, 6f));
+	}
+
+	[Fact]
+	public void ABossGunWithOneProjectileFiresItAgainButNotThroughARock()
+	{
+		Level();
+		var shot = Object.Instantiate(EnemyPoolController.poolControl.scoutShip[0].GetComponent<DummyTarget>().projectile);
+		shot.SetActive(false);
+		var gun = new GameObject("Gun").AddComponent<BossBasicWeapon>();
+		gun.projectileObject = shot; gun.Range = 20f; gun.firingArc = 30f; gun.blockedBy = LayerMask.GetMask("Asteroid");
+		gun.transform.position = Ship.position + new Vector3(0f, 0f, 10f);
+		gun.transform.rotation = Quaternion.LookRotation(Vector3.back);
+		TestGame.Do("tick");
+		var projectile = shot.GetComponent<BaseEnemyProjectile>();
+		int Shots()
+		{
+			int n = 0;
+			TestGame.Until(() => { bool was = projectile.isActive(); gun.Fire(); if (!was && projectile.isActive()) n++; return false; }, 3f);
+			return n;
+		}
+		Assert.True(Shots() > 1);
+
+		var rock = new GameObject("Rock") { layer = LayerMask.NameToLayer("Asteroid") };
+		rock.transform.position = Ship.position + new Vector3(0f, 0f, 5f);
+		rock.AddComponent<SphereCollider>().radius = 2f;
+		Assert.Equal(0, Shots());
 	}
 }
