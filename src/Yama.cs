@@ -120,10 +120,10 @@ public class Yama : BossBase {
 		
 		if (startAttack) {
 			
-			if (!objs) {
+			if (!objs && !isDead) {
 				objs = GuiController.report.GetFreeObjectiveSlider();
 				objs.SetObjectiveName("Yama, God of Death");
-			} else {
+			} else if (objs) {
 				objs.ReportPercentage(health/startHealth);
 			}
 			
@@ -178,6 +178,7 @@ public class Yama : BossBase {
 				
 				if (objs) {
 					GuiController.report.ReturnObjectiveSlider(objs);
+					objs = null;
 				}
 				
 				if (!hasDeathRoll) {

@@ -270,6 +270,28 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ADeadStoryBossWaitingForItsDieFlagLeavesAloneTheBarItGaveBack()
+	{
+		Level("L3");
+		Tell();
+		var first = Object.FindObjectOfType<Yama>();
+		var yama = Object.Instantiate(first.gameObject).GetComponent<Yama>();
+		yama.dieOnFlagSet = "beaconLit";
+		Object.Destroy(first.gameObject);
+		TestGame.Do("tick");
+		Ship.position = new Vector3(0f, 0f, -15f);
+		Assert.True(TestGame.Until(() => yama.startAttack, 1f));
+		Tell();
+		yama.DoDamage(null, 3000f, DamageType.Normal);
+		TestGame.Do("tick 2");
+		var bar = GuiController.report.GetFreeObjectiveSlider();
+		bar.ReportPercentage(0.5f);
+		TestGame.Do("tick 2");
+		Assert.True(bar.isTaken && bar.gameObject.activeSelf);
+		Assert.Equal(0.5f, bar.objectiveSlider.value);
+	}
+
+	[Fact]
 	public void ABossGunWithOneProjectileFiresItAgainButNotThroughARock()
 	{
 		Level();
