@@ -199,7 +199,7 @@ public class CapitalShip : BaseEnemy {
 						if (firePositions.Length > 0) {
 							projectile.FireForward(firePos.forward);
 						} else {
-							projectile.FireForward(transformCache.position);
+							projectile.FireForward(transformCache.forward);
 						}
 						
 					}
@@ -253,7 +253,7 @@ public class CapitalShip : BaseEnemy {
 						if (W2FirePositions.Length > 0) {
 							projectile.FireForward(firePos2.forward);
 						} else {
-							projectile.FireForward(transformCache.position);
+							projectile.FireForward(transformCache.forward);
 						}
 						
 					}

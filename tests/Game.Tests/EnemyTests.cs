@@ -140,6 +140,25 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ACapitalShipThatDoesNotAimFiresBothWeaponsStraightAhead()
+	{
+		Level();
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
+		TestGame.Do("key Alpha4");
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
+		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
+		capital.aimAtPlayer = capital.W2aimAtPlayer = false;
+		capital.transform.position = Ship.position + new Vector3(0f, 0f, -10f);
+		capital.transform.rotation = Quaternion.LookRotation(Vector3.forward);
+		foreach (var weapon in new[] { capital.projectiles, capital.W2projectiles })
+		{
+			BaseEnemyProjectile shot = null;
+			Assert.True(TestGame.Until(() => (shot = weapon.FirstOrDefault(p => p.isActive())) != null, 6f));
+			Assert.True(Vector3.Dot(shot.transform.forward, capital.transform.forward) > 0.95f);
+		}
+	}
+
+	[Fact]
 	public void AnIonFrigateBeamBurnsTheShipItFaces()
 	{
 		Level();
