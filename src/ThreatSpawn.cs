@@ -117,7 +117,7 @@ public class ThreatSpawn : MonoBehaviour
                                                     if (realCurrentSpawnFragment > quantityJump)
                                                         realCurrentSpawnFragment = quantityJump;
                                                     
-                                                    fragRes = (int) ((w.minThreatResources + (w.maxThreatResources - w.minThreatResources) * factor) * (1f-(w.currentEnemies/quantityJump)));
+                                                    fragRes = (int) ((w.minThreatResources + (w.maxThreatResources - w.minThreatResources) * factor) * (1f-(w.currentEnemies/(quantityJump + w.currentEnemies))));
                                                     if (realCurrentSpawnFragment > 0)
                                                     {
                                                         fragRes = fragRes / realCurrentSpawnFragment;

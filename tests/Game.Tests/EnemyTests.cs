@@ -122,6 +122,19 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ARewardingWaveThatTopsUpLiveEnemiesGivesTheNewcomersTheirShareOfItsReward()
+	{
+		Level();
+		Assert.True(TestGame.Until(() => Enemies.Count == 2, 12f));
+		// At the top threat the scouts' wave is 3 strong and worth 3000: the one newcomer carries a third.
+		ThreatSpawn.spawncontrol.threatBonus = 1000f;
+		TestGame.Do("key Alpha1");
+		TestGame.Do("tick");
+		var newcomer = EnemyPoolController.poolControl.scoutShip.Single(e => e.isSpawning);
+		Assert.InRange(newcomer.resourcesToDrop, 999, 1000);
+	}
+
+	[Fact]
 	public void SimpleAIShipsFireOnlyWhileTheyHaveAClearLineToTheShip()
 	{
 		Level();
