@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Pathfinding;
 
@@ -18,6 +19,7 @@ public abstract class BaseEnemy : MonoBehaviour
 	[Header("Look and Feel")]
 	public bool randomiseTexture;
 	public MeshFilter[] meshes;
+	private Dictionary<MeshFilter, Vector2[]> baseUVs = new Dictionary<MeshFilter, Vector2[]>();
 	public float CameraInfluence;
 	public GameObject icon;
 
@@ -168,7 +170,7 @@ public abstract class BaseEnemy : MonoBehaviour
 		shield = startShield;
 		hasDeductedItself = false;
 		transform.rotation = Quaternion.AngleAxis(UnityEngine.Random.Range(0, 360), Vector3.up);
-		startRotation = transform.rotation.y * Mathf.Rad2Deg;
+		startRotation = transform.rotation.eulerAngles.y;
 		spawnRotation = UnityEngine.Random.Range(5, 10);
 		turretTargetting = baseTurretTargetting;
 		turretDamage = baseturretDamage;
@@ -229,8 +231,13 @@ public abstract class BaseEnemy : MonoBehaviour
 			foreach (MeshFilter mesh in meshes)
 			{
 				// Reading mesh.mesh gives this filter its own mesh copy, so other users of the
-				// mesh asset are not changed.
-				Vector2[] uvs = mesh.mesh.uv;
+				// mesh asset are not changed. Its first UVs are kept, so each reuse from the pool
+				// starts from them again.
+				if (!baseUVs.ContainsKey(mesh))
+				{
+					baseUVs[mesh] = mesh.mesh.uv;
+				}
+				Vector2[] uvs = (Vector2[])baseUVs[mesh].Clone();
 				for (int i = 0; i < uvs.Length; i++)
 				{
 					uvs[i] = new Vector2((uvs[i].x * 0.5f) + horzOverride, (uvs[i].y * 0.5f) + vertOverride);

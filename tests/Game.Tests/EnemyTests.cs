@@ -72,6 +72,24 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ARandomlyTexturedEnemyShowsAQuadrantOfItsTextureEachTimeThePoolReusesIt()
+	{
+		Level();
+		var scout = EnemyPoolController.poolControl.scoutShip[0];
+		var filter = new GameObject("Hull").AddComponent<MeshFilter>();
+		filter.sharedMesh = new Mesh { uv = new[] { Vector2.zero, Vector2.one } };
+		scout.meshes = new[] { filter };
+		scout.randomiseTexture = true;
+		for (int i = 0; i < 2; i++)
+		{
+			scout.gameObject.SetActive(true);
+			scout.gameObject.SetActive(false);
+			var uv = filter.mesh.uv;
+			Assert.Equal(new Vector2(0.5f, 0.5f), uv[1] - uv[0]);
+		}
+	}
+
+	[Fact]
 	public void AnEnemyFleesAtLowHealthAndIsRepositionedWhenTooFar()
 	{
 		Level();
