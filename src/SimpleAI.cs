@@ -81,14 +81,21 @@ public class SimpleAI : MonoBehaviour
     {
         if (path == null)
         {
-            seeker.StartPath(transform.position, targetPosition.position, OnPathComplete);
+            // A request still being computed is left to finish: a new one would cancel it.
+            if (seeker.IsDone())
+            {
+                seeker.StartPath(transform.position, targetPosition.position, OnPathComplete);
+            }
             // We have no path to follow yet, so don't do anything
             return;
         }
 
         if (currentWaypoint >= path.vectorPath.Count)
         {
-            seeker.StartPath(transform.position, targetPosition.position, OnPathComplete);
+            if (seeker.IsDone())
+            {
+                seeker.StartPath(transform.position, targetPosition.position, OnPathComplete);
+            }
             return;
         }
 
@@ -142,7 +149,10 @@ public class SimpleAI : MonoBehaviour
             path.Release(this, false);
         }
         path = null;
-        seeker.pathCallback -= OnPathComplete;
+        if (seeker != null)
+        {
+            seeker.pathCallback -= OnPathComplete;
+        }
     }
 
     /** Rotate the character to face towards a point.

@@ -11,7 +11,7 @@ public class UpdateGraphOnDisable : MonoBehaviour {
 
 
 	void UpdateMesh(){
-		PointGraph pg= new PointGraph();
+		PointGraph pg= AstarPath.active.astarData.pointGraph;
 
 
 		Collider coll=gameObject.GetComponent<Collider>();

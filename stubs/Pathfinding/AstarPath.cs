@@ -4,6 +4,7 @@ using UnityEngine;
 public class AstarPath : MonoBehaviour
 {
     public static AstarPath active;
+    public Pathfinding.AstarData astarData = new Pathfinding.AstarData();
 
     void Awake()
     {

@@ -1,4 +1,4 @@
-// Stand-in for A* Pathfinding Project's graph types (NavGraph, PointGraph, GraphNode, GraphUpdateObject, Progress).
+// Stand-in for A* Pathfinding Project's graph types (NavGraph, PointGraph, GraphNode, AstarData, GraphUpdateObject, Progress).
 using UnityEngine;
 
 namespace Pathfinding
@@ -9,6 +9,12 @@ namespace Pathfinding
 
     public class GraphNode
     {
+    }
+
+    /// <summary>The graphs of the scene; pointGraph is its point graph.</summary>
+    public class AstarData
+    {
+        public PointGraph pointGraph = new PointGraph();
     }
 
     public class PointGraph : NavGraph
