@@ -72,6 +72,24 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ARandomlyTexturedEnemyShowsAQuadrantOfItsTextureEachTimeThePoolReusesIt()
+	{
+		Level();
+		var scout = EnemyPoolController.poolControl.scoutShip[0];
+		var filter = new GameObject("Hull").AddComponent<MeshFilter>();
+		filter.sharedMesh = new Mesh { uv = new[] { Vector2.zero, Vector2.one } };
+		scout.meshes = new[] { filter };
+		scout.randomiseTexture = true;
+		for (int i = 0; i < 2; i++)
+		{
+			scout.gameObject.SetActive(true);
+			scout.gameObject.SetActive(false);
+			var uv = filter.mesh.uv;
+			Assert.Equal(new Vector2(0.5f, 0.5f), uv[1] - uv[0]);
+		}
+	}
+
+	[Fact]
 	public void AnEnemyFleesAtLowHealthAndIsRepositionedWhenTooFar()
 	{
 		Level();
@@ -122,6 +140,19 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ARewardingWaveThatTopsUpLiveEnemiesGivesTheNewcomersTheirShareOfItsReward()
+	{
+		Level();
+		Assert.True(TestGame.Until(() => Enemies.Count == 2, 12f));
+		// At the top threat the scouts' wave is 3 strong and worth 3000: the one newcomer carries a third.
+		ThreatSpawn.spawncontrol.threatBonus = 1000f;
+		TestGame.Do("key Alpha1");
+		TestGame.Do("tick");
+		var newcomer = EnemyPoolController.poolControl.scoutShip.Single(e => e.isSpawning);
+		Assert.InRange(newcomer.resourcesToDrop, 999, 1000);
+	}
+
+	[Fact]
 	public void SimpleAIShipsFireOnlyWhileTheyHaveAClearLineToTheShip()
 	{
 		Level();
@@ -137,6 +168,25 @@ public class EnemyTests
 		wall.AddComponent<SphereCollider>().radius = 2f;
 		TestGame.Do("tick 2");
 		Assert.False(capital.isInRange);
+	}
+
+	[Fact]
+	public void ACapitalShipThatDoesNotAimFiresBothWeaponsStraightAhead()
+	{
+		Level();
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
+		TestGame.Do("key Alpha4");
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
+		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
+		capital.aimAtPlayer = capital.W2aimAtPlayer = false;
+		capital.transform.position = Ship.position + new Vector3(0f, 0f, -10f);
+		capital.transform.rotation = Quaternion.LookRotation(Vector3.forward);
+		foreach (var weapon in new[] { capital.projectiles, capital.W2projectiles })
+		{
+			BaseEnemyProjectile shot = null;
+			Assert.True(TestGame.Until(() => (shot = weapon.FirstOrDefault(p => p.isActive())) != null, 6f));
+			Assert.True(Vector3.Dot(shot.transform.forward, capital.transform.forward) > 0.95f);
+		}
 	}
 
 	[Fact]
@@ -246,7 +296,8 @@ public class EnemyTests
 		Assert.True(TestGame.Until(() => (yama.transform.position - Ship.position).magnitude < 6.5f, 3f));
 		var flame = yama.GetComponentInChildren<BossFlameThrower>();
 		Assert.True(TestGame.Until(() => flame.hasStartedFire, 3f));
-		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship.
+		// Straight ahead at 9, only the middle one of the flame's five rays reaches the ship: at 200 a second, 2/3 a frame.
+		flame.damagePerSecond = 200f;
 		Ship.position = yama.transform.position + yama.transform.forward * 9f;
 		float before = Health;
 		TestGame.Do("wait 0.5");
@@ -266,5 +317,53 @@ public class EnemyTests
 		yama.transform.position = new Vector3(12f, 0f, 40f);
 		var yamaBody = yama.GetComponent<Rigidbody>();
 		Assert.True(TestGame.Until(() => yamaBody.velocity.z < -5f, 6f));
+	}
+
+	[Fact]
+	public void ADeadStoryBossWaitingForItsDieFlagLeavesAloneTheBarItGaveBack()
+	{
+		Level("L3");
+		Tell();
+		var first = Object.FindObjectOfType<Yama>();
+		var yama = Object.Instantiate(first.gameObject).GetComponent<Yama>();
+		yama.dieOnFlagSet = "beaconLit";
+		Object.Destroy(first.gameObject);
+		TestGame.Do("tick");
+		Ship.position = new Vector3(0f, 0f, -15f);
+		Assert.True(TestGame.Until(() => yama.startAttack, 1f));
+		Tell();
+		yama.DoDamage(null, 3000f, DamageType.Normal);
+		TestGame.Do("tick 2");
+		var bar = GuiController.report.GetFreeObjectiveSlider();
+		bar.ReportPercentage(0.5f);
+		TestGame.Do("tick 2");
+		Assert.True(bar.isTaken && bar.gameObject.activeSelf);
+		Assert.Equal(0.5f, bar.objectiveSlider.value);
+	}
+
+	[Fact]
+	public void ABossGunWithOneProjectileFiresItAgainButNotThroughARock()
+	{
+		Level();
+		var shot = Object.Instantiate(EnemyPoolController.poolControl.scoutShip[0].GetComponent<DummyTarget>().projectile);
+		shot.SetActive(false);
+		var gun = new GameObject("Gun").AddComponent<BossBasicWeapon>();
+		gun.projectileObject = shot; gun.Range = 20f; gun.firingArc = 30f; gun.blockedBy = LayerMask.GetMask("Asteroid");
+		gun.transform.position = Ship.position + new Vector3(0f, 0f, 10f);
+		gun.transform.rotation = Quaternion.LookRotation(Vector3.back);
+		TestGame.Do("tick");
+		var projectile = shot.GetComponent<BaseEnemyProjectile>();
+		int Shots()
+		{
+			int n = 0;
+			TestGame.Until(() => { bool was = projectile.isActive(); gun.Fire(); if (!was && projectile.isActive()) n++; return false; }, 3f);
+			return n;
+		}
+		Assert.True(Shots() > 1);
+
+		var rock = new GameObject("Rock") { layer = LayerMask.NameToLayer("Asteroid") };
+		rock.transform.position = Ship.position + new Vector3(0f, 0f, 5f);
+		rock.AddComponent<SphereCollider>().radius = 2f;
+		Assert.Equal(0, Shots());
 	}
 }
