@@ -26,7 +26,7 @@ public class BaseFlagWatcher : MonoBehaviour {
 		{
 			otherFlage = StoryController.controller.findFlagByTag(otherflag);
 		}
-		if (flagCache == null)
+		if (flagCache == null || (checkOtherFlag && otherFlage == null))
 		{
 			gameObject.SetActive(false);
 		}
@@ -66,7 +66,7 @@ public class BaseFlagWatcher : MonoBehaviour {
 		{
 			spent = true;			
 		}
-		else
+		else if (flagCache.set != triggerState)
 		{
 			spent = false;
 		}

@@ -14,7 +14,7 @@ public class SetFlagWhenGODeactivated : BaseFlagWatcher {
 	void Update () {
 		
 		bool match = false;
-		if (otherFlage.set == otherTriggerState)
+		if (checkOtherFlag == false || (checkOtherFlag && otherFlage.set == otherTriggerState))
 		{
 		if (targetGO.activeInHierarchy == false)
 		{

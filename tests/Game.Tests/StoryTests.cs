@@ -262,7 +262,8 @@ public class StoryTests
 		Tell();
 		Assert.False(Flag("timerDone"));
 		Assert.Equal(120f, LevelController.levelcontroller.sceneWidth);
-		WaitFor(() => Flag("timerDone"), 15f);
+		// The timer counts its 5 s on every frame from the intro's first frame.
+		WaitFor(() => Flag("timerDone"), 5f);
 		TestGame.Do("tick");
 		Assert.Equal(200f, LevelController.levelcontroller.sceneWidth);
 		Assert.Equal(200f, Host.Find("Boundary").transform.localScale.x);
@@ -280,6 +281,12 @@ public class StoryTests
 		TestGame.Do("tick");
 		Assert.Equal(24, LevelController.levelcontroller.maxAsteroids);
 		Assert.True(UnityEngine.Object.FindObjectsOfType<Asteroid>().Count(a => !a.isScrapRoid) > 24);
+
+		// A watcher without the other-flag option sets its flag once its object is off.
+		var watch = new GameObject("TimerWatch").AddComponent<SetFlagWhenGODeactivated>();
+		watch.flag = "healed"; watch.setFlagTo = true; watch.targetGO = Host.Find("Timer");
+		TestGame.Do("tick");
+		Assert.True(Flag("healed"));
 	}
 
 	[Fact]
