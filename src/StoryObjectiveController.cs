@@ -40,7 +40,7 @@ public class StoryObjectiveController : MonoBehaviour {
         // now check to see if the state is at removal state already.
         foreach(StoryObjectiveData s in objectiveText)
         {
-            if (flags[s.removeTagWhen].set == s.removeTagValue)
+            if (flags.ContainsKey(s.removeTagWhen) && flags[s.removeTagWhen].set == s.removeTagValue)
             {
                 s.active = false;
             }
@@ -85,7 +85,7 @@ public class StoryObjectiveController : MonoBehaviour {
                         StoryObjective.instance.AddObjective(sobject.Text);
                     }
 
-                    if (this.flags[sobject.removeTagWhen].set == sobject.removeTagValue)
+                    if (this.flags.ContainsKey(sobject.removeTagWhen) && this.flags[sobject.removeTagWhen].set == sobject.removeTagValue)
                     {
                         sobject.active = false;
                         StoryObjective.instance.RemoveObject(sobject.Text);

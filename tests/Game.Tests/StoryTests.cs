@@ -153,6 +153,11 @@ public class StoryTests
 		Assert.True(Flag("delivered") && Flag("cargoEmptied"));
 		Assert.Equal("Mine 100RU \r\nRefuel at the mothership   <size=-5>\uE132</size>\r\n", Text("infoReadOut"));
 		Assert.True(Ship.FindLevelDataByTag("L2").finishedLevel);
+		new GameObject("More").AddComponent<StoryObjectiveController>().objectiveText = new[] { ("Scan", "noSuchFlag"), ("Sell", "delivered"), ("Tow", "refueled") }
+			.Select(o => new StoryObjectiveData { Text = o.Item1, tagToWatch = "intro", tagValue = true, removeTagWhen = o.Item2, removeTagValue = true }).ToArray();
+		TestGame.Do("tick");
+		Assert.Contains("Tow", StoryObjective.instance.ObjectiveText());
+		Assert.DoesNotContain("Sell", StoryObjective.instance.ObjectiveText());
 
 		TestGame.Do("click Mothership/ResourceDock UnDockPlayerShip");
 		TestGame.Do("pointer 12 0");
