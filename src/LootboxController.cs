@@ -475,7 +475,7 @@ public class LootboxController : MonoBehaviour {
 			return d;
 		}
 		float refval = elitebox ? refv.eliteRollScore : refv.rollScore;
-		refval += Mathf.Clamp( refval * (lootboxBonus [lbtype] / refv.maximumValue) * bonusChanceForSelectionPercentage , 0, refval * bonusChanceForSelectionPercentage);
+		refval += Mathf.Clamp( refval * (lootboxBonus [lbtype] * 100 / refv.maximumValue) * bonusChanceForSelectionPercentage , 0, refval * bonusChanceForSelectionPercentage);
 		d.lbtype = lbtype;
 		if(refv.maximumValue / 100 - 0.1f <= lootboxBonus [lbtype]){
 			d.roll = -1;

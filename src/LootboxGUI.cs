@@ -231,6 +231,7 @@ public class LootboxGUI : MonoBehaviour
 	
 	private void Start()
 	{
+		this.openBoxButtonComponent = this.openBoxButton.GetComponent<Button>();
 	}
 	
 	public void Close()

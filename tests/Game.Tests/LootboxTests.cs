@@ -130,6 +130,9 @@ public class LootboxTests
 	public void WithoutABoxTheOpenPopupClosesAndNothingIsOpened()
 	{
 		TestGame.Start();
+		Host.Find(Screen).SetActive(true);
+		TestGame.Do("tick");
+		Assert.False(TestGame.Find<UnityEngine.UI.Button>(Screen + "/OpenBoxButton").interactable);
 		OpenOneBox();
 		Assert.False(Host.Find(Screen + "/OpenBox").activeSelf);
 		Assert.False(Host.Find(Screen + "/popupOpenBG").activeSelf);
@@ -150,6 +153,16 @@ public class LootboxTests
 		var cap = ShipController.control.GetLooboxBonusByType(Lb.OpenedBonusType()).maximumValue / 100f;
 		Assert.True(bonus.Values.All(b => b <= cap + 1e-6f));
 		Assert.Equal(cap, bonus[Lb.OpenedBonusType()], 5);
+	}
+
+	[Fact]
+	public void ABankedBonusRaisesItsChanceToBeRolledByItsShareOfTheCap()
+	{
+		TestGame.Start();
+		Bonuses()[LootboxBonusType.ShipTurnSpeed] = 0.125f;
+		var roll = typeof(LootboxController).GetMethod("GetRollInfo", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(Lb, new object[] { LootboxBonusType.ShipTurnSpeed, false });
+		Assert.Equal(1.25f, (float)roll.GetType().GetField("roll").GetValue(roll), 4);
 	}
 
 	[Fact]
