@@ -137,6 +137,10 @@ public class HardpointInfo : AnimationDisable {
 			{
 				upgradedSpecialStat.value = upgradewuh.SpecialStat;
 			}
+			else
+			{
+				upgradedSpecialStat.value = 0;
+			}
 					specialStatText.text = wuh.specialStatName;
 		}
 		else

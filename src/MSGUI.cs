@@ -489,7 +489,8 @@ public class MothershipGUI : MonoBehaviour {
                 Time.timeScale = 1f;
 
                 //set the max values in the GuiReport (Doing this here so that if the player buys subsystems it changes on launch)
-                GuiController.report.SetBoostChargeAvailableMaxValue(ShipController.control.ShipDashChargeQuantity());
+                if (GuiController.report)
+                    GuiController.report.SetBoostChargeAvailableMaxValue(ShipController.control.ShipDashChargeQuantity());
 
                 if (GuiController.report) {
                     GuiController.report.exitMothership();

@@ -86,6 +86,7 @@ public class WeaponSelect : AnimationDisable {
             wt2 = FindObjectsOfType<WeaponTab>();
             if (wt2.Length > 0) {
                 currentlyselectedWeapon = wt2[0].weaponType;
+                SetButtonColor();
                 wuh = ShipController.control.GetWeaponUpgradeData(wt2[0].weaponType);
             } else {
                 Debug.Log("Uhh.. help?!?!?");
