@@ -6,6 +6,7 @@ public class BackgroundAngleAdjustment : MonoBehaviour
     public Vector3 angleOfCamera;
 
     private Quaternion startRotation;
+    private bool cameraTurned;
 
 	// Use this for initialization
 	void Start ()
@@ -21,8 +22,9 @@ public class BackgroundAngleAdjustment : MonoBehaviour
 	{
 	    // The starting tilt from angleOfCamera holds until the camera first turns; then the
 	    // background follows it, tilted -90 degrees on X.
-	    if (mainCameraTransform != null && mainCameraTransform.rotation != startRotation)
+	    if (mainCameraTransform != null && (cameraTurned || mainCameraTransform.rotation != startRotation))
 	    {
+            cameraTurned = true;
             transform.rotation = mainCameraTransform.rotation;
             transform.Rotate(new Vector3(-90,0,0));
 	    }

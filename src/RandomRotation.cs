@@ -11,7 +11,7 @@ public class RandomRotation : MonoBehaviour {
 	{
 		if (rotate3d == false) 
 		{
-			transform.Rotate (transform.up, Random.Range (0f, 180f));	
+			transform.Rotate (transform.up, Random.Range (0f, 180f), Space.World);	
 		} 
 		else 
 		{
@@ -24,7 +24,7 @@ public class RandomRotation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		transform.Rotate (transform.up, actualSpeed * Time.deltaTime);
+		transform.Rotate (transform.up, actualSpeed * Time.deltaTime, Space.World);
 
 	}
 }

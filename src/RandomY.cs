@@ -6,7 +6,7 @@ public class RandomY : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		transform.Translate (transform.up * Random.Range (heightRange.x, heightRange.y));
+		transform.Translate (transform.up * Random.Range (heightRange.x, heightRange.y), Space.World);
 	}
 
 }

@@ -52,7 +52,7 @@ public class SetRotation2D : MonoBehaviour , IRotatable{
 		
 		Vector3 dif=sr2.transform.position-vectorTarget;
 		float ang=Mathf.Atan2(dif.y,dif.x)*Mathf.Rad2Deg;
-		Quaternion rot=Quaternion.AngleAxis(ang,Vector3.up);
+		Quaternion rot=Quaternion.AngleAxis(ang,Vector3.forward);
 		MoveToLocation.rotation=Quaternion.Angle(transform.rotation,rot);
 		
 		
@@ -71,6 +71,7 @@ public class SetRotation2D : MonoBehaviour , IRotatable{
 		if(type==RotationTypes.RotationType.standard){
 			throw new NotImplementedException();
 		}
+		vectorTarget=target;
 	}
 
 	public void setRotation(GameObject gObject, RotationTypes.RotationType type){

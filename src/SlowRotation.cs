@@ -10,7 +10,7 @@ public class SlowRotation : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Rotate(transform.up,angle*Time.deltaTime);
+		transform.Rotate(transform.up,angle*Time.deltaTime,Space.World);
 	}
 
 	void FixedUpdate(){

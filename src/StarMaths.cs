@@ -85,7 +85,7 @@ public static class StarMaths
         v.z = (cos * tz) - (sin * tx);
     }
 
-    public static void RotateZ(this Vector3 v, float angle)
+    public static void RotateZ(this ref Vector3 v, float angle)
     {
         float sin = Mathf.Sin(angle);
         float cos = Mathf.Cos(angle);
