@@ -27,6 +27,11 @@ public class PlaystoreController : MonoBehaviour
 		}
 	}
 	
+	private void OnDestroy()
+	{
+		GooglePlayConnection.ActionConnectionResultReceived -= new Action<GooglePlayConnectionResult>(this.ActionConnectionResultReceived);
+	}
+	
 	public void Logout()
 	{
 		PlayerPrefs.DeleteKey("googleplay");
