@@ -20,7 +20,7 @@ public class DistanceTriggerFlagSetter : BaseFlagWatcher {
 
 		if ((transformCache.position - SetStaticShipObject.shipTransformCache.position).sqrMagnitude < distance)
 		{
-			if (otherFlage.set == otherTriggerState)
+			if (checkOtherFlag == false || (checkOtherFlag && otherFlage.set == otherTriggerState))
 			{
 				flagCache.set = setFlagTo;
 				gameObject.SetActive(false);
