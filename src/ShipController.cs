@@ -593,15 +593,15 @@ public class ShipController : MonoBehaviour {
 			catch(System.Exception){
 				loadata = null;
 			}
+			file.Close ();
 			if (loadata != null) {
 				for (int i = 0; i < loadata.Length; i ++) {
 					HardpointData hd = control.GetHardpointData (loadata[i].hardpointTag);
 					if (hd != null) {
-						hardPoints[i].currentWeaponType = loadata[i].currentWeapon;
+						hd.currentWeaponType = loadata[i].currentWeapon;
 					} 
 				}
 			}
-			file.Close ();
 
 		}
 
@@ -616,15 +616,15 @@ public class ShipController : MonoBehaviour {
 			catch(System.Exception){
 				loadata = null;
 			}
+			file.Close ();
 			if (loadata != null) {
 				for (int i = 0; i < loadata.Length; i ++) {
 					SubSystemData ssd = control.GetSubSystemData (loadata[i].systemlocation);
 					if (ssd != null) {
-						subSystemData[i].subSystemType = loadata[i].systemtype;
+						ssd.subSystemType = loadata[i].systemtype;
 					} 
 				}
 			}
-			file.Close ();
 		}
 	}
 	

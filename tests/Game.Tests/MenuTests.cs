@@ -29,6 +29,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ASaveInAnotherOrderPutsEachWeaponAndSubSystemInItsOwnSlot()
+	{
+		var dir = TestGame.Start();
+		var ship = ShipController.control;
+		ship.hardPoints[3].currentWeaponType = WeaponType.MassAccel1;
+		ship.subSystemData[0].subSystemType = SubSystemType.Mine;
+		System.Array.Reverse(ship.hardPoints);
+		System.Array.Reverse(ship.subSystemData);
+		ship.Save();
+
+		TestGame.Start(dir);
+		Assert.Equal(WeaponType.MassAccel1, ShipController.control.hardPoints[3].currentWeaponType);
+		Assert.Equal(SubSystemType.Mine, ShipController.control.subSystemData[0].subSystemType);
+		Assert.Equal(WeaponType.Laser1, ShipController.control.hardPoints[0].currentWeaponType);
+	}
+
+	[Fact]
 	public void AnUnreadableSaveLeavesTheStartingValues()
 	{
 		var dir = Directory.CreateTempSubdirectory().FullName;
