@@ -61,6 +61,8 @@ public class BlackholeWeapon : MonoBehaviour {
     }
 
     private void deactivate() {
+        // Disabling sends no exit messages, so the enemies inside are let go here.
+        enemies.Clear();
         gameObject.SetActive(false);
     }
 

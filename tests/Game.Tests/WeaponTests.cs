@@ -231,6 +231,23 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void ABlackHoleLetsGoOfItsEnemiesWhenItEnds()
+	{
+		Fly(() => Fit(SubSystemType.BlackHoleGenerator));
+		var e = Enemy(0f, -25f);
+		// Held still, it is still inside when the hole ends.
+		e.health = 5000f;
+		e.rigidbody().isKinematic = true;
+		Press("BlackHoleGenerator");
+		TestGame.Do("wait 8");
+		e.rigidbody().isKinematic = false;
+		e.transform.position = ShipAt + new Vector3(40f, 0f, 0f);
+		CombatController.combatcontroller.blackHoleGeneratorWeapon.blackholeweapon.Activate(ShipAt - new Vector3(40f, 0f, 0f));
+		TestGame.Do("wait 1");
+		Assert.True(e.transform.position.x > ShipAt.x + 20f);
+	}
+
+	[Fact]
 	public void ADeployedTurretFightsForItsTime()
 	{
 		Fly(() => Fit(SubSystemType.DeployableTurret));
