@@ -120,7 +120,14 @@ public class DroneMovement : MonoBehaviour
 			eulerAngles.z = 0f;
 			eulerAngles.x = 0f;
 			rotation = Quaternion.Euler(eulerAngles);
-			rigid.rotation = rotation;
+			if (rigid != null)
+			{
+				rigid.rotation = rotation;
+			}
+			else
+			{
+				tr.rotation = rotation;
+			}
 		}
 	}
 

@@ -179,6 +179,18 @@ public class WeaponTests
 		Assert.InRange(Vector3.Distance(drone.transform.position, ShipAt), 0f, 4f);
 	}
 
+	[Fact]
+	public void ADroneWithoutARigidbodyStillTurnsAndMovesToItsTarget()
+	{
+		Fly();
+		var target = B.Obj("DroneTarget").transform;
+		target.position = new Vector3(30f, 0f, -30f);
+		var drone = B.Add<DroneMovement>(B.Obj("BareDrone"), m => m.target = target);
+		drone.transform.position = new Vector3(20f, 0f, -30f);
+		TestGame.Do("wait 3");
+		Assert.True(drone.transform.position.x > 25f);
+	}
+
 	static string Press(string button, string method = "Activate") => TestGame.Do("click " + button + "(Clone) " + method);
 
 	[Fact]
