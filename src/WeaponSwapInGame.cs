@@ -38,13 +38,13 @@ public class WeaponSwapInGame : MonoBehaviour
 			startingLoadOut++;
 		}
 		jigglyPuff.Play();
-		shipAnimator.SetTrigger("Jiggle");
+		shipAnimator.SetTrigger(jiggleTrigger);
 		// After each swap, every BaseWeapon in the scene except tractor beams is handed to
 		// WeaponControl.
 		BaseWeapon[] weapons = UnityEngine.Object.FindObjectsOfType<BaseWeapon>();
 		foreach (BaseWeapon weapon in weapons)
 		{
-			if (weapon.weaponType != WeaponType.TractorBeam1)
+			if (!(weapon is TractorBeam))
 			{
 				WeaponControl.weaponcontrol.AddWeapon(weapon);
 			}

@@ -46,9 +46,12 @@ public class HubTests
 		TestGame.Start();
 		TestGame.Do("click Canvas StartGame");
 		TestGame.Do("wait 2");
+		Host.Find("Ship").GetComponent<LoadoutManager>().loadouts[0].loadoutitems[2] = WeaponType.TractorBeam2;
 		TestGame.Do("key L");
 		TestGame.Do("tick");
 		Assert.Equal(WeaponType.Laser1, Fitted("hpu4"));
+		Assert.Equal(WeaponType.TractorBeam2, Fitted("hp3"));
+		Assert.DoesNotContain(WeaponControl.weaponcontrol.RawWeaponList(), w => w is TractorBeam);
 		TestGame.Do("key L");
 		TestGame.Do("tick");
 		Assert.Equal(WeaponType.MassAccel1, Fitted("hp1"));
