@@ -29,8 +29,9 @@ public class WeaponControl : MonoBehaviour {
 		if (weaponcontrol == null) {
 			weaponcontrol = this;
 		} else if(weaponcontrol != this) {
-			// Removes only this duplicate component; its GameObject stays.
+			// Removes only this duplicate component; its GameObject stays, and it loads no weapons.
 			Destroy(this);
+			return;
 		}
 		// The lists must exist before hardpoints load, because tractor beams spawned there add
 		// themselves in their Start.
@@ -215,7 +216,7 @@ public class WeaponControl : MonoBehaviour {
     internal void DeRegisterEnemy(BaseEnemy baseEnemy) {
         foreach (BaseWeapon curBW in weapons) {
             if (curBW.curTarget == baseEnemy) {
-                baseEnemy = null;
+                curBW.curTarget = null;
             }
         }
     }
