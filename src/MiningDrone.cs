@@ -190,7 +190,7 @@ public class MiningDrone : BaseDrone
 				float dot = Vector3.Dot(targetDir, transformcache.forward);
 				if (dot >= 1f)
 				{
-					dot = 0.99f;
+					dot = 1f;
 				}
 				// 57.29578 is 180/π, turning the angle into degrees for comparison with
 				// activationAngle.
@@ -249,7 +249,7 @@ public class MiningDrone : BaseDrone
 							muzzleEffectEmitWaitTimer += Time.deltaTime;
 						}
 					}
-					if (hitEffect != null)
+					if (hitEffect != null && isActivelyFiring)
 					{
 						if (hitEffectEmitWaitTimer > hitEffectEmitWait)
 						{

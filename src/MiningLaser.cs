@@ -194,7 +194,7 @@ public class MiningLaser : BaseWeapon, ITargetable{
 					}
 				}
 				
-				if (hitEffect){
+				if (hitEffect && isActivelyFiring){
 					if (hitEffectEmitWaitTimer > hitEffectEmitWait) {
 						hitEffect.EmitFromPointLookAtTransform(hit.point, transform, 1);
 						hitEffectEmitWaitTimer = 0;
