@@ -103,7 +103,7 @@ public class Asteroid : MonoBehaviour
 
         // A rotation step picked once per asteroid and applied every frame it is within range of
         // the ship.
-        rotation = new Vector3(Random.Range(RotationMinimumRange.z, RotationMaximumRange.z), Random.Range(RotationMinimumRange.x, RotationMaximumRange.x), Random.Range(RotationMinimumRange.y, RotationMaximumRange.y));
+        rotation = new Vector3(Random.Range(RotationMinimumRange.x, RotationMaximumRange.x), Random.Range(RotationMinimumRange.y, RotationMaximumRange.y), Random.Range(RotationMinimumRange.z, RotationMaximumRange.z));
 
         // Squared once so Update can compare against sqrMagnitude without a square root, e.g. 20
         // units becomes 400.

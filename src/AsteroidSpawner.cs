@@ -34,6 +34,10 @@ public class AsteroidSpawner : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        if (!GenerateAsteroidsForThisLevel)
+        {
+            return;
+        }
         GatherInfo();
         BuildMineables();
 	}

@@ -48,6 +48,7 @@ public class Boundary : MonoBehaviour {
     {
         radius = newSize;
         transform.localScale = new Vector3(radius, radius, 1);
+        sqrDisplayDistance = Mathf.Pow(radius - displayDistance, 2f);
     }
 
     /// <summary>

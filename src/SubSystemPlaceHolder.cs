@@ -22,7 +22,7 @@ public class SubSystemPlaceHolder : MonoBehaviour {
             go = null;
         }
 
-        // SubSNone leaves the slot empty, since any old instance was removed above.
+        // Nothing leaves the slot empty, since any old instance was removed above.
         if (ToLoad == SubSystemType.Nothing) {
             // invalid weapon.  Bail
             return;
