@@ -179,6 +179,18 @@ public class WeaponTests
 		Assert.InRange(Vector3.Distance(drone.transform.position, ShipAt), 0f, 4f);
 	}
 
+	[Fact]
+	public void ADroneWithoutARigidbodyStillTurnsAndMovesToItsTarget()
+	{
+		Fly();
+		var target = B.Obj("DroneTarget").transform;
+		target.position = new Vector3(30f, 0f, -30f);
+		var drone = B.Add<DroneMovement>(B.Obj("BareDrone"), m => m.target = target);
+		drone.transform.position = new Vector3(20f, 0f, -30f);
+		TestGame.Do("wait 3");
+		Assert.True(drone.transform.position.x > 25f);
+	}
+
 	static string Press(string button, string method = "Activate") => TestGame.Do("click " + button + "(Clone) " + method);
 
 	[Fact]
@@ -228,6 +240,23 @@ public class WeaponTests
 		TestGame.Do("wait 1");
 		Assert.True(e.IsDead());
 		Assert.Equal(4, Ship.enemiesKilled);
+	}
+
+	[Fact]
+	public void ABlackHoleLetsGoOfItsEnemiesWhenItEnds()
+	{
+		Fly(() => Fit(SubSystemType.BlackHoleGenerator));
+		var e = Enemy(0f, -25f);
+		// Held still, it is still inside when the hole ends.
+		e.health = 5000f;
+		e.rigidbody().isKinematic = true;
+		Press("BlackHoleGenerator");
+		TestGame.Do("wait 8");
+		e.rigidbody().isKinematic = false;
+		e.transform.position = ShipAt + new Vector3(40f, 0f, 0f);
+		CombatController.combatcontroller.blackHoleGeneratorWeapon.blackholeweapon.Activate(ShipAt - new Vector3(40f, 0f, 0f));
+		TestGame.Do("wait 1");
+		Assert.True(e.transform.position.x > ShipAt.x + 20f);
 	}
 
 	[Fact]
