@@ -137,14 +137,17 @@ public class AsteroidSpawner : MonoBehaviour {
             }
             else
             {
-                location = StarMaths.randomPointInsideCircleMinDistance(lc.maximumSpawnDistance - lc.minimumSpawnDistance, lc.minimumSpawnDistance);
-                hasLocation = true;
-                foreach (Vector3 loc in locationlist)
+                while (!hasLocation)
                 {
-                    if ((loc - location).magnitude < minSpawnDistance)
+                    location = StarMaths.randomPointInsideCircleMinDistance(lc.maximumSpawnDistance - lc.minimumSpawnDistance, lc.minimumSpawnDistance);
+                    hasLocation = true;
+                    foreach (Vector3 loc in locationlist)
                     {
-                        hasLocation = false;
-                        break;
+                        if ((loc - location).magnitude < minSpawnDistance)
+                        {
+                            hasLocation = false;
+                            break;
+                        }
                     }
                 }
 
@@ -359,15 +362,18 @@ public class AsteroidSpawner : MonoBehaviour {
             }
             else
             {
-                location = StarMaths.randomPointInsideCircleMinDistance(lc.maximumSpawnDistance - lc.minimumSpawnDistance, lc.minimumSpawnDistance);
-                locationvalid = true;
-
-                foreach (Vector3 v in vectorList)
+                while (!locationvalid)
                 {
-                    if ((v - location).magnitude < minSpawnDistance)
+                    location = StarMaths.randomPointInsideCircleMinDistance(lc.maximumSpawnDistance - lc.minimumSpawnDistance, lc.minimumSpawnDistance);
+                    locationvalid = true;
+
+                    foreach (Vector3 v in vectorList)
                     {
-                        locationvalid = false;
-                        break;
+                        if ((v - location).magnitude < minSpawnDistance)
+                        {
+                            locationvalid = false;
+                            break;
+                        }
                     }
                 }
                 if (rareChance > 0)

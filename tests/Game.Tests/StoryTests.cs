@@ -14,7 +14,7 @@ public class StoryTests
 	internal static bool Telling => StoryGuiController.storyGui != null && StoryGuiController.storyGui.HasActiveStory();
 
 	/// <summary>Starts the game (after the given menu commands) and launches the level of that tag, with the random
-	/// asteroid field taken off the ship's paths.</summary>
+	/// asteroid field taken off the ship's paths and the random sequence begun again after it.</summary>
 	internal static string Fly(string level, string dir = null, string before = null)
 	{
 		dir = TestGame.Start(dir);
@@ -25,6 +25,7 @@ public class StoryTests
 		for (int i = 0; i < 300 && field().Length == 0; i++) TestGame.Do("tick");
 		Assert.Equal("Level" + level.Substring(1), Engine.activeScene);
 		foreach (var a in field()) a.gameObject.SetActive(false);
+		UnityEngine.Random.InitState(7);
 		return dir;
 	}
 	static void Click(float x = 0f, float z = -30f)

@@ -102,6 +102,19 @@ public class WeaponTests
 	}
 
 	[Fact]
+	public void TheAsteroidFieldKeepsItsRocksApart()
+	{
+		Fly();
+		var spawner = Object.FindObjectOfType<AsteroidSpawner>();
+		var field = All<Asteroid>();
+		Assert.All(field, a => Assert.Single(field, b => Vector3.Distance(a.transform.position, b.transform.position) < spawner.minSpawnDistance));
+		spawner.minSpawnDistance = 6f;
+		spawner.GenerateAsteroids();
+		var more = All<Asteroid>().Except(field).ToArray();
+		Assert.All(more, a => Assert.Single(more, b => Vector3.Distance(a.transform.position, b.transform.position) < 6f));
+	}
+
+	[Fact]
 	public void HoldingThePointerOnAnAsteroidMinesItAndTheBeamsPullTheOreIntoCargo()
 	{
 		Fly();
@@ -297,11 +310,13 @@ public class WeaponTests
 		Assert.Equal(Ship.ShipShield(), Ship.gameShield);
 		Assert.True(Host.Find("EffectsController/PointDefenseKill").GetComponent<ParticleSystem>().emittedTotal > 1);
 
+		// The missiles come down around where the ship was, from 1.3 s on; an enemy arrives there just before.
 		var fuel = Ship.gameFuel;
-		var near = Enemy(ShipAt.x + 1f, ShipAt.z + 1f);
 		Press("MothershipStrike", "ActivateStrike");
 		Assert.InRange(fuel - Ship.gameFuel, 400f, 401f);
-		TestGame.Do("wait 4");
+		TestGame.Do("wait 1.2");
+		var near = Enemy(ShipAt.x + 1f, ShipAt.z + 1f);
+		TestGame.Do("wait 3");
 		Assert.True(near.IsDead());
 	}
 
