@@ -23,6 +23,15 @@ public class EnemyTests
 		if (!armed) Ship.position = new Vector3(0f, 0f, -90f);
 	}
 
+	/// <summary>Launches the capital ship's wave and returns its ship.</summary>
+	static CapitalShip Capital()
+	{
+		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
+		TestGame.Do("key Alpha4");
+		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
+		return (CapitalShip)Enemies.First(e => e is CapitalShip);
+	}
+
 	static void Kill(BaseEnemy e) => e.DoDamage(null, 100000f, DamageType.Normal);
 
 	[Fact]
@@ -156,10 +165,7 @@ public class EnemyTests
 	public void SimpleAIShipsFireOnlyWhileTheyHaveAClearLineToTheShip()
 	{
 		Level();
-		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
-		TestGame.Do("key Alpha4");
-		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
-		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
+		var capital = Capital();
 		Assert.True(TestGame.Until(() => capital.isInRange, 20f));
 		Assert.True(TestGame.Until(() => capital.projectiles.Any(p => p.isActive()), 3f));
 
@@ -174,10 +180,7 @@ public class EnemyTests
 	public void ACapitalShipThatDoesNotAimFiresBothWeaponsStraightAhead()
 	{
 		Level();
-		ShipController.control.FindLevelDataByTag("L1").resourcesCollected = 6000;
-		TestGame.Do("key Alpha4");
-		Assert.True(TestGame.Until(() => Enemies.Any(e => e is CapitalShip), 5f));
-		var capital = (CapitalShip)Enemies.First(e => e is CapitalShip);
+		var capital = Capital();
 		capital.aimAtPlayer = capital.W2aimAtPlayer = false;
 		capital.transform.position = Ship.position + new Vector3(0f, 0f, -10f);
 		capital.transform.rotation = Quaternion.LookRotation(Vector3.forward);
