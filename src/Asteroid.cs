@@ -241,7 +241,7 @@ public class Asteroid : MonoBehaviour
 
                 // Random.Range with floats can return its maximum, so the max is pulled just under
                 // gems.Length and the cast gives an index from 0 to Length-1.
-                spawnResource(gems[(int)(UnityEngine.Random.Range(0f, (float)gems.Length - 0.0001f))].resourceType, transformcache.position + StarMaths.randomPointInsideCircleMinDistance(1f, 0.5f), 0.2f);
+                spawnResource(gems[(int)(UnityEngine.Random.Range(0f, gems.Length - 0.0001f))].resourceType, transformcache.position + StarMaths.randomPointInsideCircleMinDistance(1f, 0.5f), 0.2f);
             }
         }
 
@@ -251,7 +251,7 @@ public class Asteroid : MonoBehaviour
         {
             //spawn a resource pickup
             GameObject resourceObject = (GameObject)Resources.Load("Resource/Lootbox", typeof(GameObject));
-            resourceObject = (GameObject)Instantiate(resourceObject);
+            resourceObject = Instantiate(resourceObject);
             //place where the asteroid is spawned
             resourceObject.transform.position = transformcache.position;
             LootboxPickup pickupscript = resourceObject.GetComponent<LootboxPickup>();

@@ -173,11 +173,11 @@ public class AsteroidSpawner : MonoBehaviour {
                 roid.scrapCache = false;
                 // The int Random.Range excludes its max, so the index is already 0 to Length-1;
                 // the Floor and Convert leave it unchanged.
-                roid.prefab = roidPrefab[Convert.ToInt32(Mathf.Floor((float)UnityEngine.Random.Range(0, roidPrefab.Length)))];
+                roid.prefab = roidPrefab[Convert.ToInt32(Mathf.Floor(UnityEngine.Random.Range(0, roidPrefab.Length)))];
             }
             else
             {
-                roid.prefab = scrapPrefab[Convert.ToInt32(Mathf.Floor((float)UnityEngine.Random.Range(0, scrapPrefab.Length)))];
+                roid.prefab = scrapPrefab[Convert.ToInt32(Mathf.Floor(UnityEngine.Random.Range(0, scrapPrefab.Length)))];
                 roid.scrapCache = true;
             }
 
@@ -193,7 +193,7 @@ public class AsteroidSpawner : MonoBehaviour {
         //run through all the asteroids and assign them health, values, colours
         for (int i = 0; i < spawnList.Count; i++)
         {
-            GameObject newroid = (GameObject)Instantiate(spawnList[i].prefab, spawnList[i].spawnLocation, spawnList[i].spawnRotation);
+            GameObject newroid = Instantiate(spawnList[i].prefab, spawnList[i].spawnLocation, spawnList[i].spawnRotation);
             
             Asteroid roidscript = newroid.GetComponent<Asteroid>();
             //calculate the distance percentage between the min and max values
@@ -253,7 +253,7 @@ public class AsteroidSpawner : MonoBehaviour {
                     roidscript.transform.rotation = Quaternion.Euler(Vector3.zero);
                 // The icon is a separate scene object; the asteroid keeps this copy so Explode
                 // destroys it.
-                GameObject icon = (GameObject)Instantiate(roidscript.icon);
+                GameObject icon = Instantiate(roidscript.icon);
                 icon.transform.position = newroid.transform.position;
                 roidscript.icon = icon;
             }
@@ -389,11 +389,11 @@ public class AsteroidSpawner : MonoBehaviour {
 
             if (i < LevelController.levelcontroller.maxAsteroids)
             {
-                g = (GameObject)Instantiate(prefabs[Convert.ToInt32(Mathf.Floor((float)UnityEngine.Random.Range(0, prefabs.Length)))], location, UnityEngine.Random.rotation);
+                g = Instantiate(prefabs[Convert.ToInt32(Mathf.Floor(UnityEngine.Random.Range(0, prefabs.Length)))], location, UnityEngine.Random.rotation);
             }
             else
             {
-                g = (GameObject)Instantiate(scrapprefabs[Convert.ToInt32(Mathf.Floor((float)UnityEngine.Random.Range(0, scrapprefabs.Length)))], location, UnityEngine.Random.rotation);
+                g = Instantiate(scrapprefabs[Convert.ToInt32(Mathf.Floor(UnityEngine.Random.Range(0, scrapprefabs.Length)))], location, UnityEngine.Random.rotation);
                 spawnThisScrapCache = true;
 
             }
@@ -447,7 +447,7 @@ public class AsteroidSpawner : MonoBehaviour {
             {
                 if (!roidscript.RotateObject)
                     roidscript.transform.rotation = Quaternion.Euler(Vector3.zero);
-                GameObject icon = (GameObject)Instantiate(roidscript.icon);
+                GameObject icon = Instantiate(roidscript.icon);
                 icon.transform.position = g.transform.position;
                 roidscript.icon = icon;
             }

@@ -33,7 +33,7 @@ public abstract class BaseProjectile : MonoBehaviour
     private void Awake()
     {
         if (hitparticle == null && hitParticles != null)
-        { hitparticle = Instantiate(hitParticles) as GameObject; }
+        { hitparticle = Instantiate(hitParticles); }
             transformCache = transform;
     }
 
