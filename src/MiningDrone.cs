@@ -191,9 +191,8 @@ public class MiningDrone : BaseDrone
 				{
 					dot = 1f;
 				}
-				// 57.29578 is 180/π, turning the angle into degrees for comparison with
-				// activationAngle.
-				float angle = Mathf.Acos(dot) * 57.29578f;
+				// Rad2Deg turns the angle into degrees for comparison with activationAngle.
+				float angle = Mathf.Acos(dot) * Mathf.Rad2Deg;
 				// The beam fires only while the drone faces the asteroid within activationAngle;
 				// otherwise the turret target is cleared while the drone keeps turning toward it.
 				if (angle < activationAngle)
