@@ -50,9 +50,9 @@ public class BaseDrone : MonoBehaviour
 		}
 		if (aiAgent.target == null)
 		{
-			GameObject gameObject = new GameObject();
-			gameObject.name = base.name + " target";
-			aiAgent.target = gameObject.transform;
+			GameObject targetObject = new GameObject();
+			targetObject.name = base.name + " target";
+			aiAgent.target = targetObject.transform;
 		}
 	}
 

@@ -297,13 +297,13 @@ public class CombatController : MonoBehaviour
             }
 
             //Runs a check for the amount the player attempted to snag.
-            int attempt = ShipController.control.gameResources - Convert.ToInt32(dockCache);
+            int remainingResources = ShipController.control.gameResources - Convert.ToInt32(dockCache);
             //afterwards, check to ensure total cargo isn't less than zero
-            float attempt2 = ShipController.control.gameCargo - cargoDrop;
+            float remainingCargo = ShipController.control.gameCargo - cargoDrop;
 
             resourceCache += Convert.ToInt32(dockCache);
 
-            if (attempt <= 0 || attempt2 <= 0)
+            if (remainingResources <= 0 || remainingCargo <= 0)
             {
                 resourceTransferTimeout++;
                 ShipController.control.AddResources(ShipController.control.gameResources, false);

@@ -87,27 +87,27 @@ public class LevelController : MonoBehaviour {
 	 /// </summary>
 	 public LevelResource[] sortedResources() { //sorted descending
 		 if(!this.damnitjustloadujerk) {
-	        int scrapCount = 0;
+	        int itemCount = 0;
 	        for ( int i = 0; i<resources.Length; i++) {
 	            if(! resources[i].isScrapResource && !resources[i].isGemResource ) {
-	                scrapCount++;
+	                itemCount++;
 	            }
 	        }
 
-	        // scrapCount here counts the non-scrap, non-gem entries. The same variable is then
-	        // reused as the write index.
-	        sortedresources = new LevelResource[scrapCount];
+	        // itemCount counts the non-scrap, non-gem entries. The same variable is then reused as
+	        // the write index.
+	        sortedresources = new LevelResource[itemCount];
 
-	        if( scrapCount == 0) {
+	        if( itemCount == 0) {
 	            Debug.Log("Uhhh, there's no resources added under level controller, try and add some eh?");
 	            return sortedresources;
 	        }
 
-	        scrapCount = 0;
+	        itemCount = 0;
 	        for ( int i = 0; i<resources.Length; i++) {
 	            if(! resources[i].isScrapResource && !resources[i].isGemResource ) {
-	                sortedresources[scrapCount] = resources[i];
-	                scrapCount++;
+	                sortedresources[itemCount] = resources[i];
+	                itemCount++;
 	            }
 	        }
 

@@ -17,8 +17,7 @@ public class MineWeapon : MonoBehaviour {
     }
 
     void CheckWeapon() {
-        int i = ShipController.control.mineLevel;
-        switch (i) {
+        switch (ShipController.control.mineLevel) {
             case 1:
                 curMine = mineLevelOne;
                 break;
