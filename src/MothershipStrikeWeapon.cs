@@ -31,7 +31,7 @@ public class MothershipStrikeWeapon : MonoBehaviour {
         spawnloc = new Vector3(spawnloc.x, 0, spawnloc.y);
         Vector3 targetSpawnLoc = StarMaths.randomPointInsideCircle(fireRadius);
         targetSpawnLoc = new Vector3(targetSpawnLoc.x, 0, targetSpawnLoc.y);
-        GameObject firingMeh = (GameObject)Instantiate(launcher, launcherLocation.position + spawnloc, Quaternion.identity);
+        GameObject firingMeh = Instantiate(launcher, launcherLocation.position + spawnloc, Quaternion.identity);
         firingMeh.SetActive(true);
         firingMeh.GetComponent<MothershipStrikeLauncherHandler>().Fire(targetloc + targetSpawnLoc);
     }

@@ -220,7 +220,7 @@ public class ProjectilePool : MonoBehaviour
             {
                 projectile = (GameObject)Resources.Load("Projectile/" + System.Enum.GetName(typeof(WeaponType), weaponType), typeof(GameObject));
             }
-            deploy = Instantiate(projectile) as GameObject;
+            deploy = Instantiate(projectile);
             deploy.SetActive(false);
             bpList.Add(deploy.GetComponent<BaseProjectile>());
         }

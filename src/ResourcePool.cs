@@ -235,7 +235,7 @@ public class ResourcePool : MonoBehaviour {
 					{
 						loaded = (GameObject)Resources.Load ("Resource/" + System.Enum.GetName (typeof(ResourceType), lr.resourceType), typeof(GameObject));
 					}
-					GameObject go  = (GameObject)Instantiate (loaded);
+					GameObject go  = Instantiate (loaded);
 					Resource r = go.GetComponent<Resource> ();
 					if (r.Value < lowestResource) 
 					{

@@ -9,7 +9,7 @@ public class ScrapPicker : MonoBehaviour {
 
 	void OnEnable()
 	{
-		picked = System.Convert.ToInt32 (Mathf.Floor ((float)Random.Range(0,scrapParts.Length)));
+		picked = System.Convert.ToInt32 (Mathf.Floor (Random.Range(0,scrapParts.Length)));
 
 		for (int i = 0; i < scrapParts.Length; ++i) 
 		{
