@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class SmoothCamera2D : MonoBehaviour
@@ -19,7 +18,7 @@ public class SmoothCamera2D : MonoBehaviour
 		// Offset from the world point under the viewport centre, taken at the target's depth, to
 		// the target; moving by it centres the target.
 		Vector3 delta = target.position - GetComponent<Camera>().ViewportToWorldPoint(new Vector3(0.5f, 0.5f, viewportPoint.z));
-		Vector3 destination = base.transform.position + delta;
-		base.transform.position = Vector3.SmoothDamp(base.transform.position, destination, ref velocity, dampTime);
+		Vector3 destination = transform.position + delta;
+		transform.position = Vector3.SmoothDamp(transform.position, destination, ref velocity, dampTime);
 	}
 }
