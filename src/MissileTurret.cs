@@ -43,9 +43,7 @@ public class MissileTurret : BaseWeapon {
 	// Update is called once per frame
 	void Update () {
         base.Update();
-        if (!(curTarget != null)) {
-            
-        } else {
+        if (curTarget != null) {
             transform.LookAt(curTarget.transform,Vector3.up);
         }
         if (ReadyToFire()) {
