@@ -27,21 +27,21 @@ public class SubsystemLoader : MonoBehaviour {
 
     private void SetSubsystemView()
     {
-        for (int saves = 0; saves < layouts.Length; saves++)
+        for (int layoutIndex = 0; layoutIndex < layouts.Length; layoutIndex++)
         {
-            if(layouts[saves].layout == ShipController.control.subSystemLayout)
+            if(layouts[layoutIndex].layout == ShipController.control.subSystemLayout)
             {
-                layoutset = layouts[saves].layoutObjects;
+                layoutset = layouts[layoutIndex].layoutObjects;
                 
             }
 
-            for(int i = 0; i < layouts[saves].layoutObjects.Length; i++)
+            for(int i = 0; i < layouts[layoutIndex].layoutObjects.Length; i++)
             {
-                if (layouts[saves].layout == ShipController.control.subSystemLayout)
+                if (layouts[layoutIndex].layout == ShipController.control.subSystemLayout)
                 {
-                    layouts[saves].layoutObjects[i].SetActive(true);
+                    layouts[layoutIndex].layoutObjects[i].SetActive(true);
                 }
-                else layouts[saves].layoutObjects[i].SetActive(false);
+                else layouts[layoutIndex].layoutObjects[i].SetActive(false);
             }
         }
     }
