@@ -34,7 +34,7 @@ public class BasicEnemyBehavior : BaseEnemy
 		base.Awake ();
 		GameObject obj;
 		for (int i = 0; i < projectileQuantity; i++) {
-			obj = (GameObject)Instantiate (projectile);
+			obj = Instantiate (projectile);
 
 			obj.SetActive (false);
 			projectiles.Add (obj.GetComponent<BaseEnemyProjectile> ());

@@ -111,13 +111,13 @@ public class BossScript : BaseEnemy {
 		
 		GameObject obj;
 		for (int i = 0; i < projectileQuantity; i ++) {
-			obj = (GameObject)Instantiate(projectile);
+			obj = Instantiate(projectile);
 			obj.SetActive(false);
 			projectiles.Add(obj.GetComponent<BaseEnemyProjectile>());
 		}
 		
 		for (int i = 0; i < aimedQuantityOfShots; i ++) {
-			obj = (GameObject)Instantiate(aimedAttackProjectile);
+			obj = Instantiate(aimedAttackProjectile);
 			obj.SetActive(false);
 			aimedAttackProjectiles.Add(obj.GetComponent<BaseEnemyProjectile>());
 		}

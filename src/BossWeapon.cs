@@ -98,7 +98,7 @@ public abstract class BossWeapon : MonoBehaviour
 		if (projectileNeedsInstantiation) {
 			projectileList = new BaseEnemyProjectile[projectilesRequired];
 			for (int i = 0; i < projectilesRequired; i++) {
-				GameObject production = (GameObject)Instantiate (projectileObject, Vector3.zero, Quaternion.identity);
+				GameObject production = Instantiate (projectileObject, Vector3.zero, Quaternion.identity);
 				BaseEnemyProjectile bp = production.GetComponent<BaseEnemyProjectile> ();
 				production.SetActive (true);
 				projectileList [i] = bp;
@@ -209,7 +209,7 @@ public abstract class BossWeapon : MonoBehaviour
 				}
 			}
 		} else {
-			if (!(bool)firethis) {
+			if (!firethis) {
 				firethis = projectileObject.GetComponent<BaseEnemyProjectile> ();
 			}
 			canfire = !firethis.isActive ();

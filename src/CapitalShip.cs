@@ -82,13 +82,13 @@ public class CapitalShip : BaseEnemy {
 		
 		GameObject obj;
 		for (int i = 0; i < projectileQuantity; i ++) {
-			obj = (GameObject)Instantiate(projectile);
+			obj = Instantiate(projectile);
 			obj.SetActive(false);
 			projectiles.Add(obj.GetComponent<BaseEnemyProjectile>());
 		}
 		
 		for (int i = 0; i < W2ProjectileQuantity; i ++) {
-			obj = (GameObject)Instantiate(W2Projectile != null ? W2Projectile : projectile);
+			obj = Instantiate(W2Projectile != null ? W2Projectile : projectile);
 			obj.SetActive(false);
 			W2projectiles.Add(obj.GetComponent<BaseEnemyProjectile>());
 		}

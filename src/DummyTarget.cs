@@ -59,7 +59,7 @@ public class DummyTarget : BaseEnemy
         
         for (int i = 0; i < projectileQuantity; i++)
         {
-            GameObject temp = (GameObject)Instantiate(projectile);
+            GameObject temp = Instantiate(projectile);
             temp.SetActive(false);
             projectiles.Add(temp.GetComponent<BaseEnemyProjectile>());
         }

@@ -15,7 +15,7 @@ public class EnemyInstantiateSpawner : MonoBehaviour {
 	}
 
 	void Spawn() {
-		GameObject spawnedEnemy = (GameObject)Instantiate (enemy);
+		GameObject spawnedEnemy = Instantiate (enemy);
         spawnedEnemy.SetActive(true);
 		spawnedEnemy.transform.position = transform.position + Random.insideUnitSphere * randomDistanceFromStart;
 		spawnedEnemy.transform.rotation = transform.rotation;

@@ -400,7 +400,7 @@ public class EnemyPoolController : MonoBehaviour
                     {
                         pfToLoad = (GameObject)Resources.Load("Enemy/" + System.Enum.GetName(typeof(EnemyTypes), i), typeof(GameObject));
                     }
-                    tempEnemy = (GameObject)Instantiate(pfToLoad);
+                    tempEnemy = Instantiate(pfToLoad);
                     tempEnemy.SetActive(false);
                     currentList.Add(tempEnemy.GetComponent<BaseEnemy>());
                 }

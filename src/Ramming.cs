@@ -16,7 +16,7 @@ public class Ramming : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         rb = GetComponent<Rigidbody>();
-        damage = (int)((float)damage * LootboxController.instance.GetBonusValue(LootboxBonusType.RammingDamage));
+        damage = (int)(damage * LootboxController.instance.GetBonusValue(LootboxBonusType.RammingDamage));
 	}
 
     public void ramIt(Collision other) {

@@ -74,7 +74,7 @@ public class Spawner : MonoBehaviour {
         		locations[i+1] = loc;
         		// Both arguments are ints, so the maximum is excluded and num stays within
         		// 0..count-1.
-        		int num = (int)Random.Range( 0, count );
+        		int num = Random.Range( 0, count );
         		if( uniqueSpawn ) { //if we're allowing unique spawn - make sure we aren't spawning the same thing
         			int startNum = num;
 	        		// Steps forward, wrapping around, to the next unused prefab. If every prefab
@@ -93,7 +93,7 @@ public class Spawner : MonoBehaviour {
         		gm = localSpawnArray[ num ];
 	            // loc.y becomes world Z. Positions are around the world origin, not around this
 	            // spawner's X and Z.
-	            spawn = (GameObject)Instantiate(gm, new Vector3( loc.x, this.transform.position.y, loc.y ), gm.transform.rotation);
+	            spawn = Instantiate(gm, new Vector3( loc.x, this.transform.position.y, loc.y ), gm.transform.rotation);
 	            spawn.transform.parent = transformcache;
             }
         }

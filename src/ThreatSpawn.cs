@@ -45,7 +45,7 @@ public class ThreatSpawn : MonoBehaviour
 
         if (ShipController.control.isMainMenu)
             return;
-        LevelController.levelcontroller.currentThreatLevel = (((float)curlevel.resourcesCollected + (float)ShipController.control.gameResources) / curlevel.maximumResources) * 1000 + threatBonus; // Can get over 1000 with threat bonus
+        LevelController.levelcontroller.currentThreatLevel = (((float)curlevel.resourcesCollected + ShipController.control.gameResources) / curlevel.maximumResources) * 1000 + threatBonus; // Can get over 1000 with threat bonus
         float threatLevel = LevelController.levelcontroller.currentThreatLevel;
         wavewent = false;
         bool hasEnemies = false;
