@@ -26,7 +26,7 @@ public class BossFlamePulse : BossWeapon
 	{
 		if (prioritycache == 1 && fireReady) {
 			fireReady = false;
-			isFiring = true;;
+			isFiring = true;
 			projectileFireTimer -= projectileFireTime;
 			fireTimer = 0;
 			if (pulseSound != null) {
