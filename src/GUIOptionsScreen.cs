@@ -176,7 +176,7 @@ public class GUIOptionsScreen : MonoBehaviour {
 
     public void ChangeControlLayout()
     {
-        if((int)Enum.GetValues(typeof(ControlScheme)).Length -1 < controlschemeID + 1)
+        if(Enum.GetValues(typeof(ControlScheme)).Length -1 < controlschemeID + 1)
         {
             controlschemeID = 0;
         }

@@ -116,16 +116,16 @@ public class LevelStory {
 	
 	private void FillFrame(StoryFrame sf, StoryFrameData sfd)
 	{
-		sf.leftEffect = (StoryEffect)sfd.leftEffect;
+		sf.leftEffect = sfd.leftEffect;
 		sf.leftFrame = sfd.leftFrame;
 		sf.leftIsSpeaking = sfd.leftIsSpeaking;
-		sf.leftSpeaker = (StorySpeaker)sfd.leftSpeaker;
+		sf.leftSpeaker = sfd.leftSpeaker;
 		sf.lerpCameraReturn = sfd.lerpCameraReturn;
         sf.returnCameraToPlayer = sfd.returnCameraToPlayer;
-        sf.rightEffect = (StoryEffect)sfd.rightEffect;
+        sf.rightEffect = sfd.rightEffect;
 		sf.rightFrame = sfd.rightFrame;
 		sf.rightIsSpeaking = sfd.rightIsSpeaking;
-		sf.rightSpeaker = (StorySpeaker)sfd.rightSpeaker;
+		sf.rightSpeaker = sfd.rightSpeaker;
 		sf.textBoxText = sfd.textBoxText;
 
 		sf.setFlagOnFrame = new StoryFlagSetter[sfd.setFlagOnFrame.Length];
@@ -144,16 +144,16 @@ public class LevelStory {
 	
 	private void FillFrameData(StoryFrameData sf, StoryFrame sfd)
 	{
-		sf.leftEffect = (StoryEffect)sfd.leftEffect;
+		sf.leftEffect = sfd.leftEffect;
 		sf.leftFrame = sfd.leftFrame;
 		sf.leftIsSpeaking = sfd.leftIsSpeaking;
-		sf.leftSpeaker = (StorySpeaker)sfd.leftSpeaker;
+		sf.leftSpeaker = sfd.leftSpeaker;
 		sf.lerpCameraReturn = sfd.lerpCameraReturn;
         sf.returnCameraToPlayer = sfd.returnCameraToPlayer;
-        sf.rightEffect = (StoryEffect)sfd.rightEffect;
+        sf.rightEffect = sfd.rightEffect;
 		sf.rightFrame = sfd.rightFrame;
 		sf.rightIsSpeaking = sfd.rightIsSpeaking;
-		sf.rightSpeaker = (StorySpeaker)sfd.rightSpeaker;
+		sf.rightSpeaker = sfd.rightSpeaker;
 		sf.textBoxText = sfd.textBoxText;
 		
 		sf.setFlagOnFrame = new Renvedex.StoryFlagSetter[sfd.setFlagOnFrame.Length];

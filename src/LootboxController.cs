@@ -90,7 +90,7 @@ public class LootboxController : MonoBehaviour {
 				lo = ShipController.control.lootboxObjectiveValues [j];
 				if ((int)lo.category == i) {
 					if (d.currentLevel < lo.objectiveValues.Length) {
-						tmpValue = (float)d.currentScore / (float)lo.objectiveValues [d.currentLevel];
+						tmpValue = (float)d.currentScore / lo.objectiveValues [d.currentLevel];
 						if (bestValue < tmpValue) {
 							secondBest = best;
 							secondValue = bestValue;

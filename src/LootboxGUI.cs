@@ -129,7 +129,7 @@ public class LootboxGUI : MonoBehaviour
 		
 		this.progressPointText.text = LootboxController.instance.LootboxPoints() + " / " + LootboxController.instance.PointsRequiredForLootbox();
 		
-		float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / (float)LootboxController.instance.PointsRequiredForLootbox();
+		float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
 		
 		this.progressValue.value = lootboxPointProgress;
 		
@@ -439,7 +439,7 @@ public class LootboxGUI : MonoBehaviour
 			
 			this.progressPointText.text = LootboxController.instance.LootboxPoints() + " / " + LootboxController.instance.PointsRequiredForLootbox();
 			
-			float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / (float)LootboxController.instance.PointsRequiredForLootbox();
+			float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
 			
 			this.progressValue.value = lootboxPointProgress;
 			

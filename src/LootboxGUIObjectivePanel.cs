@@ -17,7 +17,7 @@ public class LootboxGUIObjectivePanel : MonoBehaviour, LootboxInterface
 	{
 		this.lbinstance = LootboxController.instance;
 		
-		float num = (float)this.lbinstance.LootboxPoints() / (float)this.lbinstance.PointsRequiredForLootbox();
+		float num = (float)this.lbinstance.LootboxPoints() / this.lbinstance.PointsRequiredForLootbox();
 		
 		this.progressPercentageText.text = ((int)(num * 100f)) + "%";
 		

@@ -40,7 +40,7 @@ public class LootboxGUIObjectiveSlider : MonoBehaviour
 		}
 		else
 		{
-			this.progressSlider.value = ((float)categoryScore - (float)num) / ((float)categoryMaxObjectiveScore - (float)num);
+			this.progressSlider.value = ((float)categoryScore - num) / ((float)categoryMaxObjectiveScore - num);
 			
 			this.progressText.text = categoryScore + " / " + categoryMaxObjectiveScore;
 			
