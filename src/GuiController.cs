@@ -378,9 +378,7 @@ public class GuiController : MonoBehaviour {
     {
         if(currentMessage != null && (currentMessage.messageType == GuiMessageType.wave))
         {
-            TextMeshProUGUI messageobj = waveWarningText;
-            string newMessage = messageobj.text;
-            messageobj.text = newMessage + "\r\n" + amount + " " + et;
+            waveWarningText.text = waveWarningText.text + "\r\n" + amount + " " + et;
             messageTimer = 0;
         }
         else

@@ -129,17 +129,15 @@ public class LootboxGUI : MonoBehaviour
 		
 		this.progressPointText.text = LootboxController.instance.LootboxPoints() + " / " + LootboxController.instance.PointsRequiredForLootbox();
 		
-		float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
-		
-		this.progressValue.value = lootboxPointProgress;
+		this.progressValue.value = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
 		
 		this.openBoxButtonComponent = this.openBoxButton.GetComponent<Button>();
 		
-		OrderedDictionary orderedDictionary = LootboxController.instance.TopTwoCategories();
+		OrderedDictionary topCategories = LootboxController.instance.TopTwoCategories();
 		
-		LootboxCategory[] array = new LootboxCategory[orderedDictionary.Keys.Count];
+		LootboxCategory[] topCategoryKeys = new LootboxCategory[topCategories.Keys.Count];
 		
-		orderedDictionary.Keys.CopyTo(array, 0);
+		topCategories.Keys.CopyTo(topCategoryKeys, 0);
 
 		if (LootboxController.instance.LootboxAvailableToOpen())
 		{
@@ -180,14 +178,14 @@ public class LootboxGUI : MonoBehaviour
 	
 	private void LoadActiveBonusPanel()
 	{
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> children = new List<GameObject>();
 		
-		foreach (Transform transform in this.bonusContentViewport.transform)
+		foreach (Transform childTransform in this.bonusContentViewport.transform)
 		{
-			list.Add(transform.gameObject);
+			children.Add(childTransform.gameObject);
 		}
 		
-		list.ForEach(delegate(GameObject child)
+		children.ForEach(delegate(GameObject child)
 		{
 			UnityEngine.Object.Destroy(child);
 		});
@@ -200,33 +198,31 @@ public class LootboxGUI : MonoBehaviour
 			
 			if (bonusScore > 0f)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.bonusObjectPrefab);
+				GameObject bonusObject = UnityEngine.Object.Instantiate<GameObject>(this.bonusObjectPrefab);
 				
-				LootboxActiveBonusPanel component = gameObject.GetComponent<LootboxActiveBonusPanel>();
+				LootboxActiveBonusPanel bonusPanel = bonusObject.GetComponent<LootboxActiveBonusPanel>();
 				
-				gameObject.transform.SetParent(this.bonusContentViewport.transform);
+				bonusObject.transform.SetParent(this.bonusContentViewport.transform);
 				
-				component.title.text = lootboxBonus.name;
+				bonusPanel.title.text = lootboxBonus.name;
 				
-				component.percentage.text = "+" + (bonusScore * 100f).ToString("0") + "%";
+				bonusPanel.percentage.text = "+" + (bonusScore * 100f).ToString("0") + "%";
 				
-				component.transform.localScale = Vector3.one;
+				bonusPanel.transform.localScale = Vector3.one;
 				
-				component.transform.localPosition = Vector3.zero;
+				bonusPanel.transform.localPosition = Vector3.zero;
 			}
 		}
 		
-		GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.bonusTextPrefab);
+		GameObject bonusText = UnityEngine.Object.Instantiate<GameObject>(this.bonusTextPrefab);
 		
-		gameObject2.transform.SetParent(this.bonusContentViewport.transform);
+		bonusText.transform.SetParent(this.bonusContentViewport.transform);
 		
-		gameObject2.transform.localScale = Vector3.one;
+		bonusText.transform.localScale = Vector3.one;
 		
-		gameObject2.transform.localPosition = Vector3.zero;
+		bonusText.transform.localPosition = Vector3.zero;
 		
-		VerticalLayoutGroup component2 = this.bonusContentViewport.GetComponent<VerticalLayoutGroup>();
-		
-		component2.CalculateLayoutInputVertical();
+		this.bonusContentViewport.GetComponent<VerticalLayoutGroup>().CalculateLayoutInputVertical();
 	}
 	
 	private void Start()
@@ -317,7 +313,7 @@ public class LootboxGUI : MonoBehaviour
 		
 		if (!resetToMain)
 		{
-			bool flag = false;
+			bool hidePopupBackground = false;
 			
 			switch (this.openedPanel)
 			{
@@ -328,7 +324,7 @@ public class LootboxGUI : MonoBehaviour
 				this.openedBoxPanel.GetComponent<Animator>().SetTrigger("Exit");
 				this.openedPanel = LootboxGUI.LootboxPanel.Nothing;
 				this.UpdateScreen();
-				flag = true;
+				hidePopupBackground = true;
 				break;
 			case LootboxGUI.LootboxPanel.OpenBox:
 				this.openBoxPanel.GetComponent<LootboxGUIPopupOpenBox>().disableMe();
@@ -341,7 +337,7 @@ public class LootboxGUI : MonoBehaviour
 				break;
 			}
 			
-			if (flag)
+			if (hidePopupBackground)
 			{
 				this.popupOpenBG.SetActive(false);
 			}
@@ -410,9 +406,7 @@ public class LootboxGUI : MonoBehaviour
 			
 			if (AdHandler.ads.AdError)
 			{
-				string adLoadError = AdHandler.ads.AdLoadError;
-				
-				switch (adLoadError)
+				switch (AdHandler.ads.AdLoadError)
 				{
 				case "too many ads":
 					this.watchVideoPointText.text = this.loadAdErrorTooManyAds;
@@ -429,19 +423,13 @@ public class LootboxGUI : MonoBehaviour
 		
 		if (this.previousLootboxPointValue != LootboxController.instance.LootboxPoints())
 		{
-			TextMeshProUGUI availableTextComponent = this.availableText;
-			
-			int lootboxesAvailable = LootboxController.instance.LootboxesAvailable();
-			
-			availableTextComponent.text = lootboxesAvailable.ToString();
+			this.availableText.text = LootboxController.instance.LootboxesAvailable().ToString();
 			
 			this.openedText.text = LootboxController.instance.LootboxesOpened().ToString();
 			
 			this.progressPointText.text = LootboxController.instance.LootboxPoints() + " / " + LootboxController.instance.PointsRequiredForLootbox();
 			
-			float lootboxPointProgress = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
-			
-			this.progressValue.value = lootboxPointProgress;
+			this.progressValue.value = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
 			
 			this.previousLootboxPointValue = LootboxController.instance.LootboxPoints();
 		}

@@ -17,19 +17,19 @@ public class LootboxGUIObjectivePanel : MonoBehaviour, LootboxInterface
 	{
 		this.lbinstance = LootboxController.instance;
 		
-		float num = (float)this.lbinstance.LootboxPoints() / this.lbinstance.PointsRequiredForLootbox();
+		float progress = (float)this.lbinstance.LootboxPoints() / this.lbinstance.PointsRequiredForLootbox();
 		
-		this.progressPercentageText.text = ((int)(num * 100f)) + "%";
+		this.progressPercentageText.text = ((int)(progress * 100f)) + "%";
 		
-		this.progressSlider.value = num;
+		this.progressSlider.value = progress;
 		
 		this.progressText.text = "Current Progress: " + this.lbinstance.LootboxPoints() + " / " + this.lbinstance.PointsRequiredForLootbox() + "\r\nLootboxes opened: " + this.lbinstance.LootboxesOpened() + "\r\nElite lootboxes opened: " + this.lbinstance.EliteBoxesOpened() + "\r\n";
 		
-		LootboxGUIObjectiveSlider[] array = UnityEngine.Object.FindObjectsOfType<LootboxGUIObjectiveSlider>();
+		LootboxGUIObjectiveSlider[] objectiveSliders = UnityEngine.Object.FindObjectsOfType<LootboxGUIObjectiveSlider>();
 		
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < objectiveSliders.Length; i++)
 		{
-			array[i].Load();
+			objectiveSliders[i].Load();
 		}
 	}
 	

@@ -28,7 +28,7 @@ public class LootboxGUIObjectiveSlider : MonoBehaviour
 		
 		int categoryMaxObjectiveScore = ShipController.control.CategoryLevelUpQuantityRequired(this.lootboxCategory);
 		
-		int num = ShipController.control.CategoryLevelUpPreviousQuantityRequired(this.lootboxCategory);
+		int categoryPreviousObjectiveScore = ShipController.control.CategoryLevelUpPreviousQuantityRequired(this.lootboxCategory);
 		
 		if (categoryMaxObjectiveScore == 0)
 		{
@@ -40,7 +40,7 @@ public class LootboxGUIObjectiveSlider : MonoBehaviour
 		}
 		else
 		{
-			this.progressSlider.value = ((float)categoryScore - num) / ((float)categoryMaxObjectiveScore - num);
+			this.progressSlider.value = ((float)categoryScore - categoryPreviousObjectiveScore) / ((float)categoryMaxObjectiveScore - categoryPreviousObjectiveScore);
 			
 			this.progressText.text = categoryScore + " / " + categoryMaxObjectiveScore;
 			

@@ -23,15 +23,11 @@ public class LootboxGUIPopupOpenBox : MonoBehaviour, LootboxInterface
 	
 	public void OpenBox()
 	{
-		bool flag = LootboxController.instance.OpenBox();
-		
-		if (flag)
+		if (LootboxController.instance.OpenBox())
 		{
 			this.hiddenButton.SetActive(false);
 			
-			bool flag2 = LootboxController.instance.OpenedWasEliteBox();
-			
-			if (flag2)
+			if (LootboxController.instance.OpenedWasEliteBox())
 			{
 				this.lootboxAnimation.SetTrigger("lootboxOpenElite");
 			}

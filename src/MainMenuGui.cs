@@ -183,8 +183,7 @@ public class MainMenuGui : MonoBehaviour
             UpdateLootbox();
             availableText.text = LootboxController.instance.LootboxesAvailable().ToString();
             progressPointText.text = LootboxController.instance.LootboxPoints() + " / " + LootboxController.instance.PointsRequiredForLootbox();
-            var val = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
-            progressValue.value = val;
+            progressValue.value = (float)LootboxController.instance.LootboxPoints() / LootboxController.instance.PointsRequiredForLootbox();
             previousLootboxPointValue = LootboxController.instance.LootboxPoints();
             previousLootboxesAvailable = LootboxController.instance.LootboxesAvailable();
         }
