@@ -38,7 +38,7 @@ public class RadarController : MonoBehaviour {
     {
         // The prefab reference is overwritten by the scene copy, so DelayedStart must run only
         // once.
-        GameObject m_stationIngo = (GameObject)Instantiate(stationIcon);
+        GameObject m_stationIngo = Instantiate(stationIcon);
         stationIcon = m_stationIngo;
         stationIcon.SetActive(false);
 
@@ -51,7 +51,7 @@ public class RadarController : MonoBehaviour {
             foreach(Asteroid m_a in m_asteroidGameObjects)
             {
                 asteroids.Add(m_a);
-                m_stationIngo = (GameObject)Instantiate(asteroidIcon);
+                m_stationIngo = Instantiate(asteroidIcon);
                 m_stationIngo.SetActive(false);
                 roidIcons.Add(m_stationIngo);
             }

@@ -12,7 +12,7 @@ public class RandomGOonEnable : MonoBehaviour {
 			objectsToEnable [i].SetActive (false);
 		}
 
-		objectsToEnable [(int)Random.Range(0f, (float)objectsToEnable.Length - 0.001f)].SetActive (true);
+		objectsToEnable [(int)Random.Range(0f, objectsToEnable.Length - 0.001f)].SetActive (true);
 	}
 
 }
