@@ -9,8 +9,7 @@ public class Planet : MonoBehaviour {
 	void Start () {
 		// The int Random.Range excludes the maximum, so exactly one of the three decorations is
 		// enabled.
-		int num = Random.Range(0, 3);
-		switch(num) {
+		switch(Random.Range(0, 3)) {
 			case 0:
 				rings.SetActive(true);
 				break;

@@ -36,31 +36,29 @@ public class PlayerDiedAnimation : MonoBehaviour
 	
 	public void Run()
 	{
-		MonoBehaviour[] array = this.disableScripts;
-		for (int i = 0; i < array.Length; i++)
+		MonoBehaviour[] scripts = this.disableScripts;
+		for (int i = 0; i < scripts.Length; i++)
 		{
-			MonoBehaviour monoBehaviour = array[i];
-			monoBehaviour.enabled = false;
+			scripts[i].enabled = false;
 		}
 		this.mcontrol.enabled = false;
 		this.weaponControl.enabled = false;
 		this.pause.enabled = false;
-		GameObject[] array2 = this.disableGOs;
-		for (int j = 0; j < array2.Length; j++)
+		GameObject[] objects = this.disableGOs;
+		for (int j = 0; j < objects.Length; j++)
 		{
-			GameObject gameObject = array2[j];
-			gameObject.SetActive(false);
+			objects[j].SetActive(false);
 		}
 		UnityEngine.Object.FindObjectOfType<GuiController>().GUI3GO.SetActive(false);
 		UnityEngine.Object.FindObjectOfType<GuiController>().returnToBaseGO.SetActive(false);
 		this.explosion.SetActive(true);
 		base.Invoke("ShowDeathScreen", this.showDeathScreen);
-		AudioSource[] array3 = UnityEngine.Object.FindObjectsOfType<AudioSource>();
-		float[] array4 = new float[array3.Length];
-		for (int k = 0; k < array3.Length; k++)
+		AudioSource[] audioSources = UnityEngine.Object.FindObjectsOfType<AudioSource>();
+		float[] originalPitches = new float[audioSources.Length];
+		for (int k = 0; k < audioSources.Length; k++)
 		{
-			array4[k] = array3[k].pitch;
-			array3[k].pitch -= this.deathPitch;
+			originalPitches[k] = audioSources[k].pitch;
+			audioSources[k].pitch -= this.deathPitch;
 		}
 		Time.timeScale = this.timeScale;
 		base.Invoke("DeathAnimation", this.slowDownTime);
